@@ -1,0 +1,24 @@
+using System;
+using System.Windows.Forms;
+
+namespace Solvaro
+{
+    partial class ChannelUC : UserControl
+    {
+        Channel channel;
+
+        public ChannelUC(Channel channel)
+        {
+            InitializeComponent();
+
+            this.channel = channel;
+        }
+
+        private void btnAdopt_Click(object sender, EventArgs e)
+        {
+            // Stores the typed unit, then reloads it, which also disables this button again.
+            channel.DisplayMethodRefresh(false);
+            channel.DisplayMethodRefresh(true);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace BranoLin
+{
+    public class Package
+    {
+        public bool key0;
+        public bool key1;
+        public float value0;
+        public float value1;
+        /// <summary>
+        /// Shared by every package and saved by SzNetCardArc.
+        /// </summary>
+        public static float zero0 = 0f;
+        public static float zero1 = 0f;
+        public static bool set_zero0 = false;
+        public static bool set_zero1 = false;
+    }
+}

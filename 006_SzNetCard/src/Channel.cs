@@ -1,0 +1,89 @@
+using Common.ICtrls;
+
+namespace SzNetCard
+{
+    class Channel : Ctrl, IChannel
+    {
+        ComProtocol comProtocol;
+        int no;
+
+        public Channel(ComProtocol comProtocol, string name, int no)
+        {
+            this.comProtocol = comProtocol;
+            Name = name;
+            this.no = no;
+
+            Display = new ChannelUC(this);
+            Method = new ChannelData();
+        }
+
+        #region --显示数据设置--
+        public override bool DisplayMethodRefresh(bool read)
+        {
+            ChannelUC ucUVVis = Display as ChannelUC;
+            if (read)
+            {
+                ucUVVis.tbDetectorUnit.Text = DetectorUnit;
+
+                ucUVVis.btnAdopt.Enabled = false;
+            }
+            else
+            {
+                (Method as ChannelData).DetectorUnit = ucUVVis.tbDetectorUnit.Text;
+            }
+
+            return true;
+        }
+
+        #endregion
+
+        #region --方法显示数据管理--
+        public string DetectorUnit { get { return (Method as ChannelData).DetectorUnit; } }
+        #endregion
+
+        #region --接口实现--
+        public float Frequence
+        {
+            get { return ComProtocol.Frequence; }
+        }
+        public event GetDataHandler OnGetData;
+        public event GetScanHandler OnGetScan;
+        #endregion
+
+        #region --仪器登录时处理--
+        public override void Instru_Login()
+        {
+            ShowFreq();
+        }
+
+        public void ShowFreq()
+        {
+            if (Display != null) (Display as ChannelUC).tbFreq.Text = ComProtocol.Frequence.ToString();                
+        }
+
+        /// <summary>
+        /// All values go to OnGetData in one call; key triggers the instrument's Manage key action
+        /// once per reading that sets it.
+        /// </summary>
+        public void Submit(bool key, params float[] values)
+        {
+            if (OnGetData != null) OnGetData(this, values);
+
+            if (key)
+            {
+                Manage m = RetInstruManage();
+                if (m != null) m.PressKey(); 
+            }
+        }
+
+        /// <summary>
+        /// Only numbers 0 and 1 have an effect; the offset is taken from the next ModeA reading.
+        /// </summary>
+        public void SetZero()
+        {
+            if (no == 0) Package.set_zero0 = true;
+            if (no == 1) Package.set_zero1 = true;
+        }
+        #endregion
+    }
+}
