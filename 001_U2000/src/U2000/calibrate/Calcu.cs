@@ -18,7 +18,7 @@ public class Calcu {
 	public float UnretainT = 1;
 	public float ColumnL = 250;
 	public bool HideInternal = false;
-	public int ResultStyle = 0;
+	public ResultStyle ResultStyle = 0;
 
 	public System.Collections.Generic.List<U2000.analysis.CusCalcu> CusCalcus = new System.Collections.Generic.List<U2000.analysis.CusCalcu>();
 
@@ -97,7 +97,7 @@ public class Calcu {
 				UnretainT = br.ReadSingle();
 				ColumnL = br.ReadSingle();
 				HideInternal = br.ReadBoolean();
-				ResultStyle = br.ReadInt32();
+				ResultStyle = (ResultStyle)br.ReadInt32();
 				// The stored count is trusted: more than the current list size throws, while fewer
 				// leaves the remaining entries untouched.
 				int cnt = br.ReadInt32();
@@ -128,7 +128,7 @@ public class Calcu {
 		bw.Write(UnretainT);
 		bw.Write(ColumnL);
 		bw.Write(HideInternal);
-		bw.Write(ResultStyle);
+		bw.Write((int)ResultStyle);
 
 		bw.Write(CusCalcus.Count);
 		for(int k=0; k<CusCalcus.Count; k++)

@@ -11,7 +11,7 @@ namespace U2000.data
     /// <summary>
     /// Holds one run's signal, analysis state, compound table and result peaks.
     /// </summary>
-    public class ChromatogramData
+    public class ChromatogramData : CdfDataFile
     {
         public string fullname;
         public string path;
@@ -20,9 +20,7 @@ namespace U2000.data
 
         public string ext = "";
         public int state = 0;
-        public string detector_unit = "mV";
         public Background background;
-        public List<float> ordinate_values = new List<float>();
 
         public analyse analyse = new analyse();
 
@@ -107,7 +105,7 @@ namespace U2000.data
                 analyse.groups.Clear();
                 analyse.parallelENs.Clear();
                 analyse.parallelEDs.Clear();
-                List<ManuCommand> manuCommands = analyse.Integral.mcs;
+                List<ManuCommand> manuCommands = analyse.Integral.ManuCommands;
                 if (manuCommands.Count == 0)
                 {
                     return;

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 using U2000.analysis;
 using U2000.calibrate;
-using DataStore;
 
 namespace U2000.data
 {
