@@ -76,16 +76,4 @@ namespace U2000.analysis
         public List<peak> peaks = new List<peak>();
         public void Calculate(peak[] rltPeaks) { throw new NotImplementedException(); }
     }
-
-    public class CusCalcu
-    {
-        public string header = "";
-        public string formula = "";
-        public float value = float.NaN;
-        public bool Identical(CusCalcu c) { throw new NotImplementedException(); }
-        public void From(CusCalcu c) { throw new NotImplementedException(); }
-        public CusCalcu Clone() { throw new NotImplementedException(); }
-        public void Read(System.IO.BinaryReader br) { throw new NotImplementedException(); }
-        public void Write(System.IO.BinaryWriter bw) { throw new NotImplementedException(); }
-    }
 }
