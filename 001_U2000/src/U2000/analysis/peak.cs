@@ -141,6 +141,11 @@ namespace U2000.analysis
                 WidthRightBase.X = WidthRight.X = (this.LeftFoot + r.X) / analyse.Freq60;
                 WidthRight.Y = r.Y;
                 WidthRightBase.Y = interpolation(this.BaselineValues, r.X);
+
+                // Tangent lines belong to style 1; points left from an earlier style-1 pass are
+                // cleared so none is drawn.
+                WidthLeftInnerBottom = WidthLeftInnerTop = WidthRightInnerBottom = WidthRightInnerTop = PointF.Empty;
+                WidthLeftOuterBottom = WidthLeftOuterTop = WidthRightOuterBottom = WidthRightOuterTop = PointF.Empty;
             }
             if (this.WidthStyle == 1)
             {
