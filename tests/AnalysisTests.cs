@@ -160,7 +160,7 @@ public class AnalysisTests
     }
 
     [Fact]
-    public void Add_MakesAPeakOverTheSpan()
+    public void AddAndNegative_MakePeaksOverTheSpan()
     {
         analyse a = Analysed();
         ManuCommand c = Cmd(ManualStyle.Add, 7.8f, 8.2f);
@@ -169,14 +169,8 @@ public class AnalysisTests
         Assert.True(p.Positive && p.area > 0);
         Assert.Contains(p, a.parallelENs);
         Assert.EndsWith(" mV", c.result);
-    }
-
-    [Fact]
-    public void Negative_MakesANegativePeak()
-    {
-        analyse a = Analysed();
         Assert.True(a.Execute(Cmd(ManualStyle.Negative, 8.8f, 9.2f), "mV"));
-        peak p = At(a.mpeaks, 9);
+        p = At(a.mpeaks, 9);
         Assert.False(p.Positive);
         Near(Area(Std[4]), p.area, 0.02);
     }
