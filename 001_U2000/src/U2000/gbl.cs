@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
+using App.TokenInterop;
 
 namespace U2000
 {
@@ -21,9 +22,57 @@ namespace U2000
         public static string CurTitle = "";
         public static Form main;
 
-        public static bool HasDog { get { throw new NotImplementedException(); } }
-        public static bool General { get { throw new NotImplementedException(); } }
-        public static bool ETWriteFreq60(float freq60) { throw new NotImplementedException(); }
+        /// <summary>A token is found.</summary>
+        public static bool HasDog { get { return FindToken(new byte[1024]); } }
+        static bool? general;
+        /// <summary>The token's program 03 answers ok; asked once a run of the program.</summary>
+        public static bool General
+        {
+            get
+            {
+                if (general == null)
+                {
+                    Input03Packet input = new Input03Packet { time = DateTime.Now.ToOADate(), version = TokenVersion };
+                    byte[] answer = Execute("03", input.Bytes, 13);
+                    Out03 out03 = new Out03();
+                    if (answer != null) out03.Parse(answer);
+                    general = out03.ok;
+                }
+                return general.Value;
+            }
+        }
+        /// <summary>Hands the rate (points per minute) to the token's program 02; true when it answers ok.</summary>
+        public static bool ETWriteFreq60(float freq60)
+        {
+            Input02Packet input = new Input02Packet { time = DateTime.Now.ToOADate(), version = TokenVersion, freq = freq60 / 60 };
+            byte[] answer = Execute("02", input.Bytes, 17);
+            Out02 out02 = new Out02();
+            if (answer != null) out02.Parse(answer);
+            return out02.ok;
+        }
+
+        const float TokenVersion = 1;
+        static bool FindToken(byte[] ctx)
+        {
+            uint count = 0;
+            return TokenApi.ETEnum(ctx, ref count) == TokenApi.S_SUCCESS && count > 0;
+        }
+        /// <summary>Opens the first token and runs one of its programs; the answer, or null when there is no
+        /// token or fewer than size bytes come back.</summary>
+        static byte[] Execute(string program, byte[] input, int size)
+        {
+            byte[] ctx = new byte[1024];
+            if (!FindToken(ctx) || TokenApi.ETOpen(ctx) != TokenApi.S_SUCCESS) return null;
+            try
+            {
+                byte[] output = new byte[64];
+                uint returned = 0;
+                if (TokenApi.ETExecute(ctx, program, input, input.Length, output, output.Length, ref returned) != TokenApi.S_SUCCESS || returned < size) return null;
+                Array.Resize(ref output, (int)returned);
+                return output;
+            }
+            finally { TokenApi.ETClose(ctx); }
+        }
 
         public static void MsgE(string caption, string text) { MessageBox.Show(text, caption, MessageBoxButtons.OK, MessageBoxIcon.Error); }
         public static void MsgEx(string caption, string text) { MessageBox.Show(text, caption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }
@@ -67,11 +116,11 @@ namespace U2000
     {
         public static class U2000
         {
-            public static string NoImplValue = "";
-            public static string ParseFail = "";
-            public static string NoLock = "";
-            public static string Noise = "";
-            public static string Drift = "";
+            public static string NoImplValue = "未实现的数据类型";
+            public static string ParseFail = "解析失败：";
+            public static string NoLock = "未检测到加密锁";
+            public static string Noise = "噪声";
+            public static string Drift = "漂移";
         }
     }
 }

@@ -8,10 +8,24 @@ namespace U2000.analysis
         public string header = "";
         public string formula = "";
         public float value = float.NaN;
-        public bool Identical(CusCalcu c) { throw new NotImplementedException(); }
-        public void From(CusCalcu c) { throw new NotImplementedException(); }
-        public CusCalcu Clone() { throw new NotImplementedException(); }
-        public void Read(System.IO.BinaryReader br) { throw new NotImplementedException(); }
-        public void Write(System.IO.BinaryWriter bw) { throw new NotImplementedException(); }
+        public bool Identical(CusCalcu c) { return header == c.header && formula == c.formula; }
+        public void From(CusCalcu c) { header = c.header; formula = c.formula; }
+        public CusCalcu Clone() { return (CusCalcu)MemberwiseClone(); }
+        public void Read(System.IO.BinaryReader br)
+        {
+            switch (br.ReadInt32())
+            {
+                case 0:
+                    header = br.ReadString();
+                    formula = br.ReadString();
+                    break;
+            }
+        }
+        public void Write(System.IO.BinaryWriter bw)
+        {
+            bw.Write(0);
+            bw.Write(header);
+            bw.Write(formula);
+        }
     }
 }

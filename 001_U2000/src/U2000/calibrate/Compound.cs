@@ -65,7 +65,9 @@ public class Compound: IComparable, IDisposable {
 	public bool Contains(float pkRT) {
 		return this.PeakRT - this.timeWidth <= pkRT && pkRT <= this.PeakRT + this.timeWidth;
 	}
+	AmtStyle amtStyle;
 	public void Init(RespStyle respStyle, AmtStyle amtStyle) {
+		this.amtStyle = amtStyle;
 		for(int i=0; i<levels.Count; i++)
 			using(Level level = levels[i]) {
 				level.GetRespAmount(respStyle, amtStyle);
@@ -111,12 +113,13 @@ public class Compound: IComparable, IDisposable {
 				FuncPt fp = level.FuncPt;
 				if( func.ok && level.Response!=0 ) {
 					float[] amounts = func.Calcu_amountF(fp.responseF);
-					if( amounts.Length==1 )	level.CalcuV = amounts[0];
+					// Back from the log amount styles, as peak.CalcuAmount does.
+					if( amounts.Length==1 )	level.CalcuV = amtStyle==AmtStyle.LnOrigin ? (float)Math.Exp(amounts[0]) : amtStyle==AmtStyle.LgOrigin ? (float)Math.Pow(10, amounts[0]) : amounts[0];
 				}
 				// Relative deviation in percent; for example, a calculated 10.5 against a nominal
 				// 10 gives +5. Non-positive results keep it at 0, which also avoids dividing by a
 				// zero amount.
-				if( level.CalcuV>0 )	level.Depart = (level.CalcuV-fp.amountF)*100 / fp.amountF;
+				if( level.CalcuV>0 )	level.Depart = (level.CalcuV-level.amount)*100 / level.amount;
 			}
 	}
 	public void CalcuDisLg() {
@@ -130,9 +133,9 @@ public class Compound: IComparable, IDisposable {
 	}
 	public bool Identical(Compound compound) {
 		if( name!=compound.name ) return false;
-		else if( PeakRT!=compound.PeakRT ) return false;
+		else if( !PeakRT.Equals(compound.PeakRT) ) return false;
 		else if( timeWidth!=compound.timeWidth ) return false;
-		else if( color!=compound.color ) return false;
+		else if( color.ToArgb()!=compound.color.ToArgb() ) return false;
 		else if( IstdNo!=compound.IstdNo ) return false;
 		else if( istdAmount!=compound.istdAmount ) return false;
 		else if( cusFactors!=compound.cusFactors ) return false;

@@ -281,6 +281,8 @@ namespace U2000.data
 
         protected virtual void  WriteDimisions()
         {
+            point_number = (uint)ordinate_values.Count;
+            peak_number = (uint)peak_retention_time.Length;
             DimsCheckAppend("_2_byte_string", _2_byte_string);
             DimsCheckAppend("_32_byte_string", _32_byte_string);   
             DimsCheckAppend("point_number", point_number);
@@ -354,8 +356,8 @@ namespace U2000.data
             attrs.Clear();
             attrs.AddAttr("uniform_sampling_flag", uniform_sampling_flag);
 
-            // The peak strings use peak_number by a fixed-width string dimension, so point_number
-            // and peak_number must match the array lengths before saving.
+            // The peak strings use peak_number by a fixed-width string dimension; point_number
+            // and peak_number are taken from the signal and peak_retention_time.
             VarsCheckAppend("peak_name", peak_name, "peak_number", "_32_byte_string");
             VarsCheckAppend("peak_start_detection_code", peak_start_detection_code, "peak_number", "_2_byte_string");
             VarsCheckAppend("peak_stop_detection_code", peak_stop_detection_code, "peak_number", "_2_byte_string");
