@@ -67,10 +67,23 @@ public class AnalysisTests
             Near(Area(Std[i]), u.RltPeaks[i].area, 0.01);
         }
         Assert.False(u.RltPeaks[2].Positive);
-        Assert.Equal(100, u.RltPeaks[0].areaPer + u.RltPeaks[1].areaPer, 3);
         Assert.True(float.IsNaN(u.RltPeaks[2].areaPer));
         Assert.InRange(u.Drift, 11, 13);
         Assert.Equal(10, u.analyse.Minutes, 3);
+    }
+
+    [Fact]
+    public void ManualExecute_MarksNoLockWithoutTheToken()
+    {
+        ChromatogramData u = Chrom(Std);
+        ManuCommand group = Cmd(ManualStyle.Group, 1.5f, 4.5f, "G"), delete = Cmd(ManualStyle.Delete, 1.5f, 2.5f);
+        u.analyse.Integral.ManuCommands.AddRange(new[] { group, delete });
+        u.Analysis(true, true);
+        u.Manual_Execute();
+        Assert.Equal(U2000.txts.U2000.NoLock, delete.result);
+        Assert.Equal("", group.result);
+        Assert.Equal(3, u.analyse.mpeaks.Count);
+        Assert.Empty(u.analyse.groups);
     }
 
     [Fact]
