@@ -9,7 +9,7 @@ using Common.ICtrls;
 using Common.Data;
 using Common.Display;
 using Common.MethodUC;
-using U20 = U2000.data.u20;
+using U20 = Common.Data.U20;
 using W20 = Common.Data.W20;
 using Arc = Common.Data.Archive;
 using Common.UserMgr;

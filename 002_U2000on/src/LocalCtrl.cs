@@ -10,7 +10,7 @@ namespace U2000on
         {
             // Locked only while the instrument window exists and is running or saving; with no
             // window it is never locked.
-            get { return fmInstru == null ? false : fmInstru.CurState == InstruState.Running || fmInstru.CurState == InstruState.Saving; }
+            get { return fmInstru == null ? false : fmInstru.CurState == InstruState.Process0 || fmInstru.CurState == InstruState.WaveScan; }
         }
 
         public InstruFm fmInstru { get; private set; }

@@ -9,7 +9,7 @@ using Common;
 using Common.Data;
 using Common.UserMgr;
 using U2000;
-using Common.Txts;
+using static Common.Txts;
 
 namespace U2000on
 {
@@ -135,7 +135,7 @@ namespace U2000on
                 // to be rebuilt.
                 if (bgw.IsBusy)
                 {
-                    Gbl.MsgEx(OnMain.Query, OnMain.WaitQuery);
+                    gbl.MsgEx(OnMain.Query, OnMain.WaitQuery);
                     return;
                 }
 
@@ -205,7 +205,7 @@ namespace U2000on
             {
                 if (bgw.IsBusy)
                 {
-                    Gbl.MsgEx(OnMain.Query, OnMain.WaitQuery);
+                    gbl.MsgEx(OnMain.Query, OnMain.WaitQuery);
                     return;
                 }
 

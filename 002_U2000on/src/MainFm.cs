@@ -33,12 +33,12 @@ namespace U2000on
 
             miHlpAbout.Image = Common.Imgs.Common.About;
 
-            btnInstru0.Image = Common.imgs.Combine(Common.Imgs.OnMain.Instru, Common.Imgs.OnMain.Chnl1);
-            btnInstru0Start.Image = Common.imgs.Combine(Common.Imgs.OnMain.Start, Common.Imgs.OnMain.Chnl1);
-            btnInstru0Stop.Image = Common.imgs.Combine(Common.Imgs.OnMain.Stop, Common.Imgs.OnMain.Chnl1);
-            btnInstru1.Image = Common.imgs.Combine(Common.Imgs.OnMain.Instru, Common.Imgs.OnMain.Chnl2);
-            btnInstru1Start.Image = Common.imgs.Combine(Common.Imgs.OnMain.Start, Common.Imgs.OnMain.Chnl2);
-            btnInstru1Stop.Image = Common.imgs.Combine(Common.Imgs.OnMain.Stop, Common.Imgs.OnMain.Chnl2);
+            btnInstru0.Image = Common.Imgs.Combine(Common.Imgs.OnMain.Instru, Common.Imgs.OnMain.Chnl1);
+            btnInstru0Start.Image = Common.Imgs.Combine(Common.Imgs.OnMain.Start, Common.Imgs.OnMain.Chnl1);
+            btnInstru0Stop.Image = Common.Imgs.Combine(Common.Imgs.OnMain.Stop, Common.Imgs.OnMain.Chnl1);
+            btnInstru1.Image = Common.Imgs.Combine(Common.Imgs.OnMain.Instru, Common.Imgs.OnMain.Chnl2);
+            btnInstru1Start.Image = Common.Imgs.Combine(Common.Imgs.OnMain.Start, Common.Imgs.OnMain.Chnl2);
+            btnInstru1Stop.Image = Common.Imgs.Combine(Common.Imgs.OnMain.Stop, Common.Imgs.OnMain.Chnl2);
             btnWinHorz.Image = Common.Imgs.OnMain.WinHorz;
             btnWinVert.Image = Common.Imgs.OnMain.WinVert;
             btnLog.Image = Common.Imgs.OnMain.Log;

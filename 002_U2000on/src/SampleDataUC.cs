@@ -232,7 +232,7 @@ namespace U2000on
             this.OnAdopt += new Common.MyHandler(SampleDataUC_OnAdopt);
 
             // Sets the buttons to the idle state before any instrument is attached.
-            this.OnInstruStateChanged(Common.ICtrls.InstruState.Idle, Common.ICtrls.InstruState.Idle);
+            this.OnInstruStateChanged(Common.ICtrls.InstruState.Wait, Common.ICtrls.InstruState.Wait);
 
             //默认缩略窗口
             btnResult_Click(null, null);
@@ -262,9 +262,9 @@ namespace U2000on
             }
 
             ofdBkGnd.Title = btnBkGndChrom.Text;
-            // The saving state picks the wavelength-scan format. In every other state a
+            // The wave-scan state picks the wavelength-scan format. In every other state a
             // chromatogram is loaded.
-            ofdBkGnd.Filter = (fmInstru.CurState != Common.ICtrls.InstruState.Saving ?
+            ofdBkGnd.Filter = (fmInstru.CurState != Common.ICtrls.InstruState.WaveScan ?
                 "(*.NCH)|*.NCH" : "(*.W20)|*.W20");
             if (ofdBkGnd.ShowDialog() != DialogResult.OK) return;
 
@@ -272,7 +272,7 @@ namespace U2000on
             ofdBkGnd.InitialDirectory = System.IO.Path.GetDirectoryName(ofdBkGnd.FileName);
 
             //删除上次基线
-            if (fmInstru.CurState != Common.ICtrls.InstruState.Saving)
+            if (fmInstru.CurState != Common.ICtrls.InstruState.WaveScan)
             {
                 // Only one background run of each kind is kept, so the old one is removed before
                 // the new one loads.
@@ -297,7 +297,7 @@ namespace U2000on
         {
             // The state is read again here. If it changed since the dialog, the file is parsed as
             // the other type.
-            if (fmInstru.CurState != Common.ICtrls.InstruState.Saving)
+            if (fmInstru.CurState != Common.ICtrls.InstruState.WaveScan)
             {
                 Common.Data.U20 u20 = new Common.Data.U20();
                 if (!u20.Load(fmInstru.login, paras[0] as string)) return null;
@@ -347,10 +347,10 @@ namespace U2000on
         {
             // Baseline viewing starts only from idle and stops only from ready; in other states
             // the button does nothing.
-            if (fmInstru.CurState == Common.ICtrls.InstruState.Idle) 
-                fmInstru.TriggerViewBase(Common.ICtrls.TriggerStyle.Start);
-            else if (fmInstru.CurState == Common.ICtrls.InstruState.Ready)
-                fmInstru.TriggerViewBase(Common.ICtrls.TriggerStyle.Stop);
+            if (fmInstru.CurState == Common.ICtrls.InstruState.Wait) 
+                fmInstru.TriggerViewBase(Common.ICtrls.TriggerStyle.Begin);
+            else if (fmInstru.CurState == Common.ICtrls.InstruState.Process1)
+                fmInstru.TriggerViewBase(Common.ICtrls.TriggerStyle.End);
         }
 
         public void btnStart_Click(object sender, EventArgs e)
@@ -373,13 +373,13 @@ namespace U2000on
                     try { c.iSampler.Pick_1_Inject(); }
                     catch (Exception ex) { U2000.gbl.MsgE(c.iSampler.Name, ex.Message); }
             else
-                fmInstru.TriggerSample(Common.ICtrls.TriggerStyle.Start);
+                fmInstru.TriggerSample(Common.ICtrls.TriggerStyle.Begin);
         }
 
         public void btnStop_Click(object sender, EventArgs e)
         {
             if (fmInstru == null || !fmInstru.Visible) return;
-            fmInstru.TriggerSample(Common.ICtrls.TriggerStyle.Stop);
+            fmInstru.TriggerSample(Common.ICtrls.TriggerStyle.End);
         }
 
         private void btnAbort_Click(object sender, EventArgs e)
@@ -394,14 +394,23 @@ namespace U2000on
 
         private void btnWaveScan_Click(object sender, EventArgs e)
         {
-            // Outside the saving state this starts a scan. During saving, a first scan with a
+            // Outside the wave-scan state this starts a scan. During a scan, a first scan with a
             // non-zero state is stopped; otherwise the scan is cancelled.
-            if (fmInstru.CurState != Common.ICtrls.InstruState.Saving)
-                fmInstru.TriggerWaveScan(Common.ICtrls.TriggerStyle.Start);
+            if (fmInstru.CurState != Common.ICtrls.InstruState.WaveScan)
+                fmInstru.TriggerWaveScan(Common.ICtrls.TriggerStyle.Begin);
             else if (WaveScans.Count != 0 && WaveScans[0].state != 0)
-                fmInstru.TriggerWaveScan(Common.ICtrls.TriggerStyle.Stop);
+                fmInstru.TriggerWaveScan(Common.ICtrls.TriggerStyle.End);
             else
-                fmInstru.TriggerWaveScan(Common.ICtrls.TriggerStyle.Cancel);
+                fmInstru.TriggerWaveScan(Common.ICtrls.TriggerStyle.Exit);
+        }
+
+        /// <summary>
+        /// Called before the instrument window changes state: sets the buttons for the new state
+        /// and prepares the samples or scans that the new state records.
+        /// </summary>
+        public void OnInstruStateChanged(Common.ICtrls.InstruState oldState, Common.ICtrls.InstruState newState)
+        {
+            throw new NotImplementedException();
         }
 
         public void DisInvalidate()

@@ -188,7 +188,7 @@ namespace Quavivan
             }
             LogUser = login;
             // The title needs the file's name, which is only on the U2000.data.u20 type.
-            this.Text = Txts.OffMain.ChangeUser + ": " + ((U2000.data.u20)u20).name;
+            this.Text = Txts.OffMain.ChangeUser + ": " + ((Common.Data.U20)u20).name;
             lbSampleUserV.Text = u20.U2000_sample + "";
             var r = ShowDialog();
             if (r == DialogResult.OK)

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using Common;
 using Common.Data;
-using Common.Txts;
+using static Common.Txts;
 using Common.MethodUC;
 using U2000.analysis;
 
@@ -20,7 +20,7 @@ namespace Quavivan
             Gbl.InitGv(gv);
 
             clmFileName.HeaderText = OffMain.FileName;
-            clmRptTitle.HeaderText = ReportEdit.RptTitle;
+            clmRptTitle.HeaderText = Txts.ReportEdit.RptTitle;
             clmCmpdName.HeaderText = Compounds.CmpdName;
             clmPeakStyle.HeaderText = ItgResult.PeakStyle;
             clmPeakStart.HeaderText = ItgResult.PeakStart + "\n[min]";
@@ -143,7 +143,7 @@ namespace Quavivan
 
 
             //生成指定数据源
-            List<Peak> peaks = new List<Peak>();
+            List<peak> peaks = new List<peak>();
             List<Group> groups = new List<Group>();
             for (int i = 0; i < u20s.Length; i++)
             {
@@ -151,7 +151,7 @@ namespace Quavivan
 
                 for (int q = 0; q < u20.RltPeaks.Count; q++)
                 {
-                    Peak p = u20.RltPeaks[q] as Peak;
+                    peak p = u20.RltPeaks[q] as peak;
                     peaks.Add(p);
                     // This writes the run name and title onto the peak objects themselves, so
                     // those values stay on the peaks after this call.
@@ -172,7 +172,7 @@ namespace Quavivan
             float totalH = 0f, totalA = 0f, totalAmount = 0f;
             for (int i = 0; i < peaks.Count; i++)
             {
-                Peak p = peaks[i];
+                peak p = peaks[i];
 
                 totalH += Math.Abs(p.height);
                 totalA += Math.Abs(p.area);
@@ -183,7 +183,7 @@ namespace Quavivan
             }
             for (int i = 0; i < peaks.Count; i++)
             {
-                Peak p = peaks[i];
+                peak p = peaks[i];
 
                 // Shares use absolute values, so negative peaks still add to the whole. For areas
                 // 30 and -10, totalA is 40 and the rows show 75 and 25. The amount share divides
@@ -207,7 +207,7 @@ namespace Quavivan
             Gbl.gvSetRowNos(gv);
             for (int rno = 0; rno < peaks.Count; rno++)
             {
-                Peak peak = peaks[rno];
+                peak peak = peaks[rno];
                 // The peak index shown is 1-based and follows the combined order across runs.
                 peak.cindex = rno + 1;
 
@@ -244,7 +244,7 @@ namespace Quavivan
                 get_value(cc, clmCustom3, peak);
                 get_value(cc, clmCustom4, peak);
             }
-            Peak[] rltPks = peaks.ToArray();
+            peak[] rltPks = peaks.ToArray();
             for (int gno = 0; gno < groups.Count; gno++)
             {
                 Group group = groups[gno];
@@ -310,7 +310,7 @@ namespace Quavivan
                 cc1[clm.Name].Value = total;
             }
         }
-        void get_value(DataGridViewCellCollection cc, DataGridViewColumn clm, Peak peak)
+        void get_value(DataGridViewCellCollection cc, DataGridViewColumn clm, peak peak)
         {
             string clmName = clm.Name;
             DataGridViewCell c = cc[clmName];

@@ -30,7 +30,7 @@ namespace Quavivan {
 			SstCmpds sc=new SstCmpds();
 			// On failure the current set is emptied and the file name cleared, so the label shows
 			// no file.
-			if(Gbl.Load(sc.Read, file)) sstCmpds=sc;
+			if(gbl.Load(sc.Read, file)) sstCmpds=sc;
 			else { file=""; sstCmpds.Cmpds.Clear(); }
 			lbSST.Text=CmnTxt.File+": "+(SstFile=file);
 		}
@@ -84,7 +84,7 @@ namespace Quavivan {
 				ofdSST.InitialDirectory=Path.GetDirectoryName(ofdSST.FileName);
 				SstCmpds sc0=new SstCmpds();
 				// A failed load returns early and keeps the current set and file name.
-				if(!Gbl.Load(sc0.Read, ofdSST.FileName, ofdSST.Title)) return;
+				if(!gbl.Load(sc0.Read, ofdSST.FileName, ofdSST.Title)) return;
 
 				lbSST.Text=CmnTxt.File+": "+(SstFile=ofdSST.FileName);
 				sstCmpds=sc0;
@@ -99,7 +99,7 @@ namespace Quavivan {
 					for(int i=0; i<gvCmpds.RowCount; i++) {
 						sstCmpds.Cmpds.Add(gvCmpds.Rows[i].Tag as SstCmpd);
 					}
-					Gbl.Save(sstCmpds.Write, SstFile);
+					gbl.Save(sstCmpds.Write, SstFile);
 				}
 			}
 			else if(sc==miSaveas) {
@@ -115,7 +115,7 @@ namespace Quavivan {
 				for(int i=0; i<gvCmpds.RowCount; i++) {
 					sstCmpds.Cmpds.Add(gvCmpds.Rows[i].Tag as SstCmpd);
 				}
-				if(!Gbl.Save(sstCmpds.Write, sfdSST.FileName)) return;
+				if(!gbl.Save(sstCmpds.Write, sfdSST.FileName)) return;
 
 				SstFile=sfdSST.FileName;
 				lbSST.Text=CmnTxt.File+": "+SstFile;
@@ -191,7 +191,7 @@ namespace Quavivan {
 				DataGridViewRow dgvr=gvCmpd.Rows[6+i];
 				DataGridViewCell cell=dgvr.Cells[clmFileName.Name];
 				dgvr.HeaderCell.Value=(i+1).ToString();
-				cell.Value=u20.PrefixName+((U2000.data.u20)u20).name;
+				cell.Value=u20.PrefixName+((Common.Data.U20)u20).name;
 				cell.Style.Alignment=DataGridViewContentAlignment.MiddleLeft;
 				dgvr.ReadOnly=true;
 			}

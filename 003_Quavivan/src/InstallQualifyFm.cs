@@ -10,7 +10,7 @@ using System.Reflection;
 using System.Drawing;
 using System.Drawing.Printing;
 using Common.UserMgr;
-using Common.Txts;
+using static Common.Txts;
 using Help = Common.Txts.Help;
 
 namespace Quavivan
@@ -48,7 +48,7 @@ namespace Quavivan
             label1.Text = Help.NoIqFile;
             label2.Text = Help.IqChecking;
             btnCreateIQ.Text = Help.CreateIQ;
-            miPrint.Text = ViewPrint.Print;
+            miPrint.Text = Txts.ViewPrint.Print;
 
             clmItem.HeaderText = ReportEdit.Item;
             clmValue.HeaderText = ReportEdit.Value;

@@ -127,17 +127,17 @@ namespace Quavivan
             btnChmSaveAll.Image = Common.Imgs.Common.Saveall;
             btnChmCloseAll.Image = Common.Imgs.Common.Closeall;
 
-            btnMtdDefault.Image = Common.imgs.Combine(new Image[] { Common.Imgs.OffMainGnl.Default, Common.Imgs.Common.Method0 });
-            btnMtdImport.Image = Common.imgs.Combine(new Image[] { Common.Imgs.OffMainGnl.Import, Common.Imgs.Common.Method0 });
-            btnMtdExport.Image = Common.imgs.Combine(new Image[] { Common.Imgs.OffMainGnl.Export, Common.Imgs.Common.Method0 });
-            btnMtdApplyAll.Image = Common.imgs.Combine(new Image[] { Common.Imgs.OffMainGnl.Applyall, Common.Imgs.Common.Method0 });
+            btnMtdDefault.Image = Common.Imgs.Combine(new Image[] { Common.Imgs.OffMainGnl.Default, Common.Imgs.Common.Method0 });
+            btnMtdImport.Image = Common.Imgs.Combine(new Image[] { Common.Imgs.OffMainGnl.Import, Common.Imgs.Common.Method0 });
+            btnMtdExport.Image = Common.Imgs.Combine(new Image[] { Common.Imgs.OffMainGnl.Export, Common.Imgs.Common.Method0 });
+            btnMtdApplyAll.Image = Common.Imgs.Combine(new Image[] { Common.Imgs.OffMainGnl.Applyall, Common.Imgs.Common.Method0 });
 
             btnRptPreview.Image = Common.Imgs.Common.Preview;
             btnRptPrint.Image = Common.Imgs.Common.Print;
 
-            btnEnvOpen.Image = Common.imgs.Combine(new Image[] { Common.Imgs.Common.Open, Common.Imgs.OffMainGnl.Envrn });
-            btnEnvSave.Image = Common.imgs.Combine(new Image[] { Common.Imgs.Common.Save, Common.Imgs.OffMainGnl.Envrn });
-            btnOpenSpec.Image = Common.imgs.Combine(new Image[] { Common.Imgs.Common.Open, Common.Imgs.OffMainGnl.Spec });
+            btnEnvOpen.Image = Common.Imgs.Combine(new Image[] { Common.Imgs.Common.Open, Common.Imgs.OffMainGnl.Envrn });
+            btnEnvSave.Image = Common.Imgs.Combine(new Image[] { Common.Imgs.Common.Save, Common.Imgs.OffMainGnl.Envrn });
+            btnOpenSpec.Image = Common.Imgs.Combine(new Image[] { Common.Imgs.Common.Open, Common.Imgs.OffMainGnl.Spec });
 
             #endregion
 
@@ -312,7 +312,7 @@ namespace Quavivan
                     // peaks of the current chromatogram each time this tab is refreshed.
                     curNames.Clear();
                     if (CurU20 != null)
-                        foreach (Common.Data.Peak peak in CurU20.RltPeaks)
+                        foreach (U2000.analysis.peak peak in CurU20.RltPeaks)
                             if (!string.IsNullOrEmpty(peak.name))
                                 curNames.Add(peak.name);
 
@@ -477,7 +477,7 @@ namespace Quavivan
                 for (int j = 0; j < u20.RltPeaks.Count; j++)
                 {
                     // The using block disposes each peak after its name is read.
-                    using (Common.Data.Peak peak = u20.RltPeaks[j] as Common.Data.Peak)
+                    using (U2000.analysis.peak peak = u20.RltPeaks[j] as U2000.analysis.peak)
                     {
                         if (!string.IsNullOrEmpty(peak.name))
                             names.Add(peak.name);

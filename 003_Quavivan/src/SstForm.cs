@@ -5,7 +5,6 @@ using Common.Data;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using Common.MM;
 using Common.MethodUC;
 
 namespace Quavivan
@@ -249,7 +248,7 @@ namespace Quavivan
             for (int iu = 0; iu < u20s.Length; iu++)
             {
                 U20 u20 = u20s[iu];
-                Peak pk = u20.RetPeak(peak);
+                U2000.analysis.peak pk = u20.RetPeak(peak);
                 float v = float.NaN;
                 if (pk != null)
                 {

@@ -150,7 +150,7 @@ namespace Quavivan {
           // were built in SetColumns.
           string cmpdName = this.CmpdRlt ? ss[0] : ss[1];
           string clmCmpd = this.CmpdRlt ? ss[1] : ss[0];
-          Peak pk = cdf.RetPeak(cmpdName);
+          peak pk = cdf.RetPeak(cmpdName);
           if (pk == null) continue;
           cells[clmName].Value = ItgResultUC.pk_result(pk, false, clmCmpd, clm.HeaderText);
           }

@@ -76,6 +76,7 @@ namespace U2000.analysis
         public float height, area;
         public float width;
         public string u20_name = null;
+        public string rpt_title = null;
         public float heightPer, areaPer, amountPer;
         public float cHeightPer, cAreaPer, cAmountPer;
         public string GroupName = null;

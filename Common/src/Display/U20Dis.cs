@@ -1,0 +1,9 @@
+namespace Common.Display
+{
+    /// <summary>The display of chromatograms.</summary>
+    public class U20Dis : ListDis
+    {
+        /// <summary>How auxiliary curves are drawn.</summary>
+        public int auxStyle;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Common.Display
+{
+    /// <summary>The display of wavelength scans.</summary>
+    public class W20Dis : ListDis
+    {
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Common
+{
+    /// <summary>The start-up splash window showing the given image.</summary>
+    public class SplashFm : Form
+    {
+        public SplashFm(Image splash)
+        {
+            throw new NotImplementedException();
+        }
+    }
+}
