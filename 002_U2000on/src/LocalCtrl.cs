@@ -8,7 +8,7 @@ namespace U2000on
 
         public override bool IsLocking
         {
-            // Locked only while the instrument window exists and is running or saving; with no
+            // Locked only while the instrument window exists and runs a sample or a wave scan; with no
             // window it is never locked.
             get { return fmInstru == null ? false : fmInstru.CurState == InstruState.Process0 || fmInstru.CurState == InstruState.WaveScan; }
         }

@@ -345,7 +345,7 @@ namespace U2000on
 
         private void btnViewBase_Click(object sender, EventArgs e)
         {
-            // Baseline viewing starts only from idle and stops only from ready; in other states
+            // Baseline viewing starts only from idle and stops only from the baseline view; in other states
             // the button does nothing.
             if (fmInstru.CurState == Common.ICtrls.InstruState.Wait) 
                 fmInstru.TriggerViewBase(Common.ICtrls.TriggerStyle.Begin);

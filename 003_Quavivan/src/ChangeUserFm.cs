@@ -187,7 +187,7 @@ namespace Quavivan
                 return DialogResult.None;
             }
             LogUser = login;
-            // The title needs the file's name, which is only on the U2000.data.u20 type.
+            // The title shows the file's name.
             this.Text = Txts.OffMain.ChangeUser + ": " + ((Common.Data.U20)u20).name;
             lbSampleUserV.Text = u20.U2000_sample + "";
             var r = ShowDialog();

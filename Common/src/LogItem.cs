@@ -1,5 +1,7 @@
 using System;
 using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
 
 namespace Common
 {
@@ -25,6 +27,20 @@ namespace Common
 
         /// <summary>Reads one entry file; throws on a bad file.</summary>
         public static LogItem Read(string file)
+        {
+            throw new NotImplementedException();
+        }
+    }
+
+    /// <summary>A print job as stored in the audit log, printed again from there.</summary>
+    public class asRptPrintTag
+    {
+        public void Read(BinaryReader br)
+        {
+            throw new NotImplementedException();
+        }
+
+        public void Print(PrinterSettings settings)
         {
             throw new NotImplementedException();
         }

@@ -4,6 +4,9 @@ using System.Drawing;
 
 namespace Common.Data
 {
+    /// <summary>The status of a chromatogram's backup has changed (raised from any thread).</summary>
+    public delegate void ShowBackupInfoHandler(U20 u20);
+
     /// <summary>One archive of a sample file: the method as saved, who saved it, why, and its parent archive.</summary>
     public partial class Archive
     {

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing.Printing;
-using System.IO;
 
 namespace Common.Data
 {
@@ -8,20 +7,6 @@ namespace Common.Data
     public class MyPrintDoc
     {
         public void Print(RptPage page, PrintEventHandler beginPrint, PrintPageEventHandler printPage, string category, string title, string file)
-        {
-            throw new NotImplementedException();
-        }
-    }
-
-    /// <summary>A print job as stored in the audit log, printed again from there.</summary>
-    public class asRptPrintTag
-    {
-        public void Read(BinaryReader br)
-        {
-            throw new NotImplementedException();
-        }
-
-        public void Print(PrinterSettings settings)
         {
             throw new NotImplementedException();
         }

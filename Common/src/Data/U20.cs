@@ -9,9 +9,6 @@ using U2000.analysis;
 
 namespace Common.Data
 {
-    /// <summary>The status of a chromatogram's backup has changed (raised from any thread).</summary>
-    public delegate void ShowBackupInfoHandler(U20 u20);
-
     /// <summary>
     /// The chromatogram document of both programs: the analysis pipeline and AIA fields of
     /// ChromatogramData, plus the sample file (.NCH) with its method, users, archives and backup state.
