@@ -59,6 +59,7 @@ namespace Solvaro
             this.tbDetectorUnit.Name = "tbDetectorUnit";
             this.tbDetectorUnit.Size = new System.Drawing.Size(84, 22);
             this.tbDetectorUnit.TabIndex = 0;
+            this.tbDetectorUnit.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tbDetectorUnit_KeyUp);
             // 
             // label2
             // 

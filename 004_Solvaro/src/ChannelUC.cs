@@ -20,5 +20,11 @@ namespace Solvaro
             channel.DisplayMethodRefresh(false);
             channel.DisplayMethodRefresh(true);
         }
+
+        private void tbDetectorUnit_KeyUp(object sender, KeyEventArgs e)
+        {
+            // Adopt is enabled while the typed unit differs from the stored one.
+            btnAdopt.Enabled = tbDetectorUnit.Text != channel.DetectorUnit;
+        }
     }
 }

@@ -51,8 +51,9 @@ namespace Solvaro
 
             if (comProtocol.ConnState == 0)
             {
+                // Connect returns 0 on failure, with the reason in ConnInfo.
                 int state = comProtocol.Connect(cbComPort.Text);
-                if (state != 0) lbStatus.Text = comProtocol.ConnInfo;
+                if (state == 0) lbStatus.Text = comProtocol.ConnInfo;
                 else
                 {
                     btnConn.Text = "关闭";

@@ -54,8 +54,8 @@ namespace Solvaro
             // The editor is locked while a sample is being prepared or detected, so settings
             // cannot change mid-run.
             bool readOnly =
-                state == InstruState.Detecting ||
-                state == InstruState.PreparingSample;
+                state == InstruState.Process0 ||
+                state == InstruState.WaveScan;
             if ( this.Display != null )
                 this.Display.Enabled = !readOnly;
         }

@@ -31,7 +31,7 @@ namespace Solvaro
                     sampler.Pick_1_Inject();
             }
             else if ( this.OnCheckInstruReady != null && this.OnCheckInstruReady() )
-                this.Sample( Common.ICtrls.TriggerStyle.StartSample );
+                this.Sample( Common.ICtrls.TriggerStyle.Begin );
         }
         public void PressKey()
         {
@@ -40,16 +40,16 @@ namespace Solvaro
                 case 0: //仅开始
                     // Only-start mode ignores the key unless the instrument is idle online or
                     // connecting.
-                    if ( this.CurState == InstruState.Online || this.CurState == InstruState.Connecting ) 
+                    if ( this.CurState == InstruState.Wait || this.CurState == InstruState.Process1 ) 
                         StartSample();
                     break;
                 case 1: //开始-开始
-                    if ( this.CurState == InstruState.PreparingSample ) return;
+                    if ( this.CurState == InstruState.WaveScan ) return;
                     // Start-start while detecting: stop the current run, then start a new one
                     // after a delay.
-                    if ( this.CurState == InstruState.Detecting )
+                    if ( this.CurState == InstruState.Process0 )
                     {
-                        this.Sample( TriggerStyle.StopSample );
+                        this.Sample( TriggerStyle.End );
                         System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
                         timer.Tick += tmWait_Tick;
                         // 2400 ms wait, giving the stop time to take effect before the next start;
@@ -61,10 +61,10 @@ namespace Solvaro
                     break;
                 case 2: //开始-停止
                     // Start-stop mode starts when idle and otherwise sends stop.
-                    if ( CurState == InstruState.PreparingSample ) return;
-                    if ( CurState == InstruState.Online || CurState == InstruState.Connecting )
+                    if ( CurState == InstruState.WaveScan ) return;
+                    if ( CurState == InstruState.Wait || CurState == InstruState.Process1 )
                         StartSample();
-                    else this.Sample( TriggerStyle.StopSample );
+                    else this.Sample( TriggerStyle.End );
                     break;
             }
             return;

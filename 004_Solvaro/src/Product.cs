@@ -5,7 +5,6 @@ using System.IO;
 using System.IO.Ports;
 using System.ComponentModel;
 using Common;
-using Common.IForms;
 using Common.ICtrls;
 
 namespace Solvaro
@@ -125,10 +124,14 @@ namespace Solvaro
         {
             try
             {
-                int count = comm.BytesToRead;
-                byte[] buf = new byte[count];
-                comm.Read(buf, 0, count);
-                lock (buffer) { buffer.AddRange(buf); }
+                // The read is under the lock too, as the parse worker also calls this.
+                lock (buffer)
+                {
+                    int count = comm.BytesToRead;
+                    byte[] buf = new byte[count];
+                    comm.Read(buf, 0, count);
+                    buffer.AddRange(buf);
+                }
             }
             catch (Exception ex)
             {
@@ -143,6 +146,9 @@ namespace Solvaro
             {
                 try
                 {
+                    // Mono never raises DataReceived, so the worker also takes what the port holds.
+                    if (comm.IsOpen && comm.BytesToRead > 0) comm_DataReceived(comm, null);
+
                     // Leading bytes are dropped until a header (V0 value, K0 key) is in front;
                     // scanning waits for 4 bytes.
                     while (buffer.Count >= 4)

@@ -106,7 +106,7 @@ namespace Solvaro
             base.NotifyInstruChanged( old, state );
             // The counter advances only when a detection run ends and the instrument returns to
             // online, so the next title gets the next number.
-            if ( ( old == InstruState.Detecting && state == InstruState.Online ) )
+            if ( ( old == InstruState.Process0 && state == InstruState.Wait ) )
                 this.data.Counter += 1;
         }
 

@@ -1,5 +1,4 @@
 using Common;
-using Common.IForms;
 
 namespace Solvaro
 {

@@ -90,7 +90,7 @@ namespace BranoLin
 		{
 			// The panel is disabled while the instrument is busy or in error, and enabled for any
 			// other state. A part without a Display is skipped.
-			bool enabled = (state == InstruState.busy) || (state == InstruState.error);
+			bool enabled = (state == InstruState.Process0) || (state == InstruState.WaveScan);
 
 			if (this.Display != null) this.Display.Enabled = !enabled;
 		}

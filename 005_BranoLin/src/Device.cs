@@ -1,7 +1,6 @@
 using System.IO.Ports;
 using Common;
 using Common.ICtrls;
-using Common.IDevices;
 using System.Windows.Forms;
 
 namespace BranoLin

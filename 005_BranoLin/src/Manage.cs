@@ -167,7 +167,7 @@ namespace BranoLin
         /// </summary>
         public override void NotifyInstruChanged(InstruState old, InstruState state)
         {
-            bool set = (state == InstruState.Error || state == InstruState.Running);
+            bool set = (state == InstruState.Process0 || state == InstruState.WaveScan);
             (Display as DescriptUC).Set(!set);
         }
     }
@@ -466,27 +466,27 @@ namespace BranoLin
             else
             {
                 if (checkInstruReady != null && checkInstruReady())
-                    sample(TriggerStyle.SampleStatus);
+                    sample(TriggerStyle.Begin);
             }
         }
 
         /// <summary>
-        /// Style 0 only starts from a ready state, style 1 stops a failed run and restarts it, and
-        /// style 2 toggles start and stop; a running instrument is ignored by styles 1 and 2.
+        /// Style 0 only starts from a ready state, style 1 stops a run and restarts it, and
+        /// style 2 toggles start and stop; a wave scan is ignored by styles 1 and 2.
         /// </summary>
         public void PressKey()
         {
             switch ((Method as ManageData).TriggerStyle)
             {
                 case 0:
-                    if (CurState == InstruState.Ready || CurState == InstruState.NotError)
+                    if (CurState == InstruState.Process1 || CurState == InstruState.Wait)
                         StartSample();
                     break;
                 case 1:
-                    if (CurState == InstruState.Running) return;
-                    if (CurState == InstruState.Error)
+                    if (CurState == InstruState.WaveScan) return;
+                    if (CurState == InstruState.Process0)
                     {
-                        sample(TriggerStyle.StopRun);
+                        sample(TriggerStyle.End);
                         // Waits 2400 ms after the stop before restarting, giving the instrument
                         // time to leave the stopped run; the timer fires once and is then
                         // disabled.
@@ -498,10 +498,10 @@ namespace BranoLin
                     else StartSample();
                     break;
                 case 2:
-                    if (CurState == InstruState.Running) return;
-                    if (CurState == InstruState.Ready || CurState == InstruState.NotError)
+                    if (CurState == InstruState.WaveScan) return;
+                    if (CurState == InstruState.Process1 || CurState == InstruState.Wait)
                         StartSample();
-                    else sample(TriggerStyle.StopRun);
+                    else sample(TriggerStyle.End);
                     break;
             }
         }

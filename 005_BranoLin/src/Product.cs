@@ -71,10 +71,10 @@ namespace BranoLin
 			{
 				new Descript("仪器描述1"),
 				new Descript("仪器描述2") ,
-				sampler1 = new Sampler("进样信息1") ,
-				sampler2 = new Sampler("进样信息2"),
-				channel1 = new Channel(this, "通道1", 0),
-				channel2 = new Channel(this, "通道2", 1),
+				(sampler1 = new Sampler("进样信息1")),
+				(sampler2 = new Sampler("进样信息2")),
+				(channel1 = new Channel(this, "通道1", 0)),
+				(channel2 = new Channel(this, "通道2", 1)),
 				new Manage("管理1"),
 				new Manage("管理2")
 			};
@@ -190,19 +190,20 @@ namespace BranoLin
 		}
 
 		/// <summary>
-		/// Runs on a serial-port thread. All waiting bytes are appended under the lock. ConnState 2
-		/// marks a read error.
+		/// Runs on a serial-port thread, or on the frame worker. All waiting bytes are appended
+		/// under the lock. ConnState 2 marks a read error.
 		/// </summary>
 		private void comm_DataReceived(object sender, SerialDataReceivedEventArgs e)
 		{
 			try
 			{
 				tick++;
-				int bytesToRead = this.comm.BytesToRead;
-				byte[] buffer = new byte[bytesToRead];
-				this.comm.Read(buffer, 0, bytesToRead);
+				// The read is under the lock too, as the frame worker also calls this.
 				lock (this.buffer)
 				{
+					int bytesToRead = this.comm.BytesToRead;
+					byte[] buffer = new byte[bytesToRead];
+					this.comm.Read(buffer, 0, bytesToRead);
 					this.buffer.AddRange(buffer);
 				}
 			}
@@ -224,6 +225,9 @@ namespace BranoLin
 
 			while (!worker.CancellationPending)
 			{
+				// Mono never raises DataReceived, so the worker also takes what the port holds.
+				if (this.comm.IsOpen && this.comm.BytesToRead > 0) this.comm_DataReceived(this.comm, null);
+
 				bool key;
 				bool found = false;
 				// All 8 bytes must be present before buffer[4] is read.

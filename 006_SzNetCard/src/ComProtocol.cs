@@ -157,15 +157,15 @@ namespace SzNetCard
                     Send(0x11, true, FuncStyle.SerialRead, ParamStyle.Frequence, new byte[] { 0x01 });
 
                 }
-                // The stall timer is created once and survives reconnects; Disconnect only
-                // disables it, and later Connect calls leave it disabled.
+                // The stall timer is created once and survives reconnects; Disconnect
+                // disables it and each Connect enables it again.
                 if (tmrReConnect == null)
                 {
                     tmrReConnect = new System.Windows.Forms.Timer();
                     tmrReConnect.Interval = 1000;
                     tmrReConnect.Tick += new EventHandler(tmrReConnect_Tick);
-                    tmrReConnect.Enabled = true;
                 }
+                tmrReConnect.Enabled = true;
                 // Resetting the last-seen count makes the stall check start fresh for the new
                 // link.
                 lstTickSA = 0;
@@ -398,8 +398,9 @@ namespace SzNetCard
                             }
                             if (string.IsNullOrEmpty(p.error)) p.Parse(bytes, i);
                             // Replies from the card are expected to have the no-response bit set;
-                            // a frame asking for a response is flagged.
-                            if (p.NeedResp) p.error = "需要应答?";
+                            // a frame asking for a response is flagged, unless its checksum
+                            // already failed.
+                            if (string.IsNullOrEmpty(p.error) && p.NeedResp) p.error = "需要应答?";
                             if (string.IsNullOrEmpty(p.error) && p.Function == FuncStyle.Error)
                             {
                                 // Error frames carry one code byte; codes 0 to 6 get a text,
@@ -479,10 +480,10 @@ namespace SzNetCard
 
                     if (p.error != null)
                     {
-                        OnWriteLog.Invoke("采集卡", p.Function.ToString(), null);
+                        OnWriteLog.Invoke("采集卡", p.error, null);
                         operate.AppendLV(p.Function, p.error, p.AllBytes);
                     }
-                    else if (p.Function == FuncStyle.ModeA)
+                    else if (p.Function == FuncStyle.ModeA && p.Data.Count == 7)
                     {
                         if (p.key0 || p.key1)
                         {
@@ -492,7 +493,7 @@ namespace SzNetCard
 
                             string str = "";
                             if (p.key0) str += ("1: " + p.value0.ToString("0.000"));
-                            if (p.key1) str += ("2: " + p.value1.ToString("0.000"));
+                            if (p.key1) str += (" 2: " + p.value1.ToString("0.000"));
                             operate.AppendLV(p.Function, str, s2);
                         }
                         // A pending zero request takes this reading as the new offset, so this

@@ -27,7 +27,7 @@ namespace SzNetCard {
         public virtual void NotifyInstruChanged(InstruState old, InstruState state) {
             // Both an exception and a busy state disable the whole display; any other state
             // re-enables it, so a panel is never left locked once the board recovers.
-            Boolean busy = (state == InstruState.isException || state == InstruState.isBusy);
+            Boolean busy = (state == InstruState.WaveScan || state == InstruState.Process0);
             if (Display != null) Display.Enabled = !busy;
         }
 

@@ -1,6 +1,5 @@
 using System;
 using Common;
-using Common.Helper;
 using Common.ICtrls;
 using System.Windows.Forms;
 
@@ -72,15 +71,15 @@ namespace SzNetCard {
         }
 
         public void CmdFreqRead(){
-            Send(true, FuncStyle.FreqRead, ParamStyle.Frequence, 1);
+            Send(true, FuncStyle.SerialRead, ParamStyle.Frequence, 1);
         }
 
         public void CmdFreqWrite(byte freq){
-            Send(true, FuncStyle.FreqWrite, ParamStyle.Frequence, freq);
+            Send(true, FuncStyle.SerialWrite, ParamStyle.Frequence, freq);
         }
 
         public void CmdModeA(){
-            Send(true, FuncStyle.Mode, ParamStyle.Frequence, 0);
+            Send(true, FuncStyle.ModeA, ParamStyle.Frequence, 0);
         }
     }
 }
