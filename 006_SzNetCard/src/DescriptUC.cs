@@ -158,15 +158,17 @@ namespace SzNetCard
             this.blocks[0] = new Panel();
             this.blocks[1] = new Panel();
             this.blocks[3] = new Panel();
-            this.cbInsStyle = this.Row(this, "仪器类型", 20);
-            this.cbGcSampler = this.Row(this.blocks[0], "进样器", 0);
-            this.cbGcDetector = this.Row(this.blocks[0], "检测器", 30);
-            this.cbGcColumnT = this.Row(this.blocks[0], "柱温", 60);
-            this.cbLcGradient = this.Row(this.blocks[1], "梯度", 0);
+            this.cbInsStyle = this.Row(this, "仪器类型", 20, "cbInsStyle");
+            this.cbGcSampler = this.Row(this.blocks[0], "进样器", 0, "cbGcSampler");
+            this.cbGcDetector = this.Row(this.blocks[0], "检测器", 30, "cbGcDetector");
+            this.cbGcColumnT = this.Row(this.blocks[0], "柱温", 60, "cbGcColumnT");
+            this.cbLcGradient = this.Row(this.blocks[1], "梯度", 0, "cbLcGradient");
             this.tbLcGradientCmpdN = new TextBox();
-            this.cbLcDetector = this.Row(this.blocks[1], "检测器", 60);
-            this.cbCeDetector = this.Row(this.blocks[3], "检测器", 0);
+            this.tbLcGradientCmpdN.Name = "tbLcGradientCmpdN";
+            this.cbLcDetector = this.Row(this.blocks[1], "检测器", 60, "cbLcDetector");
+            this.cbCeDetector = this.Row(this.blocks[3], "检测器", 0, "cbCeDetector");
             this.tbNote = new TextBox();
+            this.tbNote.Name = "tbNote";
             this.btnAdopt = new Button();
             base.SuspendLayout();
             this.Row(this.blocks[1], "组分数", 30, this.tbLcGradientCmpdN);
@@ -200,9 +202,10 @@ namespace SzNetCard
         /// <summary>
         /// A caption at the left of row y of parent, and the box of the row beside it.
         /// </summary>
-        private ComboBox Row(Control parent, string caption, int y)
+        private ComboBox Row(Control parent, string caption, int y, string name)
         {
             ComboBox cb = new ComboBox();
+            cb.Name = name;
             cb.Size = new Size(200, 22);
             cb.SelectedIndexChanged += new EventHandler(this.Changed);
             this.Row(parent, caption, y, cb);
