@@ -318,8 +318,13 @@ namespace Common
         {
             public static string ChromAll = "全部色谱图";
             public static string ChromCur = "当前色谱图";
+            public static string Landscape = "横向";
+            public static string Margin = "页边距(毫米)  左/右/上/下";
             public static string MatchHeight = "适合高度";
             public static string MatchWidth = "适合宽度";
+            public static string PageSet = "页面设置";
+            public static string Paper = "纸张";
+            public static string Portrait = "纵向";
             public static string Preview = "预览";
             public static string Print = "打印";
             public static string Printer = "打印机";
@@ -327,7 +332,10 @@ namespace Common
             public static string SpecComb = "光谱图组合";
             public static string SpecGraph = "光谱图";
             public static string SpecSingle = "单个光谱图";
+            public static string SysInfo = "打印系统信息";
+            public static string TitleFont = "标题字体";
             public static string UpgradeLock = "请升级加密锁以使用此功能";
+            public static string ValueFont = "内容字体";
         }
     }
 }
