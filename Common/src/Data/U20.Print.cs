@@ -12,10 +12,13 @@ namespace Common.Data
     /// <summary>
     /// The sample report of a chromatogram, drawn page by page for the preview and the printer
     /// alike: title, system information, header, experiment information, instrument
-    /// configuration, graph, result table and audit trail, as method.ReportEdit chooses.
+    /// configuration, graph of the whole run, result table and, as method.ReportEdit chooses, the
+    /// audit trail, on method.ReportEdit's page.
     /// </summary>
     public partial class U20
     {
+        /// <summary>The graph's width and height in percent of the printable area.</summary>
+        static readonly SizeF rptGraphSize = new SizeF(100, 30);
         Rectangle rptMargin;
         User rptLogin;
         int rptPageNo, rptItem, rptLine, rptArch, rptPpi, rptRi;
@@ -150,14 +153,10 @@ namespace Common.Data
                     case 0: MyPrinter.Title(g, page, margin, experiment_title, ref y); break;
                     case 1: if (page.SysInfo && !MyPrinter.SysInfo(g, page, margin, ref y)) return false; break;
                     case 2: if (!Lines(g, page, margin, ref y, HeaderLines())) return false; break;
-                    case 3: if (rpt.ExpInfo && !Lines(g, page, margin, ref y, ExpInfoLines())) return false; break;
-                    case 4: if (rpt.InsConfig && !Lines(g, page, margin, ref y, IcLines())) return false; break;
-                    case 5:
-                        if (rpt.ShowGraph && !MyPrinter.ChmGraph(g, method.GraphOpt, rpt.GraphSize, margin, ref y,
-                            rpt.DisLgCur ? TempToSave : null, 0, 0, new[] { this })) return false;
-                        break;
+                    case 3: if (!Lines(g, page, margin, ref y, ExpInfoLines())) return false; break;
+                    case 4: if (!Lines(g, page, margin, ref y, IcLines())) return false; break;
+                    case 5: if (!MyPrinter.ChmGraph(g, method.GraphOpt, rptGraphSize, margin, ref y, null, 0, 0, new[] { this })) return false; break;
                     case 6:
-                        if (!rpt.Result) break;
                         if (rptPps == null) rptPps = MyPrinter.get_pps(g, page.ValueFont, ResultTable(), margin);
                         if (!MyPrinter.Table(0, g, page, margin, rptPps, ref rptPpi, ref rptRi, ref y)) return false;
                         rptPps = null;
@@ -195,7 +194,7 @@ namespace Common.Data
         public List<Bitmap> Preview(User login)
         {
             rptLogin = login;
-            return MyPrintDoc.Pages(method.ReportEdit.Page, BeginReport, PrintReport);
+            return MyPrintDoc.Pages(method.ReportEdit.Page, BeginReport, PrintReport, 1);
         }
 
         /// <summary>Prints the report on the chosen printer and logs it as category, title and file.</summary>

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Common;
+using Common.Data;
+using Quavivan;
+using Xunit;
+
+public class ReportTests
+{
+    static PrintPart Numbers(int rows, int clms)
+    {
+        PrintPart t = new PrintPart();
+        t.AddColumn("", StringAlignment.Far);
+        t.Fixed = 1;
+        for (int c = 0; c < clms; c++) t.AddColumn("Column " + c + "\n[mV]", StringAlignment.Far);
+        for (int r = 0; r < rows; r++)
+        {
+            object[] cells = new object[clms + 1];
+            cells[0] = (r + 1).ToString();
+            for (int c = 0; c < clms; c++) cells[c + 1] = (r * 1000.5 + c).ToString("0.000");
+            t.AddRow(cells, null);
+        }
+        return t;
+    }
+
+    // Prints the table page by page from the cursors as they stand, and gives each page's
+    // (part, first row, rows) as the cursors moved over it; y stays inside the margin.
+    static List<int[]> PrintPages(Graphics g, RptPage page, Rectangle margin, List<PrintPart> pps, ref int ppi, ref int ri)
+    {
+        List<int[]> pages = new List<int[]>();
+        float rh = page.ValueFont.GetHeight(g) + 4;
+        for (bool done = false; !done; )
+        {
+            Assert.True(pages.Count < 100);
+            int p0 = ppi, r0 = Math.Max(ri, 0);
+            float y = margin.Top;
+            done = MyPrinter.Table(0, g, page, margin, pps, ref ppi, ref ri, ref y);
+            Assert.InRange(y, margin.Top, margin.Bottom + 2 * MyPrinter.gapText);
+            int p1 = done ? pps.Count : ppi, r1 = done ? 0 : Math.Max(ri, 0);
+            int rows = 0;
+            for (int p = p0; p <= p1 && p < pps.Count; p++)
+                rows += (p == p1 ? r1 : pps[p].Cells.Count) - (p == p0 ? r0 : 0);
+            // The rows the cursors passed take their height on the page; a page is left only when full.
+            Assert.True(y - margin.Top >= rows * rh - 0.5f);
+            if (!done) Assert.True(margin.Bottom - y < 3 * rh);
+            pages.Add(new[] { p0, r0, rows });
+        }
+        return pages;
+    }
+
+    [Fact]
+    public void Table_LongWideTableRunsOnRowByRowAndPartByPart()
+    {
+        RptPage page = new RptPage();
+        Rectangle margin = new Rectangle(50, 50, 500, 300);
+        using (Bitmap bmp = new Bitmap(600, 400))
+        using (Graphics g = Graphics.FromImage(bmp))
+        {
+            List<PrintPart> pps = MyPrinter.get_pps(g, page.ValueFont, Numbers(70, 12), margin);
+            Assert.True(pps.Count > 1);
+            List<string> headers = new List<string>();
+            foreach (PrintPart pp in pps)
+            {
+                Assert.Equal("", pp.Headers[0]);
+                headers.AddRange(pp.Headers.GetRange(1, pp.Headers.Count - 1));
+                Assert.Equal("1", pp.Cells[0][0] as string);
+            }
+            Assert.Equal(Numbers(0, 12).Headers.GetRange(1, 12), headers);
+
+            int ppi = 0, ri = -1;
+            List<int[]> pages = PrintPages(g, page, margin, pps, ref ppi, ref ri);
+            Assert.Equal(0, ppi);
+            Assert.Equal(-1, ri);
+            int total = 0;
+            for (int i = 0; i < pages.Count; i++)
+            {
+                Assert.True(pages[i][2] > 0);
+                total += pages[i][2];
+            }
+            Assert.Equal(70 * pps.Count, total);
+            Assert.True(pages.Count >= 2 * pps.Count);
+
+            float y = margin.Top;
+            Assert.True(MyPrinter.Table(0, g, page, margin, null, ref ppi, ref ri, ref y));
+            Assert.Equal(margin.Top, y);
+        }
+    }
+
+    [Fact]
+    public void GetPpsSST_GivesEachCompoundItsTableAndTheCursorsStartFreshForEach()
+    {
+        MainFm fm = (MainFm)FormatterServices.GetUninitializedObject(typeof(MainFm));
+        EvaluateUC evaluate = new EvaluateUC();
+        Set(fm, "evaluate", evaluate);
+        Set(fm, "margin", new Rectangle(50, 50, 700, 160));
+        evaluate.gvCmpd.Columns.Add("clmArea", "Area");
+        evaluate.gvCmpd.Columns[2].DefaultCellStyle.Format = "0.0";
+        evaluate.gvCmpd.RowCount = 8;
+        evaluate.gvCmpd.Rows[6].Cells[1].Value = "run1";
+        evaluate.gvCmpd.Rows[7].Cells[1].Value = "run2";
+        foreach (float v in new float[] { 100, 200 })
+        {
+            SstCmpd c = evaluate.sstCmpds.AppendCompound("C" + v);
+            SstResult sr = new SstResult { ClmName = "clmArea", upperL = v * 1.1f, lowerL = v * 0.9f, mean = v };
+            sr.values.AddRange(new[] { v, v * 1.5f });
+            c.results.Add(sr);
+        }
+        using (Bitmap bmp = new Bitmap(800, 300))
+        using (Graphics g = Graphics.FromImage(bmp))
+        {
+            RptPage page = new RptPage();
+            List<List<PrintPart>> tables = new List<List<PrintPart>>();
+            for (int n = 0; n < 2; n++)
+            {
+                Set(fm, "cmpdn", n);
+                tables.Add((List<PrintPart>)typeof(MainFm).GetMethod("get_ppsSST", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(fm, new object[] { g, page.ValueFont }));
+                PrintPart pp = tables[n][0];
+                Assert.Equal(4, pp.Headers.Count);
+                Assert.Equal("Area", pp.Headers[3]);
+                Assert.Equal(8, pp.Cells.Count);
+                string v = n == 0 ? "100.0" : "200.0";
+                Assert.Equal(v, pp.Cells[3][3]);
+                Assert.Equal(v, pp.Cells[6][3]);
+                Assert.Equal("run2", pp.Cells[7][2]);
+                Assert.Equal("2", pp.Cells[7][0]);
+                Assert.Equal("√", pp.Cells[6][1]);
+                Assert.Equal("×", pp.Cells[7][1]);
+                Assert.Equal(Color.Red, pp.Colors[7][3]);
+            }
+            // The compounds' tables one after the other on the shared cursors, as SstContent prints them.
+            int ppi = 0, ri = -1;
+            Rectangle margin = new Rectangle(50, 50, 700, 80);
+            foreach (List<PrintPart> pps in tables)
+            {
+                Assert.Equal(0, ppi);
+                Assert.Equal(-1, ri);
+                List<int[]> pages = PrintPages(g, page, margin, pps, ref ppi, ref ri);
+                Assert.True(pages.Count > 1);
+                Assert.Equal(0, pages[0][1]);
+                int total = 0;
+                foreach (int[] p in pages) total += p[2];
+                Assert.Equal(8, total);
+            }
+        }
+    }
+
+    static void Set(object o, string field, object value)
+    {
+        o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(o, value);
+    }
+
+    [Fact]
+    public void RptPage_RoundTripsThroughItsFile()
+    {
+        RptPage a = new RptPage { SizeStyle = 2, Landscape = true, Left = 5, Top = 6, Right = 7, Bottom = 8, SysInfo = false };
+        a.TitleFont = new Font("DejaVu Sans", 20f, FontStyle.Italic);
+        MemoryStream ms = new MemoryStream();
+        a.Write(new BinaryWriter(ms));
+        RptPage b = new RptPage();
+        Assert.False(b.Identical(a));
+        b.Read(new BinaryReader(new MemoryStream(ms.ToArray())));
+        Assert.True(b.Identical(a));
+        Assert.Equal(20f, b.TitleFont.Size);
+        RptPage c = new RptPage();
+        c.From(b);
+        Assert.True(c.Identical(a));
+
+        Rectangle margin = new Rectangle();
+        Assert.Equal(new Rectangle(0, 0, 827, 583), MyPrinter.GetPageRect(a, ref margin));
+        Assert.Equal(Rectangle.FromLTRB(20, 24, 827 - 28, 583 - 31), margin);
+    }
+}
