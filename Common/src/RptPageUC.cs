@@ -63,6 +63,7 @@ namespace Common
             btnValueFont.Click += btnFont_Click;
             cbSysInfo.Text = Txts.ViewPrint.SysInfo; cbSysInfo.SetBounds(8, 190, 270, 22);
             Controls.AddRange(new Control[] { btnTitleFont, btnValueFont, cbSysInfo });
+            Size = new Size(286, 216);
             Refresh(true);
         }
 
