@@ -91,6 +91,66 @@ public class ReportTests
     }
 
     [Fact]
+    public void Preview_ShowsHeaderGraphAndResultTableOnPagesOfThePaper()
+    {
+        U20 u = new U20();
+        u.method = new Method();
+        u.experiment_title = "Report of 30 peaks";
+        foreach (string[] c in new[] { new[] { "clmRetainTime", "0.000" }, new[] { "clmArea", "0.0" }, new[] { "clmHeight", "0.000" } })
+            u.method.ItgResult.Result.Add(new gvColumnItem { clm_name = c[0], header = c[0], format = c[1], align = StringAlignment.Far });
+        RptPage page = u.method.ReportEdit.Page;
+        page.SizeStyle = 2;
+        page.Landscape = true;
+        Random rnd = new Random(3);
+        for (int i = 0; i < 12000; i++)
+        {
+            double t = i / 1200.0, v = 1 + 0.01 * rnd.NextDouble();
+            for (int p = 0; p < 30; p++) v += (5 + p) * Math.Exp(-Math.Pow((t - 0.5 - p * 0.3) * 60 / 2, 2) / 2);
+            u.ordinate_values.Add((float)v);
+        }
+        u.Analysis(true, true);
+        u.Manual_Execute();
+        u.PrepareRltPeaks();
+        u.Calculate();
+        u.Make(false);
+        Assert.Equal(30, u.RltPeaks.Count);
+
+        List<Bitmap> pages = u.Preview(null);
+        Rectangle margin = new Rectangle();
+        Assert.Equal(new Size(827, 583), MyPrinter.GetPageRect(page, ref margin).Size);
+        Assert.True(pages.Count > 1);
+        int lines = 0, tablePages = 0;
+        foreach (Bitmap bmp in pages)
+        {
+            Assert.Equal(new Size(827, 583), bmp.Size);
+            int n = Rows(bmp, margin, Color.Gray, 100).Count;
+            lines += n;
+            if (n > 0) tablePages++;
+        }
+        // Every table row has its top and bottom line, the first on a page under the header.
+        Assert.Equal(30 + tablePages, lines);
+        // Page 1: the title, then the graph's frame (black lines as wide as the plot), then the table.
+        List<int> frame = Rows(pages[0], margin, Color.Black, margin.Width * 3 / 4);
+        frame.RemoveAll(y => y < margin.Top || y > margin.Bottom);
+        Assert.True(frame.Count >= 2);
+        Assert.NotEmpty(Rows(pages[0], new Rectangle(margin.X, margin.Top, margin.Width, frame[0] - margin.Top), Color.Black, 3));
+        Assert.True(Rows(pages[0], margin, Color.Gray, 100)[0] > frame[frame.Count - 1]);
+    }
+
+    // The rows of the rectangle that hold at least count pixels of the colour.
+    static List<int> Rows(Bitmap bmp, Rectangle rc, Color color, int count)
+    {
+        List<int> rows = new List<int>();
+        for (int y = rc.Top; y < rc.Bottom; y++)
+        {
+            int n = 0;
+            for (int x = rc.Left; x < rc.Right; x++) if (bmp.GetPixel(x, y).ToArgb() == color.ToArgb()) n++;
+            if (n >= count) rows.Add(y);
+        }
+        return rows;
+    }
+
+    [Fact]
     public void GetPpsSST_GivesEachCompoundItsTableAndTheCursorsStartFreshForEach()
     {
         MainFm fm = (MainFm)FormatterServices.GetUninitializedObject(typeof(MainFm));

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Reflection;
 using System.Windows.Forms;
 using Common.Display;
 using Common.MethodUC;
@@ -100,9 +101,10 @@ namespace Common.Data
         public static bool SysInfo(Graphics g, RptPage page, Rectangle margin, ref float y)
         {
             string[,] lines = {
-                { Txts.Help.Application + ":", gbl.SoftName + " " + Application.ProductVersion },
+                { Txts.Help.Application + ":", gbl.SoftName },
+                { Txts.Help.Version + ":", (Assembly.GetEntryAssembly() ?? Assembly.GetExecutingAssembly()).GetName().Version.ToString() },
                 { Txts.Help.System + ":", Environment.OSVersion.VersionString },
-                { Txts.Help.User + ":", Environment.UserName + "@" + Environment.MachineName } };
+                { Txts.Help.User + ":", Environment.UserName } };
             if (y + lines.GetLength(0) * page.ValueFont.GetHeight(g) > margin.Bottom) return false;
             for (int i = 0; i < lines.GetLength(0); i++) String(g, page, margin, ref y, lines[i, 0], lines[i, 1]);
             y += gapText;

@@ -109,7 +109,7 @@ namespace Common.Data
             return bmp;
         }
 
-        /// <summary>The result peaks in the visible result columns of the method, numbered.</summary>
+        /// <summary>The result peaks, then the groups, in the visible result columns of the method, numbered.</summary>
         PrintPart ResultTable()
         {
             PrintPart table = new PrintPart();
@@ -125,14 +125,16 @@ namespace Common.Data
                 customs.Add(custom);
                 table.AddColumn(custom ?? ci.header, ci.align);
             }
-            for (int i = 0; i < RltPeaks.Count; i++)
+            peak[] pks = RltPeaks.ToArray();
+            for (int i = 0; i < pks.Length + analyse.groups.Count; i++)
             {
                 object[] cells = new object[cis.Count + 1];
                 cells[0] = (i + 1).ToString();
                 for (int j = 0; j < cis.Count; j++)
                 {
-                    object v = ItgResultUC.pk_result(RltPeaks[i], false, cis[j].clm_name, customs[j]);
-                    cells[j + 1] = v is float ? ((float)v).ToString(cis[j].format) : Convert.ToString(v);
+                    object v = i < pks.Length ? ItgResultUC.pk_result(pks[i], false, cis[j].clm_name, customs[j])
+                        : ItgResultUC.gp_result(analyse.groups[i - pks.Length], false, cis[j].clm_name, pks);
+                    cells[j + 1] = !(v is float) ? Convert.ToString(v) : float.IsNaN((float)v) ? "" : ((float)v).ToString(cis[j].format);
                 }
                 table.AddRow(cells, null);
             }
