@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Runtime.Serialization;
+using System.Windows.Forms;
 using Common;
 using Common.Data;
 using Quavivan;
@@ -87,6 +88,30 @@ public class ReportTests
             float y = margin.Top;
             Assert.True(MyPrinter.Table(0, g, page, margin, null, ref ppi, ref ri, ref y));
             Assert.Equal(margin.Top, y);
+        }
+    }
+
+    [Fact]
+    public void GetPps_TakesTheGridsRowNumbersVisibleColumnsFormatsColoursAndBands()
+    {
+        DataGridView gv = new DataGridView { AllowUserToAddRows = false };
+        gv.Columns.Add("clmName", "Name");
+        gv.Columns.Add("A\0clmArea", "Area");
+        gv.Columns.Add("clmArea\0B", "Area");
+        gv.Columns.Add("clmHidden", "Hidden");
+        gv.Columns[3].Visible = false;
+        gv.Columns[1].DefaultCellStyle.Format = "0.00";
+        gv.Rows.Add("x", 1.5f, 2f, "h");
+        gv.Rows[0].HeaderCell.Value = "1";
+        gv.Rows[0].Cells[2].Style.ForeColor = Color.Red;
+        using (Bitmap bmp = new Bitmap(10, 10))
+        using (Graphics g = Graphics.FromImage(bmp))
+        {
+            List<PrintPart> pps = MyPrinter.get_pps(g, new RptPage().ValueFont, gv, new Rectangle(0, 0, 800, 500));
+            PrintPart pp = Assert.Single(pps);
+            Assert.Equal(new[] { "", "Name", "A\0Area", "Area\0B" }, pp.Headers);
+            Assert.Equal(new object[] { "1", "x", "1.50", "2" }, pp.Cells[0]);
+            Assert.Equal(Color.Red, pp.Colors[0][3]);
         }
     }
 

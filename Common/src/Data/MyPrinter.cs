@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Common.Display;
@@ -131,10 +132,8 @@ namespace Common.Data
         public static List<PrintPart> get_pps(Graphics g, Font font, DataGridView gv, Rectangle margin)
         {
             PrintPart table = new PrintPart();
-            List<DataGridViewColumn> clms = new List<DataGridViewColumn>();
-            for (DataGridViewColumn c = gv.Columns.GetFirstColumn(DataGridViewElementStates.Visible); c != null;
-                c = gv.Columns.GetNextColumn(c, DataGridViewElementStates.Visible, DataGridViewElementStates.None))
-                clms.Add(c);
+            List<DataGridViewColumn> clms = gv.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible)
+                .OrderBy(c => c.DisplayIndex).ThenBy(c => c.Index).ToList();
             if (gv.RowHeadersVisible)
             {
                 table.AddColumn("", StringAlignment.Far);
