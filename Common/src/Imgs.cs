@@ -12,13 +12,16 @@ namespace Common
     {
         public static Icon GetIcon(Image image)
         {
-            throw new NotImplementedException();
+            return Icon.FromHandle(new Bitmap(image).GetHicon());
         }
 
-        /// <summary>Draws the images over each other into one image.</summary>
+        /// <summary>Draws the images over each other into one image of the first one's size.</summary>
         public static Image Combine(params Image[] images)
         {
-            throw new NotImplementedException();
+            Bitmap bmp = new Bitmap(images[0].Width, images[0].Height);
+            using (Graphics g = Graphics.FromImage(bmp))
+                foreach (Image image in images) g.DrawImage(image, 0, 0, image.Width, image.Height);
+            return bmp;
         }
 
         public class Titles

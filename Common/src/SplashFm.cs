@@ -9,7 +9,12 @@ namespace Common
     {
         public SplashFm(Image splash)
         {
-            throw new NotImplementedException();
+            FormBorderStyle = FormBorderStyle.None;
+            StartPosition = FormStartPosition.CenterScreen;
+            ShowInTaskbar = false;
+            TopMost = true;
+            ClientSize = splash.Size;
+            BackgroundImage = splash;
         }
     }
 }

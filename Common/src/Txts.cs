@@ -1,4 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Text;
+using System.Windows.Forms;
 
 namespace Common
 {
@@ -11,7 +16,34 @@ namespace Common
         /// <summary>true: reads Config\Txts.txt over the defaults; false: writes the current texts there.</summary>
         public static void TxtsFile(bool startup)
         {
-            throw new NotImplementedException();
+            string file = Application.StartupPath + "\\Config\\Txts.txt";
+            BindingFlags bf = BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy;
+            if (startup)
+            {
+                if (!File.Exists(file)) return;
+                foreach (string line in File.ReadAllLines(file, Encoding.UTF8))
+                {
+                    int dot = line.IndexOf('.'), eq = line.IndexOf('=');
+                    if (dot < 0 || eq < dot) continue;
+                    Type type = typeof(Txts).GetNestedType(line.Substring(0, dot));
+                    FieldInfo fi = type == null ? null : type.GetField(line.Substring(dot + 1, eq - dot - 1), bf);
+                    if (fi != null && fi.FieldType == typeof(string))
+                        fi.SetValue(null, line.Substring(eq + 1).Replace("\\n", "\n"));
+                }
+            }
+            else
+            {
+                // A title is written once, under the class named as it (Help.Help), not under Titles
+                // or the other classes that inherit it.
+                List<string> lines = new List<string>();
+                foreach (Type type in typeof(Txts).GetNestedTypes())
+                    if (type != typeof(Titles))
+                        foreach (FieldInfo fi in type.GetFields(bf))
+                            if (fi.DeclaringType == type || fi.Name == type.Name)
+                                lines.Add(type.Name + "." + fi.Name + "=" + ((string)fi.GetValue(null)).Replace("\n", "\\n"));
+                Directory.CreateDirectory(Application.StartupPath + "\\Config\\");
+                File.WriteAllLines(file, lines.ToArray(), Encoding.UTF8);
+            }
         }
 
         public class Titles
@@ -88,11 +120,14 @@ namespace Common
         {
             public static string Cancel = "取消";
             public static string Chromatograph = "色谱图";
+            public static string Column = "列";
             public static string ColumnSet = "列设置";
             public static string Default = "默认";
             public static string DefaultClms = "默认列";
+            public static string Down = "下移";
             public static string File = "文件";
             public static string InsConfig = "仪器配置";
+            public static string Format = "格式";
             public static string Load = "调入";
             public static string Method = "方法";
             public static string New = "新建";
@@ -103,6 +138,9 @@ namespace Common
             public static string Save = "保存";
             public static string Saveas = "另存为";
             public static string SysBusy = "系统忙，请稍候再试";
+            public static string Up = "上移";
+            public static string Visible = "显示";
+            public static string Width = "宽度";
         }
 
         public class Compounds : Titles
@@ -140,6 +178,7 @@ namespace Common
             public static string Certificate = "证书";
             public static string CreateIQ = "创建IQ证书";
             public static string Date = "日期";
+            public static string DevExample = "设备示例";
             public static string Failed = "失败";
             public static string File = "文件";
             public static string IQ = "安装确认(IQ)";
@@ -265,10 +304,13 @@ namespace Common
             public static string Instru = "仪器";
             public static string InvalidPath = "路径含有非法字符";
             public static string Log = "日志";
+            public static string Login = "登录";
             public static string LogStyle = "类型";
             public static string Modify = "修改";
             public static string NaturalNum = "须为正整数";
             public static string NoDetector = "没有检测器";
+            public static string NoRight = "没有此功能的权限";
+            public static string NoUser = "用户不存在";
             public static string Note = "备注";
             public static string NullName = "(空)";
             public static string Operate = "操作";
@@ -300,6 +342,7 @@ namespace Common
             public static string WaitQuery = "请等待查询结束";
             public static string WaveScan = "波长扫描";
             public static string Window = "窗口";
+            public static string WrongKey = "密码错误";
         }
 
         public class ReportEdit : Titles
