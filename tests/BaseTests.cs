@@ -64,28 +64,34 @@ public class BaseTests
             Assert.Equal(-1, admin.rank);
             Assert.Equal(User.MakeKey("admin", ""), admin.key);
 
-            // What the user manager's OK does: clones in tree order with owner indexes, then save.
-            User assist = new User { name = "助理甲", rank = -2, idxOwner = 0, sign = new byte[] { 1, 2, 3 } };
-            assist.key = User.MakeKey(assist.name, "k2");
-            assist.MakeKet("k2");
-            User user = new User { name = "u3", rank = 3, idxOwner = 1 };
-            user.key = User.MakeKey(user.name, "k3");
-            user.MakeKet("k3");
-            Gbl.users.Add(assist);
-            Gbl.users.Add(user);
-            Gbl.SaveUsers();
+            // The user manager, logged in as that administrator, creates an assistant with a key and a
+            // signature and a user of level 3, and saves them with OK.
+            U2000on.UsersFm fm = new U2000on.UsersFm();
+            Func<string, string, string, string, byte[], Action> create = (name, rank, level, key, sign) => () =>
+            {
+                Find<TextBox>(fm, "tbName").Text = name;
+                Find<ComboBox>(fm, "cbRank").SelectedItem = rank;
+                Find<TextBox>(fm, "tbLevel").Text = level;
+                Find<TextBox>(fm, "tbKey").Text = key;
+                Find<PictureBox>(fm, "pbSign").Tag = sign;
+                Find<Button>(fm, "btnUser").PerformClick();
+            };
+            Assert.Equal(DialogResult.OK, Drive(() => fm.ShowDialog(admin),
+                create("助理甲", Txts.OnMain.rkAssist, "", "k2", new byte[] { 1, 2, 3 }),
+                create("u3", Txts.OnMain.rkUser, "3", "k3", new byte[0]),
+                () => Find<Button>(fm, "btnOK").PerformClick()));
 
             Gbl.LoadUsers();
             Assert.Equal(new[] { "admin", "助理甲", "u3" }, Gbl.users.ConvertAll(u => u.name));
             Assert.Equal(new[] { -1, -2, 3 }, Gbl.users.ConvertAll(u => u.rank));
             Assert.Null(Gbl.users[0].Owner);
             Assert.Same(Gbl.users[0], Gbl.users[1].Owner);
-            Assert.Same(Gbl.users[1], Gbl.users[2].Owner);
+            Assert.Same(Gbl.users[0], Gbl.users[2].Owner);
             Assert.Equal("k2", Gbl.users[1].KeyText);
             Assert.Equal(User.MakeKey("u3", "k3"), Gbl.users[2].key);
             Assert.Equal(new byte[] { 1, 2, 3 }, Gbl.users[1].sign);
-            Assert.Equal("u3", Gbl.users[2].UI.name);
-            Assert.Equal("助理甲", Gbl.users[2].UI.owName);
+            Assert.Empty(Gbl.users[2].sign);
+            Assert.Equal("admin", Gbl.users[2].UI.owName);
         });
     }
 
