@@ -14,8 +14,12 @@ using Xunit;
 /// <summary>
 /// Common's base services as the programs use them: the user store and login, texts, the audit log
 /// read by 002's LogFm, grid columns, images, the software label and the installation check. The
-/// tests share Gbl's statics and files under Application.StartupPath, so they run one at a time.
+/// tests share Gbl's statics and files under Application.StartupPath, so they run one at a time; and
+/// since Mono's modal dialogs disable every form of the process, apart from the other classes.
 /// </summary>
+[CollectionDefinition("Gbl", DisableParallelization = true)]
+public class GblCollection { }
+
 [Collection("Gbl")]
 public class BaseTests
 {
