@@ -106,18 +106,10 @@ namespace Common
                 pages.Add(Image.FromStream(new MemoryStream(br.ReadBytes(br.ReadInt32()))));
         }
 
-        /// <summary>Prints each stored page over the whole page of the given printer.</summary>
+        /// <summary>Prints each stored page over the whole paper of its size and orientation, as MyPrintDoc printed it.</summary>
         public void Print(PrinterSettings settings)
         {
-            int i = 0;
-            PrintDocument pd = new PrintDocument();
-            pd.PrinterSettings = settings;
-            pd.PrintPage += delegate (object sender, PrintPageEventArgs e)
-            {
-                e.Graphics.DrawImage(pages[i++], e.PageBounds);
-                e.HasMorePages = i < pages.Count;
-            };
-            if (pages.Count > 0) pd.Print();
+            if (pages.Count > 0) Data.MyPrintDoc.Print(settings, pages, "");
         }
     }
 }
