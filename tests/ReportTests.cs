@@ -28,27 +28,36 @@ public class ReportTests
         return t;
     }
 
-    // Prints the table page by page from the cursors as they stand, and gives each page's
-    // (part, first row, rows) as the cursors moved over it; y stays inside the margin.
-    static List<int[]> PrintPages(Graphics g, RptPage page, Rectangle margin, List<PrintPart> pps, ref int ppi, ref int ri)
+    // Prints the table page by page from the cursors as they stand, each page on a white image,
+    // and gives each page's (part, first row, rows) as the cursors moved over it. The rows drawn
+    // are counted by their lines: each part begun on a page adds one line under its header.
+    static List<int[]> PrintPages(RptPage page, Rectangle margin, List<PrintPart> pps, ref int ppi, ref int ri)
     {
         List<int[]> pages = new List<int[]>();
-        float rh = page.ValueFont.GetHeight(g) + 4;
         for (bool done = false; !done; )
         {
             Assert.True(pages.Count < 100);
-            int p0 = ppi, r0 = Math.Max(ri, 0);
-            float y = margin.Top;
-            done = MyPrinter.Table(0, g, page, margin, pps, ref ppi, ref ri, ref y);
-            Assert.InRange(y, margin.Top, margin.Bottom + 2 * MyPrinter.gapText);
-            int p1 = done ? pps.Count : ppi, r1 = done ? 0 : Math.Max(ri, 0);
-            int rows = 0;
-            for (int p = p0; p <= p1 && p < pps.Count; p++)
-                rows += (p == p1 ? r1 : pps[p].Cells.Count) - (p == p0 ? r0 : 0);
-            // The rows the cursors passed take their height on the page; a page is left only when full.
-            Assert.True(y - margin.Top >= rows * rh - 0.5f);
-            if (!done) Assert.True(margin.Bottom - y < 3 * rh);
-            pages.Add(new[] { p0, r0, rows });
+            using (Bitmap bmp = new Bitmap(margin.Right + 10, margin.Bottom + 20))
+            using (Graphics g = Graphics.FromImage(bmp))
+            {
+                g.Clear(Color.White);
+                int p0 = ppi, r0 = Math.Max(ri, 0);
+                float y = margin.Top;
+                done = MyPrinter.Table(0, g, page, margin, pps, ref ppi, ref ri, ref y);
+                Assert.InRange(y, margin.Top, margin.Bottom + 2 * MyPrinter.gapText);
+                int p1 = done ? pps.Count : ppi, r1 = done ? 0 : Math.Max(ri, 0);
+                int rows = 0, parts = 0;
+                for (int p = p0; p <= p1 && p < pps.Count; p++)
+                {
+                    int n = (p == p1 ? r1 : pps[p].Cells.Count) - (p == p0 ? r0 : 0);
+                    rows += n;
+                    if (n > 0) parts++;
+                }
+                Assert.Equal(rows + parts, Rows(bmp, new Rectangle(Point.Empty, bmp.Size), Color.Gray, 40).Count);
+                // A page is left only when the next row would not fit.
+                if (!done) Assert.True(margin.Bottom - y < 3 * (page.ValueFont.GetHeight(g) + 4));
+                pages.Add(new[] { p0, r0, rows });
+            }
         }
         return pages;
     }
@@ -73,7 +82,7 @@ public class ReportTests
             Assert.Equal(Numbers(0, 12).Headers.GetRange(1, 12), headers);
 
             int ppi = 0, ri = -1;
-            List<int[]> pages = PrintPages(g, page, margin, pps, ref ppi, ref ri);
+            List<int[]> pages = PrintPages(page, margin, pps, ref ppi, ref ri);
             Assert.Equal(0, ppi);
             Assert.Equal(-1, ri);
             int total = 0;
@@ -224,7 +233,7 @@ public class ReportTests
             {
                 Assert.Equal(0, ppi);
                 Assert.Equal(-1, ri);
-                List<int[]> pages = PrintPages(g, page, margin, pps, ref ppi, ref ri);
+                List<int[]> pages = PrintPages(page, margin, pps, ref ppi, ref ri);
                 Assert.True(pages.Count > 1);
                 Assert.Equal(0, pages[0][1]);
                 int total = 0;
