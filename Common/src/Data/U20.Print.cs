@@ -157,7 +157,7 @@ namespace Common.Data
                     case 2: if (!Lines(g, page, margin, ref y, HeaderLines())) return false; break;
                     case 3: if (!Lines(g, page, margin, ref y, ExpInfoLines())) return false; break;
                     case 4: if (!Lines(g, page, margin, ref y, IcLines())) return false; break;
-                    case 5: if (!MyPrinter.ChmGraph(g, method.GraphOpt, rptGraphSize, margin, ref y, null, 0, 0, new[] { this })) return false; break;
+                    case 5: if (!MyPrinter.ChmGraph(g, method.GraphOpt, rptGraphSize, margin, ref y, null, 1, 0, new[] { this })) return false; break;
                     case 6:
                         if (rptPps == null) rptPps = MyPrinter.get_pps(g, page.ValueFont, ResultTable(), margin);
                         if (!MyPrinter.Table(0, g, page, margin, rptPps, ref rptPpi, ref rptRi, ref y)) return false;
