@@ -30,10 +30,11 @@ namespace Common
             CancelButton = btnCancel;
         }
 
-        /// <summary>Edits Page, then prints the job on the chosen printer; the print is logged under the calling window's title.</summary>
+        /// <summary>Edits Page, then prints the job on the chosen printer; the print is logged under the title of the window that draws it.</summary>
         public DialogResult ShowDialog(PrintEventHandler beginPrint, PrintPageEventHandler printPage)
         {
-            string category = Form.ActiveForm != null ? Form.ActiveForm.Text : "";
+            Form form = (printPage.Target as Control)?.FindForm();
+            string category = form != null ? form.Text : "";
             page.rptPage.From(Page);
             page.Refresh(true);
             DialogResult dr = ShowDialog();
