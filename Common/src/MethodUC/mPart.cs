@@ -1,9 +1,11 @@
-using System;
 using System.IO;
 
 namespace Common.MethodUC
 {
-    /// <summary>One part of a method, shown and edited by an mPartUC.</summary>
+    /// <summary>
+    /// One part of a method, shown and edited by an mPartUC. The base holds no setting: it is
+    /// identical to any part, copies and stores nothing, so a part's own data follow base.Read/Write.
+    /// </summary>
     public class mPart
     {
         /// <summary>The part was adopted since the flag was last cleared.</summary>
@@ -11,22 +13,19 @@ namespace Common.MethodUC
 
         public virtual bool Identical(mPart part)
         {
-            throw new NotImplementedException();
+            return part != null;
         }
 
         public virtual void From(mPart part)
         {
-            throw new NotImplementedException();
         }
 
         public virtual void Read(BinaryReader br)
         {
-            throw new NotImplementedException();
         }
 
         public virtual void Write(BinaryWriter bw)
         {
-            throw new NotImplementedException();
         }
     }
 }
