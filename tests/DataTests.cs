@@ -20,6 +20,7 @@ using Xunit;
 /// The chromatogram document, its files and people, and the method with its parts, through the
 /// calls the programs make. Files go to a folder of their own under the temporary folder.
 /// </summary>
+[Collection("Gbl")]
 public class DataTests
 {
     static readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "DataTests")).FullName;
