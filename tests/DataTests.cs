@@ -18,17 +18,18 @@ using Xunit;
 
 /// <summary>
 /// The chromatogram document, its files and people, and the method with its parts, through the
-/// calls the programs make. Files go to a folder of their own under the temporary folder.
+/// calls the programs make. Each test's files go to a folder of its own, removed after it.
 /// </summary>
 [Collection("Gbl")]
-public class DataTests
+public class DataTests : IDisposable
 {
-    static readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "DataTests")).FullName;
+    readonly string Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "DataTests" + Guid.NewGuid().ToString("N"))).FullName;
+    public void Dispose() { Directory.Delete(Dir, true); }
     static readonly User Admin = new User { name = "adm", rank = -1 };
     static readonly User Usr = new User { name = "usr", rank = 1, Owner = Admin };
 
     /// <summary>10 min at 20 Hz: peaks at 2, 4 and 6 min over a rising baseline with noise.</summary>
-    static U20 Chrom()
+    U20 Chrom()
     {
         U20 u = new U20();
         Random rnd = new Random(3);
