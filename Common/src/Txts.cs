@@ -329,5 +329,69 @@ namespace Common
             public static string SpecSingle = "单个光谱图";
             public static string UpgradeLock = "请升级加密锁以使用此功能";
         }
+
+        /// <summary>The method editors' texts (Common.MethodUC); a list of choices is one comma list.</summary>
+        public static class Editors
+        {
+            public static string Adopt = "应用";
+            public static string AmtScaleF = "折算系数";
+            public static string AmtStyle = "含量方式";
+            public static string AmtStyles = "原值,ln原值,lg原值";
+            public static string Audit = "打印审计追踪";
+            public static string AutoWidthT = "自动峰宽时间";
+            public static string CalcuV = "计算值";
+            public static string ChromColor = "谱图颜色";
+            public static string ColumnL = "柱长[mm]";
+            public static string Corr = "相关系数";
+            public static string CurveFit = "曲线";
+            public static string CurveFits = "线性,二次,自定义";
+            public static string CusFactors = "自定义系数";
+            public static string Depart = "偏差[%]";
+            public static string EfficiencyStyle = "塔板数算法";
+            public static string EfficiencyStyles = "半峰宽(EP),切线峰宽,半峰宽(USP)";
+            public static string Formula = "公式";
+            public static string Global = "积分参数";
+            public static string Header = "列名";
+            public static string HideInternal = "隐藏内标";
+            public static string Hold = "水平基线";
+            public static string Istd = "内标";
+            public static string IstdAmount = "内标含量";
+            public static string Lock = "锁定";
+            public static string LockTime = "锁定时间[min]";
+            public static string Manual = "手动积分";
+            public static string ManualStyles = "添加峰,添加负峰,分割峰,删除峰,前水平基线,后水平基线,命名,分组";
+            public static string MinArea = "最小峰面积";
+            public static string MinHeight = "最小峰高";
+            public static string MinWidth = "最小峰宽";
+            public static string Name = "名称";
+            public static string Names = "峰名和参数(双击加入公式)";
+            public static string Negtive = "负峰阈值";
+            public static string NotNumber = "不是数字";
+            public static string Origin = "过原点";
+            public static string Records = "次数";
+            public static string ResolutionStyle = "分离度算法";
+            public static string ResolutionStyles = "半峰宽,峰宽";
+            public static string RespStyle = "响应";
+            public static string RespStyles = "面积,峰高,√面积,ln面积,lg面积";
+            public static string ResultStyle = "结果方式";
+            public static string ResultStyles = "全部峰,已识别峰,仅目标组分";
+            public static string SampleAmount = "样品量";
+            public static string ScaleUnit = "含量单位";
+            public static string Style = "类型";
+            public static string TimeA = "起始时间[min]";
+            public static string TimeB = "终止时间[min]";
+            public static string TimeProg = "时间程序";
+            public static string TimeWidth = "时间窗";
+            public static string UncalFactor = "未校正因子";
+            public static string UncalStyle = "未校正响应";
+            public static string UnretainT = "死时间[min]";
+            public static string Unit = "单位";
+            public static string UseAmtScale = "含量折算";
+            public static string Used = "使用";
+            public static string Width0 = "峰宽高度[%]";
+            public static string Width1 = "切线高度[%]";
+            public static string WidthStyle = "峰宽方式";
+            public static string WidthStyles = "一般峰宽,切线峰宽";
+        }
     }
 }

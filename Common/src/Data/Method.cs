@@ -54,6 +54,7 @@ namespace Common.Data
     /// <summary>The compound table and calibration of a method.</summary>
     public class CompoundsPart : mPart
     {
+        public CompoundList D = new CompoundList();
     }
 
     /// <summary>The calculation settings of a method.</summary>
@@ -67,6 +68,7 @@ namespace Common.Data
     /// <summary>The integration settings and result columns of a method.</summary>
     public class ItgResultPart : mPart
     {
+        public U2000.analysis.Integral D = new U2000.analysis.Integral();
         public List<gvColumnItem> Result = new List<gvColumnItem>();
     }
 }

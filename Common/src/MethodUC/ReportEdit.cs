@@ -4,5 +4,6 @@ namespace Common.MethodUC
     public class ReportEdit : mPart
     {
         public RptPage Page = new RptPage();
+        public bool Audit;
     }
 }
