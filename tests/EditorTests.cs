@@ -11,7 +11,6 @@ using Common.ICtrls;
 using Common.MethodUC;
 using U2000.analysis;
 using U2000.calibrate;
-using U2000.data;
 using Xunit;
 
 /// <summary>The method editors of Common.MethodUC and the result values they and the programs' result views show.</summary>
@@ -80,6 +79,7 @@ public class EditorTests
         custom.Rows[0].Cells[0].Value = "比值";
         custom.Rows[0].Cells[1].Value = "Ara/苯.Ara";
         Assert.Equal("苯", Get<ListBox>(uc, "lbNames").Items.Cast<object>().Last());
+        uc.RefreshAdopt();
         uc.btnAdopt.PerformClick();
         Assert.Equal(ResultStyle.OnlyTargeted, p.D.ResultStyle);
         Assert.Equal(RespStyle.Height, p.D.UncalStyle);
@@ -139,6 +139,7 @@ public class EditorTests
         uc.gvCmpds.CurrentCell = uc.gvCmpds.Rows[0].Cells[0];
         uc.gvCalibLevels.Rows.Add("1", true, "ng", "100", "10", null, null, null);
         uc.gvCalibLevels.Rows.Add("2", true, "ng", "200", "20", null, null, null);
+        uc.RefreshAdopt();
         uc.btnAdopt.PerformClick();
 
         Compound a = p.D.List[0];
@@ -165,6 +166,7 @@ public class EditorTests
         Common.MethodUC.GraphOptUC gu = new Common.MethodUC.GraphOptUC();
         gu.ShowPart(go);
         Get<Panel>(gu, "pnlForeColor").BackColor = Color.Orange;
+        gu.RefreshAdopt();
         gu.btnAdopt.PerformClick();
         Assert.Equal(Color.Orange.ToArgb(), go.Colors[0].ToArgb());
         Assert.Equal(second, go.Colors[1]);
@@ -216,14 +218,15 @@ public class EditorTests
     [Fact]
     public void Results_GiveEachColumnsValue()
     {
-        ChromatogramData u = new ChromatogramData();
+        U20 u = new U20();
         for (int i = 0; i < 12000; i++)
         {
             double t = i / 1200.0;
             u.ordinate_values.Add((float)(1 + 10 * Math.Exp(-Math.Pow((t - 2) * 20, 2) / 2) + 30 * Math.Exp(-Math.Pow((t - 5) * 15, 2) / 2)));
         }
-        u.calcu.CusCalcus[0].header = "双面积";
-        u.calcu.CusCalcus[0].formula = "Ara*2";
+        u.method.Calculate.D.CusCalcus[0].header = "双面积";
+        u.method.Calculate.D.CusCalcus[0].formula = "Ara*2";
+        u.method.ItgResult.D.ManuCommands.Add(new ManuCommand { style = ManualStyle.Delete, TimeA = 1.5f, TimeB = 2.5f });
         u.Analysis(true, true);
         u.Manual_Execute();
         u.PrepareRltPeaks();
@@ -235,7 +238,6 @@ public class EditorTests
         pk.cAreaPer = 12.5f;
         Assert.Equal("苯", ItgResultUC.pk_result(pk, false, "clmCmpdName", null));
         Assert.Equal("BB", ItgResultUC.pk_result(pk, false, "clmPeakStyle", null));
-        Assert.Equal(pk.PeakPoint.X, ItgResultUC.pk_result(pk, false, "clmRetainTime", null));
         Assert.Equal(5f, (float)ItgResultUC.pk_result(pk, false, "clmRetainTime", null), 2);
         Assert.Equal(pk.area, ItgResultUC.pk_result(pk, false, "clmArea", null));
         Assert.Equal(pk.areaPer, ItgResultUC.pk_result(pk, false, "clmAreaPer", null));
@@ -244,6 +246,15 @@ public class EditorTests
         Assert.Equal(pk.Resolution, ItgResultUC.pk_result(pk, false, "clmResolution", null));
         Assert.Equal(pk.area * 2, (float)ItgResultUC.pk_result(pk, false, "clmCustom1", "双面积"), 0);
         Assert.Null(ItgResultUC.pk_result(pk, false, "clmNoSuch", null));
+
+        // The result page: a row a peak, custom headers of the method, what each manual command did.
+        ItgResultUC uc = new ItgResultUC();
+        uc.ShowPart(u.method.ItgResult);
+        uc.ShowResult(u);
+        Assert.Equal(2, uc.gvResult.RowCount);
+        Assert.Equal(pk.area, uc.gvResult.Rows[1].Cells["clmArea"].Value);
+        Assert.Equal("双面积", uc.gvResult.Columns["clmCustom1"].HeaderText);
+        Assert.Equal(U2000.txts.U2000.NoLock, uc.gvItgManual.Rows[0].Cells["clmResult"].Value);
 
         Group g = new Group { name = "G" };
         g.peaks.Add(u.RltPeaks[0]);

@@ -55,7 +55,7 @@ namespace Common.MethodUC
             {
                 Compound c = new Compound(scratch);
                 c.peakRetentionTimes.Add(0);
-                ShowCompound(e.Row, c);
+                ShowCompound(e.Row, c, null);
             };
             gvCmpds.CurrentCellChanged += delegate { ShowLevels(); };
             gvCmpds.CellEndEdit += delegate { Fit(); };
@@ -97,7 +97,7 @@ namespace Common.MethodUC
                 {
                     Compound t = new Compound(scratch);
                     t.From(c);
-                    ShowCompound(gvCmpds.Rows[gvCmpds.Rows.Add()], t);
+                    ShowCompound(gvCmpds.Rows[gvCmpds.Rows.Add()], t, c.istd);
                 }
                 Fit();
                 ShowLevels();
@@ -157,14 +157,14 @@ namespace Common.MethodUC
             pbCurve.Invalidate();
         }
 
-        void ShowCompound(DataGridViewRow row, Compound c)
+        void ShowCompound(DataGridViewRow row, Compound c, Compound istd)
         {
             row.Tag = c;
             DataGridViewCellCollection cs = row.Cells;
             cs["clmName"].Value = c.name;
             cs["clmRT"].Value = c.PeakRT;
             cs["clmTimeWidth"].Value = c.timeWidth;
-            cs["clmIstd"].Value = c.istd != null ? c.istd.name : "";
+            cs["clmIstd"].Value = istd != null ? istd.name : "";
             cs["clmIstdAmount"].Value = c.istdAmount;
             cs["clmCurveFit"].Value = ListText(Txts.Editors.CurveFits, (int)c.func.curveFit);
             cs["clmOrigin"].Value = c.func.original;
@@ -268,6 +268,7 @@ namespace Common.MethodUC
             if (f.DisX1 <= f.DisX0 || f.DisY1 <= f.DisY0) return;
             Func<float, float, PointF> at = (x, y) => new PointF(rc.Left + (x - f.DisX0) / (f.DisX1 - f.DisX0) * rc.Width,
                 rc.Bottom - (y - f.DisY0) / (f.DisY1 - f.DisY0) * rc.Height);
+            e.Graphics.SetClip(rc);
             if (f.DisCurve.Length > 1)
                 e.Graphics.DrawLines(Pens.Blue, Array.ConvertAll(f.DisCurve, p => at(p.X, p.Y)));
             foreach (Level lv in levelsOf.levels)
@@ -276,6 +277,7 @@ namespace Common.MethodUC
                     PointF p = at(lv.FuncPt.amountF, lv.FuncPt.responseF);
                     e.Graphics.FillRectangle(lv.used ? Brushes.Red : Brushes.Gray, p.X - 3, p.Y - 3, 6, 6);
                 }
+            e.Graphics.ResetClip();
             e.Graphics.DrawString(Txts.ItgResult.Amount, Font, Brushes.Black, rc.Right - 40, rc.Bottom + 4);
         }
     }

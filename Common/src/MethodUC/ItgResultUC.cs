@@ -282,7 +282,7 @@ namespace Common.MethodUC
                 foreach (ProgPara pp in itg.ProgParas) ShowProgPara(gvItgTimeProg.Rows[gvItgTimeProg.Rows.Add()], pp);
                 gvItgManual.Rows.Clear();
                 foreach (ManuCommand mc in itg.ManuCommands) ShowManuCommand(gvItgManual.Rows[gvItgManual.Rows.Add()], mc);
-                if (pt.Result.Count > 0) Gbl.gvApplyCI(gvResult, pt.Result);
+                Gbl.gvApplyCI(gvResult, pt.Result.Count > 0 ? pt.Result : DftResultCIs);
                 foreach (DataGridView gv in new[] { gvItgGlobal, gvItgTimeProg, gvItgManual })
                     foreach (DataGridViewRow row in gv.Rows)
                         foreach (DataGridViewCell c in row.Cells) c.ErrorText = "";

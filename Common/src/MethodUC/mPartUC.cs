@@ -24,7 +24,6 @@ namespace Common.MethodUC
 
         public mPartUC()
         {
-            Font = new Font("Tahoma", 9F);
             btnAdopt.Text = Txts.Editors.Adopt;
             btnAdopt.Size = new Size(88, 28);
             btnAdopt.Enabled = false;
