@@ -186,11 +186,10 @@ public class EditorTests
     public void InsConfig_HostsThePluginPanels()
     {
         string dll = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(EditorTests).Assembly.CodeBase).LocalPath), "..", "..", "bin", "Config", "Solvaro.DLL"));
-        int n = Gbl.ComProtocols.Count;
         Gbl.LoadCtrlGroups(dll);
         InsConfigUC uc = new InsConfigUC();
         InsConfigPart p = new InsConfigPart();
-        foreach (ICtrl c in Gbl.ComProtocols[n].iComProtocol.OnCtrls)
+        foreach (ICtrl c in Gbl.ComProtocols.Last(cp => cp.file == "Solvaro.DLL").iComProtocol.OnCtrls)
         {
             if (c.Method != null) c.Method.New();
             p.ctrls.Add(new Ctrl(c));
