@@ -55,7 +55,8 @@ namespace U2000on
             Visible = false;
         }
         #region [.prop.]
-        private string URI { get; set; }
+        /// <summary>The target as an address: the text box holds the host (after "http://") or the whole address.</summary>
+        private string URI { get { return Common.Data.U20.BackupUrl(tbTarget.Text, "", ""); } }
         #endregion
         #region [.control.]
         //检查FOLDER
@@ -108,6 +109,33 @@ namespace U2000on
         private DataGridViewRow Current = null;
         private void bgw_DoWork(object sender, DoWorkEventArgs e)
         {
+            // One file a pass: Pick1 claims the next file that may go, it goes up marked, and progress 0
+            // hands its row back (Pick1 then finds it backed up). The loop ends when no file is left, when
+            // cancelled, or at a failure, which leaves the file to the next start.
+            while (!bgw.CancellationPending)
+            {
+                string F = Pick1();
+                if (F == null)
+                {
+                    // Pick1 also answers null while the last row is not handed back yet.
+                    if (Current == null) break;
+                    System.Threading.Thread.Sleep(50);
+                    continue;
+                }
+                bgw.ReportProgress(3);
+                bgw.ReportProgress(1);
+                try
+                {
+                    ((Common.Data.U20)Current.Tag).BackupUpload(URI, folder, tbKey.Text);
+                    bgw.ReportProgress(2);
+                    bgw.ReportProgress(0, F + " " + Txts.Backup.FileBackuped);
+                }
+                catch (Exception ex)
+                {
+                    bgw.ReportProgress(0, F + " " + Txts.Help.Failed + ": " + ex.Message);
+                    break;
+                }
+            }
         }
         private void bgw_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
@@ -139,9 +167,19 @@ namespace U2000on
         }
         private void bgwTest_DoWork(object sender, DoWorkEventArgs e)
         {
+            // The test lists the folder with the key: a wrong key or a server that doesn't answer fails.
+            try
+            {
+                Common.Data.U20.BackupRequest("GET", Common.Data.U20.BackupUrl(URI, folder, "") +
+                    Common.Data.U20.BackupKey(tbKey.Text), null, null);
+                e.Result = Txts.Help.Success;
+            }
+            catch (Exception ex) { e.Result = Txts.Help.Failed + ": " + ex.Message; }
         }
         private void bgwTest_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            lbTestV.Text = e.Result as string;
+            btnTest.Enabled = true;
         }
         #endregion
         #region [.load file.]

@@ -708,12 +708,69 @@ namespace Quavivan {
         #region EventHandler
 
         private void btnQuery_Click(object sender, EventArgs e) {
+            if (bgwQuery.IsBusy) {
+                bgwQuery.CancelAsync();
+                return;
+            }
+            else if (bgwDownload.IsBusy) {
+                lbStatus.Text = Common.Txts.Common.SysBusy;
+                return;
+            }
+            if (!FolderValid()) return;
+
+            Argu argu = new Argu();
+            argu.target = this.cbTarget.Text;
+            argu.folder = this.cbFolder.Text;
+            argu.key = this.tbKey.Text;
+            argu.filter = this.cbFilter.Text;
+            argu.from = this.dtpDateFrom.Value.Date;
+            argu.to = this.dtpDateTo.Value.Date;
+            argu.subfolder = this.cbIncludeSub.Checked;
+
+            this.cbTarget.Enabled
+                = this.cbFolder.Enabled
+                = this.tbKey.Enabled
+                = this.cbFilter.Enabled
+                = this.dtpDateFrom.Enabled
+                = this.dtpDateTo.Enabled
+                = false;
+            btnQuery.Text = Common.Txts.Backup.Stop;
+            lbStatus.Text = Common.Txts.Backup.Querying;
+            gvFiles.Rows.Clear();
+            bgwQuery.RunWorkerAsync(argu);
         }
 
+        // Lists the folder at the server; each entry, "D" (a sub-folder) or "F" (a file), its folder and
+        // name, becomes a row through the progress.
         private void bgwQuery_DoWork(object sender, DoWorkEventArgs e) {
+            Argu argu = e.Argument as Argu;
+            string url = Common.Data.U20.BackupUrl(argu.target, argu.folder, "") + Common.Data.U20.BackupKey(argu.key)
+                + "&from=" + argu.from.ToString("yyyy-MM-dd") + "&to=" + argu.to.ToString("yyyy-MM-dd")
+                + "&filter=" + Uri.EscapeDataString(argu.filter) + (argu.subfolder ? "&sub=1" : "");
+            try {
+                int files = 0;
+                foreach (string line in System.Text.Encoding.UTF8.GetString(Common.Data.U20.BackupRequest("GET", url, null, null)).Split('\n')) {
+                    if (bgwQuery.CancellationPending) break;
+                    string[] entry = line.Split('\t');
+                    if (entry.Length < 3) continue;
+                    if (entry[0] == "F") files++;
+                    bgwQuery.ReportProgress(0, new string[] { argu.target, entry[0], entry[1], entry[2] });
+                }
+                e.Result = Common.Txts.Backup.File + ": " + files;
+            }
+            catch (Exception ex) {
+                e.Result = ex.Message;
+            }
         }
 
         private void bgwQuery_ProgressChanged(object sender, ProgressChangedEventArgs e) {
+            string[] entry = e.UserState as string[];
+            DataGridViewCellCollection cells = gvFiles.Rows[gvFiles.Rows.Add()].Cells;
+            cells[this.clmTarget.Index].Value = entry[0];
+            cells[this.clmFolder.Index].Value = entry[2];
+            cells[this.clmFileName.Index].Value = entry[3];
+            // A folder's row holds its name in the Tag: a double click browses into it.
+            if (entry[1] == "D") cells[this.clmFileName.Index].Tag = entry[3];
         }
 
         private void bgwQuery_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
@@ -790,6 +847,30 @@ namespace Quavivan {
         }
 
         private void bgwDownload_DoWork(object sender, DoWorkEventArgs e) {
+            // Pick1 claims the next checked file, which is written as its name in the download folder; the
+            // progress hands the row back with that name (or the failure) in Info.
+            int files = 0;
+            while (!bgwDownload.CancellationPending) {
+                if (!Pick1()) {
+                    // Pick1 also answers false while the last row is not handed back yet.
+                    if (null == Current) break;
+                    System.Threading.Thread.Sleep(50);
+                    continue;
+                }
+                DataGridViewCellCollection cells = Current.Cells;
+                string name = cells[this.clmFileName.Index].Value as string;
+                try {
+                    byte[] data = Common.Data.U20.BackupRequest("GET", Common.Data.U20.BackupUrl(cells[this.clmTarget.Index].Value as string,
+                        cells[this.clmFolder.Index].Value as string, name), null, null);
+                    System.IO.File.WriteAllBytes(pathDownFolder + name, data);
+                    files++;
+                    bgwDownload.ReportProgress(0, name);
+                }
+                catch (Exception ex) {
+                    bgwDownload.ReportProgress(0, ex.Message);
+                }
+            }
+            e.Result = Common.Txts.Backup.Download + ": " + files;
         }
 
         private void bgwDownload_ProgressChanged(object sender, ProgressChangedEventArgs e) {
@@ -840,9 +921,34 @@ namespace Quavivan {
             style.ForeColor = style.SelectionForeColor = System.Drawing.Color.Black;
             Current = null;
         }
+        // Deletes at the server the files whose Delete button is marked, and their rows.
         private void btnDelete_Click(object sender, EventArgs e) {
+            if (bgwQuery.IsBusy || bgwDownload.IsBusy) {
+                lbStatus.Text = Common.Txts.Common.SysBusy;
+                return;
+            }
+            int files = 0;
+            for (int i = gvFiles.RowCount - 1; i >= 0; i--) {
+                DataGridViewCellCollection cells = gvFiles.Rows[i].Cells;
+                if (cells[this.clmDelete.Index].Value == null) continue;
+                try {
+                    Common.Data.U20.BackupRequest("DELETE", Common.Data.U20.BackupUrl(cells[this.clmTarget.Index].Value as string,
+                        cells[this.clmFolder.Index].Value as string, cells[this.clmFileName.Index].Value as string), null, null);
+                    gvFiles.Rows.RemoveAt(i);
+                    files++;
+                }
+                catch (Exception ex) {
+                    cells[this.clmInfo.Index].Value = ex.Message;
+                }
+            }
+            lbStatus.Text = Common.Txts.Backup.Delete + ": " + files;
         }
+        // A click on a file's Delete button marks it for btnDelete, or unmarks it.
         private void gvFiles_CellClick(object sender, DataGridViewCellEventArgs e) {
+            if (e.ColumnIndex != this.clmDelete.Index || e.RowIndex < 0) return;
+            DataGridViewCellCollection cells = gvFiles.Rows[e.RowIndex].Cells;
+            if (cells[this.clmFileName.Index].Tag != null) return;
+            cells[this.clmDelete.Index].Value = cells[this.clmDelete.Index].Value == null ? Common.Txts.Backup.Delete : null;
         }
         private void buttons_Click(object sender, EventArgs e) {
             if (sender == this.btnSelectAll) {
@@ -860,6 +966,19 @@ namespace Quavivan {
         }
 
         private void btnModify_Click(object sender, EventArgs e) {
+            if (this.tbNewKey.Text != this.tbNewKey2.Text) {
+                lbStatus.Text = Common.Txts.Backup.NewKey2 + ": " + Common.Txts.Help.Failed;
+                return;
+            }
+            try {
+                Common.Data.U20.BackupRequest("POST", Common.Data.U20.BackupUrl(this.cbTarget.Text, "*", "")
+                    + Common.Data.U20.BackupKey(this.tbOldKey.Text) + "&newkey=" + Uri.EscapeDataString(this.tbNewKey.Text), new byte[0], null);
+                this.tbOldKey.Text = this.tbNewKey.Text = this.tbNewKey2.Text = "";
+                lbStatus.Text = Common.Txts.Backup.ModifyKey + ": " + Common.Txts.Help.Success;
+            }
+            catch (Exception ex) {
+                lbStatus.Text = Common.Txts.Backup.ModifyKey + ": " + ex.Message;
+            }
         }
 
         #endregion
@@ -913,6 +1032,7 @@ namespace Quavivan {
             public System.DateTime from = default(System.DateTime), to = default(System.DateTime);
             public string folder = "", key = "", filter = "";
             public bool subfolder = false;
+            public string target = "";
         }
     }
 }

@@ -57,14 +57,14 @@ namespace Common.Data
         public bool IsMy { get { throw new NotImplementedException(); } }
         public bool Modified { get { throw new NotImplementedException(); } }
         public bool Backuped { get { throw new NotImplementedException(); } }
-        public string BackupTarget { get { throw new NotImplementedException(); } }
-        public string BackupFolder { get { throw new NotImplementedException(); } }
-        public string BackupName { get { throw new NotImplementedException(); } }
-        public string BackupVerify { get { throw new NotImplementedException(); } }
-        public string BackupGetFile { get { throw new NotImplementedException(); } }
-        public string BackupDelete { get { throw new NotImplementedException(); } }
-        public string BackupInfo { get { throw new NotImplementedException(); } }
-        public float BackupGetV { get { throw new NotImplementedException(); } }
+        public string BackupTarget { get; set; } // TEMP
+        public string BackupFolder { get; set; } // TEMP
+        public string BackupName { get; set; } // TEMP
+        public string BackupVerify { get; set; } // TEMP
+        public string BackupGetFile { get; set; } // TEMP
+        public string BackupDelete { get; set; } // TEMP
+        public string BackupInfo { get; set; } // TEMP
+        public float BackupGetV { get; set; } // TEMP
 
         /// <summary>The login user may write this file.</summary>
         public bool rWrite { get { throw new NotImplementedException(); } }
@@ -89,8 +89,9 @@ namespace Common.Data
         /// <summary>Registers the callback for changes of the backup status.</summary>
         public void Set(ShowBackupInfoHandler handler)
         {
-            throw new NotImplementedException();
+            sbi = handler; // TEMP
         }
+        ShowBackupInfoHandler sbi; void backup_show() { if (sbi != null) sbi(this); } // TEMP
 
         public void OriSmooth(bool background)
         {
