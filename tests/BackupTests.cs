@@ -4,14 +4,15 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
+using Common.Data;
+using Common.UserMgr;
 using Xunit;
 
 /// <summary>
 /// The backup jobs against the stand-in stubs/backupserver, each test starting its own on a free port:
 /// U2000on's Backup window (test, auto backup), Quavivan's View Original and Check Backup, through their
-/// own handlers. Workers report through the test thread's WinForms context, pumped while waiting.
+/// own handlers. Workers report through the test thread's context, pumped while waiting.
 /// </summary>
 [Collection("Gbl")]
 public class BackupTests : IDisposable
@@ -19,21 +20,28 @@ public class BackupTests : IDisposable
     static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(BackupTests).Assembly.CodeBase).LocalPath), "..", ".."));
     readonly string store = Path.Combine(Path.GetTempPath(), "bks" + Guid.NewGuid().ToString("N"));
     readonly string local = Path.Combine(Path.GetTempPath(), "bkl" + Guid.NewGuid().ToString("N"));
+    readonly User admin = new User { name = "admin", rank = -1 };
+    readonly System.Collections.Generic.List<User> users = new System.Collections.Generic.List<User>(Common.Gbl.users);
+    readonly PluginTests.Pump pump = new PluginTests.Pump();
     Process server;
     string target;
 
     public BackupTests()
     {
         Directory.CreateDirectory(local);
-        SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+        // The loader BackupFm's queue reads with.
+        Common.Gbl.users.Insert(0, admin);
         StartServer();
     }
 
     public void Dispose()
     {
         StopServer();
+        Common.Gbl.users.Clear();
+        Common.Gbl.users.AddRange(users);
         Directory.Delete(store, true);
         Directory.Delete(local, true);
+        pump.Dispose();
     }
 
     void StartServer()
@@ -59,29 +67,118 @@ public class BackupTests : IDisposable
         return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
     }
 
-    static void Call(object o, string name, params object[] args)
+    void Call(object o, string name, params object[] args)
     {
+        // A new control installs Mono's WinForms context, whose posts go to the thread that first made one.
+        System.Threading.SynchronizationContext.SetSynchronizationContext(pump);
         o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
     }
 
-    static void Click(object o, string handler) { Call(o, handler, null, EventArgs.Empty); }
+    void Click(object o, string handler) { Call(o, handler, null, EventArgs.Empty); }
 
-    static void Until(Func<bool> done)
-    {
-        DateTime end = DateTime.Now.AddSeconds(20);
-        while (!done())
-        {
-            Assert.True(DateTime.Now < end, "timed out");
-            Application.DoEvents();
-            Thread.Sleep(5);
-        }
-    }
+    void Until(Func<bool> done) { Assert.True(pump.Until(done, 20000)); }
 
     /// <summary>The stored files, as folder/name.</summary>
     string[] Stored()
     {
         return Directory.GetFiles(store, "*", SearchOption.AllDirectories).Select(f => f.Substring(store.Length + 1))
             .Where(f => f != ".key").OrderBy(f => f).ToArray();
+    }
+
+    /// <summary>Saves a chromatogram as the acquisition does, stamped as this software's own or not.</summary>
+    string Nch(string name, bool own)
+    {
+        U20 u = new U20();
+        u.ordinate_values.AddRange(Enumerable.Range(0, 100).Select(i => (float)Math.Sin(i / 10.0) + name.Length));
+        u.path = local;
+        u.name = name;
+        if (own) u.SetMake();
+        Assert.True(u.Save());
+        return Path.Combine(local, name + ".NCH");
+    }
+
+    U20 Open(string file)
+    {
+        U20 u = new U20();
+        Assert.True(u.Load(admin, file));
+        return u;
+    }
+
+    [Fact]
+    public void BackupFm_AutoBackup_UploadsAndMarksTheQueuedFiles_SkipsOthers_KeepsThemOnFailure()
+    {
+        string s1 = Nch("s1", true), other = Nch("other", false), s2 = Nch("s2", true);
+        byte[] before = File.ReadAllBytes(s1);
+        U2000on.BackupFm fm = new U2000on.BackupFm();
+        Get<TextBox>(fm, "tbTarget").Text = target;
+        Get<TextBox>(fm, "tbFolder").Text = "lab/day1";
+        Get<TextBox>(fm, "tbKey").Text = "k2";
+        BackgroundWorker bgw = Get<BackgroundWorker>(fm, "bgw");
+        DataGridView gv = Get<DataGridView>(fm, "gv");
+        fm.Append(s1);
+        fm.Append(other);
+        fm.Append(s2);
+        Action run = () =>
+        {
+            fm.cbAutoBackup.Checked = true;
+            Click(fm, "cbAutoBackup_Click");
+            Until(() => !bgw.IsBusy && Get<DataGridViewRow>(fm, "Current") == null);
+        };
+        // A refused upload leaves the file as it was and the worker stopped, its row to go again.
+        run();
+        Assert.StartsWith(s1 + " " + Common.Txts.Help.Failed, Get<Label>(fm, "lbStatus").Text.Replace('\\', '/'));
+        Assert.Equal(before, File.ReadAllBytes(s1));
+        Assert.Empty(Stored());
+        fm.cbAutoBackup.Checked = false;
+        Click(fm, "cbAutoBackup_Click");
+        Get<TextBox>(fm, "tbKey").Text = "k1";
+        run();
+        Assert.Equal(new[] { Common.Txts.Backup.FileBackuped, Common.Txts.Backup.FileIsnotMy, Common.Txts.Backup.FileBackuped },
+            gv.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[2].Value));
+        Assert.Equal(new[] { "lab/day1/s1.NCH", "lab/day1/s2.NCH" }, Stored());
+        // The copy is the file, marked with where it went, and not counted as modified.
+        Assert.Equal(File.ReadAllBytes(s2), File.ReadAllBytes(Path.Combine(store, "lab/day1/s2.NCH")));
+        U20 u = Open(s1);
+        Assert.Equal(new[] { "http://" + target + "/", "lab/day1", "s1.NCH" }, new[] { u.BackupTarget, u.BackupFolder, u.BackupName });
+        Assert.True(u.Backuped);
+        Assert.False(u.Modified);
+    }
+
+    [Fact]
+    public void CheckBackup_VerifiesTheOpenedFileAgainstTheServerCopy_DownloadsIt_DeletesIt()
+    {
+        string s1 = Nch("s1", true);
+        Open(s1).BackupUpload(target, "lab", "k1");
+        string copy = Path.Combine(store, "lab", "s1.NCH");
+        U20 u = Open(s1);
+        int shown = 0;
+        u.Set(x => shown++);
+        Quavivan.BackupUC uc = new Quavivan.BackupUC();
+        uc.ShowBackupInfo(u);
+        Assert.Equal("http://" + target + "/|lab|s1.NCH", string.Join("|", new[] { "tbbkTarget", "tbbkFolder", "tbbkName" }.Select(t => Get<TextBox>(uc, t).Text)));
+        Func<string, Func<string>, string> run = (handler, status) =>
+        {
+            u.BackupVerify = u.BackupGetFile = u.BackupDelete = "";
+            Click(uc, handler);
+            Until(() => status() != "");
+            return status();
+        };
+        Assert.Equal(Common.Txts.Help.Success, run("btnbkVerify_Click", () => u.BackupVerify));
+        // Another copy at the server: verify fails, and the download takes the copy back into the file's place.
+        File.WriteAllBytes(copy, File.ReadAllBytes(Nch("s22", true)));
+        Assert.Equal(Common.Txts.Help.Failed, run("btnbkVerify_Click", () => u.BackupVerify));
+        Assert.Equal(Common.Txts.Backup.FileModified, u.BackupInfo);
+        Assert.Equal(Common.Txts.Help.Success, run("btnbkDownload_Click", () => u.BackupGetFile));
+        Assert.Equal(File.ReadAllBytes(copy), File.ReadAllBytes(s1));
+        uc.showBackupInfo(u);
+        Assert.Equal(100, Get<ProgressBar>(uc, "pbbkGet").Value);
+        Assert.Equal(s1, Get<Label>(uc, "lbbkInfo").Text.Replace('\\', '/'));
+        Assert.Equal(Common.Txts.Help.Success, run("btnbkVerify_Click", () => u.BackupVerify));
+        Assert.Equal(Common.Txts.Help.Success, run("btnbkDelete_Click", () => u.BackupDelete));
+        Assert.Empty(Stored());
+        Assert.Equal(Common.Txts.Help.Failed, run("btnbkDelete_Click", () => u.BackupDelete));
+        Assert.Contains("404", u.BackupInfo);
+        Assert.True(shown >= 6);
     }
 
     [Fact]

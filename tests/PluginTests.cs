@@ -37,7 +37,7 @@ public class PluginTests
     /// The test thread's synchronization context while it lives: runs what was posted to it when
     /// pumped, on that thread.
     /// </summary>
-    class Pump : SynchronizationContext, IDisposable
+    internal class Pump : SynchronizationContext, IDisposable
     {
         readonly SynchronizationContext before = Current;
         public Pump() { SetSynchronizationContext(this); }
