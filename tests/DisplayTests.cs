@@ -176,4 +176,26 @@ public class DisplayTests
         Assert.True(a.TempToSave != null && b.TempToSave != null);
         Assert.InRange(b.TempToSave.xTo, 5.99, 6.01);
     }
+
+    [Fact]
+    public void Scans_ShowAbsorbanceAgainstWavelength_SensorKeepsTheLastNumber()
+    {
+        DisW20UC uc = new DisW20UC();
+        W20 w = new W20 { name = "S" };
+        // An absorbance band of 1 at 300 nm against the sensor's 20.
+        for (int nm = 200; nm <= 400; nm++) w.AddValue(nm, 20 * (float)Math.Pow(10, -Math.Exp(-Math.Pow((nm - 300) / 20.0, 2))));
+        w.CreateAbsorbs(uc.Sensor);
+        uc.AppendW20(w);
+        W20Dis dis = (W20Dis)uc.picbox.dis;
+        Bitmap bmp = Paint(dis);
+        Assert.InRange(w.absorbs[100], 0.99, 1.01);
+        Assert.True(Near(bmp, dis.ToPixel(300, 1), w.MultiColor));
+        Assert.True(Near(bmp, dis.ToPixel(220, w.absorbs[20]), w.MultiColor));
+        Assert.Equal(new[] { w }, uc.AllW20s);
+
+        uc.tbSensor.Text = "40";
+        Assert.Equal(40, uc.Sensor);
+        uc.tbSensor.Text = "4O";
+        Assert.Equal(40, uc.Sensor);
+    }
 }

@@ -79,7 +79,6 @@ namespace Common.Display
         {
             if (current != null && !current.Auto) return current.Clone();
             DisLg lg = DataRange() ?? new DisLg(false) { xTo = 1, yTo = 1 };
-            if (lg.xTo <= lg.xFrom) lg.xTo = lg.xFrom + 1;
             float h = lg.yTo - lg.yFrom;
             if (h <= 0) h = Math.Max(1, Math.Abs(lg.yFrom));
             lg.yFrom -= h * 0.05f;
@@ -91,17 +90,15 @@ namespace Common.Display
         public void Draw(Graphics g, Rectangle bounds, DisLg current)
         {
             range = Resolve(current);
+            if (range.xTo <= range.xFrom) range.xTo = range.xFrom + 1;
             if (range.yTo <= range.yFrom) range.yTo = range.yFrom + 1;
             float fh = font.GetHeight(g);
             float left = g.MeasureString("-0000.000", font).Width + 6;
             plot = new RectangleF(bounds.Left + left, bounds.Top + fh + 6,
                 Math.Max(10, bounds.Width - left - 12), Math.Max(10, bounds.Height - 3 * fh - 16));
-            using (Pen frame = new Pen(Color.Black))
-            {
-                Ticks(g, range.xFrom, range.xTo, plot.Width / 80, true);
-                Ticks(g, range.yFrom, range.yTo, plot.Height / 40, false);
-                g.DrawRectangle(frame, plot.X, plot.Y, plot.Width, plot.Height);
-            }
+            Ticks(g, range.xFrom, range.xTo, plot.Width / 80, true);
+            Ticks(g, range.yFrom, range.yTo, plot.Height / 40, false);
+            g.DrawRectangle(Pens.Black, plot.X, plot.Y, plot.Width, plot.Height);
             g.DrawString(yUnit, font, Brushes.Black, bounds.Left + 2, bounds.Top + 2);
             g.DrawString(xUnit, font, Brushes.Black, plot.Right - g.MeasureString(xUnit, font).Width, plot.Bottom + fh + 6);
             GraphicsState gs = g.Save();

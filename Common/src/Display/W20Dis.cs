@@ -18,13 +18,6 @@ namespace Common.Display
             return (W20)items[i];
         }
 
-        /// <summary>The wavelengths and absorbances of a scan.</summary>
-        static void Points(W20 w, out List<float> waves, out List<float> absorbs)
-        {
-            waves = new List<float>();
-            absorbs = new List<float>();
-        }
-
         public override Color ItemColor(int index)
         {
             W20 w = At(index);
@@ -46,10 +39,10 @@ namespace Common.Display
             DisLg lg = null;
             foreach (int i in Shown())
             {
-                List<float> x, y;
-                Points(At(i), out x, out y);
+                List<float> x = At(i).waves, y = At(i).absorbs;
                 for (int n = 0; n < Math.Min(x.Count, y.Count); n++)
                 {
+                    if (float.IsNaN(y[n])) continue;
                     if (lg == null) lg = new DisLg(false) { xFrom = x[n], xTo = x[n], yFrom = y[n], yTo = y[n] };
                     lg.xFrom = Math.Min(lg.xFrom, x[n]);
                     lg.xTo = Math.Max(lg.xTo, x[n]);
@@ -65,17 +58,16 @@ namespace Common.Display
             base.AddKey(key);
             for (int i = 0; i < items.Count; i++)
             {
-                List<float> x, y;
-                Points(At(i), out x, out y);
+                List<float> y = At(i).absorbs;
+                // Absorbances made anew for another sensor are another list.
                 key.Add(y.Count);
-                key.Add(y.Count == 0 ? 0 : y[y.Count - 1]);
+                key.Add(y.GetHashCode());
             }
         }
 
         protected override void DrawItem(Graphics g, int i, bool current)
         {
-            List<float> x, y;
-            Points(At(i), out x, out y);
+            List<float> x = At(i).waves, y = At(i).absorbs;
             using (Pen pen = new Pen(ItemColor(i), current ? 2 : 1))
                 Lines(g, pen, 0, Math.Min(x.Count, y.Count) - 1, n => ToPixel(x[n], y[n]));
         }
