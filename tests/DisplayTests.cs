@@ -10,6 +10,8 @@ using Common.MethodUC;
 using U2000.analysis;
 using Xunit;
 
+// Runs apart: Mono's drawing library may crash when other classes draw at the same time.
+[Collection("Gbl")]
 public class DisplayTests
 {
     // A processed chromatogram: 20 Hz for 6 min on a baseline of `level` mV, Gaussian peaks
