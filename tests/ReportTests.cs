@@ -10,6 +10,7 @@ using Common.Data;
 using Quavivan;
 using Xunit;
 
+[Collection("Gbl")]
 public class ReportTests
 {
     static PrintPart Numbers(int rows, int clms)

@@ -308,13 +308,25 @@ namespace Common.Data
         /// <summary>The graph of the chromatograms in the display range current (null: each one's whole range).</summary>
         public static bool ChmGraph(Graphics g, GraphOpt opt, SizeF graphSize, Rectangle margin, ref float y, DisLg current, int auxStyle, int curIndex, U20[] u20s)
         {
-            throw new NotImplementedException();
+            return Graph(g, new U20Dis { opt = opt, auxStyle = auxStyle }, graphSize, margin, ref y, current, curIndex, u20s);
         }
 
         /// <summary>The graph of the scans in the display range current (null: each one's whole range).</summary>
         public static bool SpecGraph(Graphics g, GraphOpt opt, SizeF graphSize, Rectangle margin, ref float y, DisLg current, int curIndex, params W20[] w20s)
         {
-            throw new NotImplementedException();
+            return Graph(g, new W20Dis { opt = opt }, graphSize, margin, ref y, current, curIndex, w20s);
+        }
+
+        /// <summary>The items drawn by the display as on the screen, graphSize percent of the margin's width and height.</summary>
+        static bool Graph(Graphics g, ListDis dis, SizeF graphSize, Rectangle margin, ref float y, DisLg current, int curIndex, object[] items)
+        {
+            float h = Math.Min(margin.Height * graphSize.Height / 100, margin.Height - 2 * gapText);
+            if (y + h > margin.Bottom) return false;
+            foreach (object item in items) dis.AddItem(item);
+            if (curIndex >= 0 && curIndex < items.Length) dis.Select(curIndex);
+            dis.Draw(g, new Rectangle(margin.Left, (int)y, (int)(margin.Width * Math.Min(graphSize.Width, 100) / 100), (int)h), current);
+            y += h + gapText;
+            return true;
         }
     }
 }
