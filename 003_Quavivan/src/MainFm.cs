@@ -1572,11 +1572,6 @@ namespace Quavivan
         private void MainFm_Shown(object sender, EventArgs e)
         {
             Program.fmSplash.Close();
-
-            string Filepath = "C:\\Users\\Administrator\\Desktop\\汽油.NCH";
-            string Filepath2 = @"Data\hplc-1.NCH";
-
-            ssRunAsync("测试",LoadChroms,GetChroms,Filepath, Filepath2);
         }
 
         /// <summary>
