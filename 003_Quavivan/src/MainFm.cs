@@ -839,7 +839,7 @@ namespace Quavivan
 
                 usrUIs.Add(line);
                 // The last valid line for the login name decides which environment is used.
-                if (login.name == vs[0]) wiFile = vs[1];
+                if (login.name == user) wiFile = usr_wi;
             }
             reader.Close();
 

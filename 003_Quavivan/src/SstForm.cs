@@ -292,8 +292,8 @@ namespace Quavivan
             bool up = float.IsNaN(upperL) || mean <= upperL;
             bool lw = float.IsNaN(lowerL) ||mean >= lowerL;
             UpLow = up && lw;
-            // With a single run there is no RSD% to test, so only the range decides.
-            RsdPer = float.IsNaN(rsdperL)|| values.Count==1 || rsdper <= rsdperL;
+            // With a single value there is no RSD% to test, so only the range decides.
+            RsdPer = float.IsNaN(rsdperL)|| cnt==1 || rsdper <= rsdperL;
             result = UpLow && RsdPer ? 1 : -1;
         }
 
