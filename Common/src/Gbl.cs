@@ -40,7 +40,7 @@ namespace Common
         public static void LoadUsers()
         {
             users.Clear();
-            if (File.Exists(UsersFile)) gbl.Load(ReadUsers, UsersFile);
+            if (File.Exists(UsersFile)) gbl.Load(ReadUsers, UsersFile, Path.GetFileName(UsersFile));
             if (users.Count == 0)
             {
                 User admin = new User();

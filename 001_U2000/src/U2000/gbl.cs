@@ -78,7 +78,8 @@ namespace U2000
         public static void MsgEx(string caption, string text) { MessageBox.Show(text, caption, MessageBoxButtons.OK, MessageBoxIcon.Exclamation); }
         public static void MsgI(string caption, string text) { MessageBox.Show(text, caption, MessageBoxButtons.OK, MessageBoxIcon.Information); }
 
-        public static bool Load(ReadB reader, string file) { return Load(reader, file, Path.GetFileName(file)); }
+        /// <summary>Opens the file and hands a reader to the delegate; without a title a failure is not shown (a remembered file that is gone).</summary>
+        public static bool Load(ReadB reader, string file) { return Load(reader, file, null); }
         /// <summary>Opens the file and hands a reader to the delegate; a failure is shown under title.</summary>
         public static bool Load(ReadB reader, string file, string title)
         {
@@ -87,7 +88,7 @@ namespace U2000
                 using (BinaryReader br = new BinaryReader(File.OpenRead(file), Encoding.UTF8)) reader(br);
                 return true;
             }
-            catch (Exception ex) { MsgE(title, ex.Message); return false; }
+            catch (Exception ex) { if (title != null) MsgE(title, ex.Message); return false; }
         }
         /// <summary>Creates the file and hands a writer to the delegate.</summary>
         public static bool Save(WriteB writer, string file)

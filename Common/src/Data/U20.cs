@@ -135,7 +135,7 @@ namespace Common.Data
                 if (ok && actual_sampling_interval > 0) analyse.argu.freq = 1 / actual_sampling_interval;
             }
             else ok = gbl.Load(kind == ".NCH" ? Read : kind == ".DAT" ? ReadDat : kind == ".TXT" ? new ReadB(ReadTxt)
-                : br => { throw new NotSupportedException(txts.U2000.ParseFail + kind); }, file);
+                : br => { throw new NotSupportedException(txts.U2000.ParseFail + kind); }, file, Path.GetFileName(file));
             if (!ok) return false;
             fullname = file;
             path = Path.GetDirectoryName(file);

@@ -30,7 +30,7 @@ namespace Common.Data
 
         public bool Load(string file)
         {
-            if (!gbl.Load(Read, file)) return false;
+            if (!gbl.Load(Read, file, Path.GetFileName(file))) return false;
             path = Path.GetDirectoryName(file);
             name = Path.GetFileNameWithoutExtension(file);
             ext = Path.GetExtension(file);
