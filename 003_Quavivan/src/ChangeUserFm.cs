@@ -19,6 +19,8 @@ namespace Quavivan
 
         User LogUser;
         User FileLocal;
+        // The chosen node's user, kept as it is selected: Mono clears tv.SelectedNode when the dialog closes.
+        User selUser;
 
         protected override void Dispose(bool disposing)
         {
@@ -194,8 +196,7 @@ namespace Quavivan
             if (r == DialogResult.OK)
             {
                 // OK is only enabled after a selection, so a node is selected here.
-                var user = tv.SelectedNode.Tag as User;
-                u20.Current = user;
+                u20.Current = selUser;
             }
             return r;
         }
@@ -259,7 +260,7 @@ namespace Quavivan
             // OK stays off when the chosen user already holds the file, or when an assistant picks
             // an administrator.
             btnOK.Enabled = false;
-            var user = e.Node.Tag as User;
+            var user = selUser = e.Node.Tag as User;
             if (user.name == FileLocal.name) return;
 
             if (LogUser.rank == -2 && user.rank == -1) return;
