@@ -116,7 +116,7 @@ public class OfflineTests : IDisposable
             t.Tick += (s, e) =>
             {
                 t.Stop();
-                try { if (DateTime.Now > end) throw new TimeoutException("step " + i); if (i < steps.Length && steps[i](fm)) i++; }
+                try { if (DateTime.Now > end) throw new TimeoutException("step " + i + ": " + string.Join(", ", Shown().Select(f => f.GetType().Name + " " + f.Text))); if (i < steps.Length && steps[i](fm)) i++; }
                 catch (Exception ex) { error = error ?? ex; i = steps.Length; foreach (Form f in Shown()) if (f != fm) f.Close(); }
                 if (i < steps.Length) t.Start();
                 else fm.BeginInvoke((Action)fm.Close);
@@ -237,5 +237,269 @@ public class OfflineTests : IDisposable
         foreach (U20 u in u20s)
             Assert.Equal(new[] { 2f, 4f, 6f }, u.RltPeaks.Select(p => (float)Math.Round(p.PeakPoint.X, 2)));
         Assert.InRange(u20s[1].RltPeaks[1].area / u20s[0].RltPeaks[1].area, 1.09, 1.11);
+    }
+
+    static string Quote(params string[] files) { return string.Join(" ", files.Select(f => "\"" + f + "\"")); }
+    static string[] Peaks(U20 u) { return u.RltPeaks.Select(p => p.name + "@" + Math.Round(p.PeakPoint.X, 2)).ToArray(); }
+
+    /// <summary>Edits the page and presses its Adopt after the tick (a refusal shows a message).</summary>
+    static Func<MainFm, bool> Adopt(string uc, Action<Common.MethodUC.mPartUC> edit)
+    {
+        return Do(fm =>
+        {
+            Common.MethodUC.mPartUC part = Get<Common.MethodUC.mPartUC>(fm, uc);
+            edit(part);
+            part.RefreshAdopt();
+            fm.BeginInvoke((Action)part.btnAdopt.PerformClick);
+        });
+    }
+
+    static Func<MainFm, bool> MinArea(string area)
+    {
+        return Adopt("chmItgResult", p => ((Common.MethodUC.ItgResultUC)p).gvItgGlobal.Rows[2].Cells[1].Value = area);
+    }
+
+    [Fact]
+    public void MethodEdits_ReprocessTheCurrentChromatogram()
+    {
+        Files();
+        List<string[]> seen = new List<string[]>();
+        Func<MainFm, bool> keep = Do(fm => seen.Add(Peaks(Cur(fm))));
+        string linear = Txts.Editors.CurveFits.Split(',')[0];
+        Run(Admin, Steps(Open(Quote(Dir + "s1.NCH"), 1), Tab("tcCurChrom", "tpChmItgRlt"), MinArea("100000"), Idle(), keep,
+            Tab("tcCurChrom", "tpChmCompounds"), Adopt("chmCompounds", p =>
+            {
+                Common.MethodUC.CompoundsUC uc = (Common.MethodUC.CompoundsUC)p;
+                uc.gvCmpds.Rows.Add("B", "4", "0.1", "", "0", linear, false, "", null);
+                uc.gvCmpds.CurrentCell = uc.gvCmpds.Rows[0].Cells[0];
+                uc.gvCalibLevels.Rows.Add("1", true, "ng", "100000", "1", null, null, null);
+                uc.gvCalibLevels.Rows.Add("2", true, "ng", "300000", "3", null, null, null);
+            }), Idle(), keep, Do(fm => seen.Add(new[] { Cur(fm).AmountUnit, float.IsNaN(Cur(fm).RltPeaks[0].amount) ? "NaN" : "amount" })),
+            Tab("tcCurChrom", "tpChmCalculate"), Adopt("chmCalculate", p => Get<DataGridView>(p, "gvCalcu").Rows[13].Cells[1].Value = Txts.Editors.ResultStyles.Split(',')[2]),
+            Idle(), keep));
+        Assert.Equal(new[] { "@4", "@6" }, seen[0]);
+        Assert.Equal(new[] { "B@4", "@6" }, seen[1]);
+        Assert.Equal(new[] { "ng", "amount" }, seen[2]);
+        Assert.Equal(new[] { "B@4" }, seen[3]);
+    }
+
+    [Fact]
+    public void Mtd_ExportedThenImportedGivesTheSameResults_ApplyAllGivesItToEveryFile()
+    {
+        Files();
+        Method[] methods = null;
+        string[][] peaks = null;
+        Run(Admin, Steps(Open(Quote(Dir + "s1.NCH", Dir + "s2.CDF", Dir + "s3.DAT"), 3), Tab("tcMain", "tpCurChrom"), Tab("tcCurChrom", "tpChmItgRlt"), MinArea("100000"), Idle(),
+            Click("btnMtdExport"), Dialog(Dir + "m.MTD", "Save"), S(fm => File.Exists(Dir + "m.MTD")),
+            Do(fm => ((Common.Display.ListDis)Display(fm).picbox.dis).Select(1)), Click("btnMtdImport"), Dialog(Dir + "m.MTD", "Open"),
+            S(fm => Peaks(Cur(fm)).Length == 2 && Idle()(fm)),
+            Do(fm => ((Common.Display.ListDis)Display(fm).picbox.dis).Select(0)), Click("btnMtdApplyAll"), S(fm => Peaks(Display(fm).RetU20(2)).Length == 2 && Idle()(fm)),
+            Do(fm => { methods = Display(fm).AllU20s.Select(u => u.method).ToArray(); peaks = Display(fm).AllU20s.Select(Peaks).ToArray(); })));
+        Assert.True(methods[1].Identical(methods[0]));
+        Assert.True(methods[2].Identical(methods[0]));
+        Assert.NotSame(methods[0], methods[2]);
+        foreach (string[] p in peaks) Assert.Equal(new[] { "@4", "@6" }, p);
+    }
+
+    [Fact]
+    public void EditsAndSave_AreRefusedWithoutWriteRight()
+    {
+        Files();
+        string[] peaks = null;
+        Run(new User { name = "u1", rank = 1, Owner = Admin }, Steps(Open(Quote(Dir + "s1.NCH"), 1), Tab("tcCurChrom", "tpChmItgRlt"),
+            MinArea("100000"), Message(), Click("btnChmSave"), Message(), Do(fm => peaks = Peaks(Cur(fm)))));
+        Assert.Equal(new[] { Txts.OffMain.NoWriteRight, Txts.OffMain.NoWriteRight }, messages);
+        Assert.Equal(3, peaks.Length);
+    }
+
+    [Fact]
+    public void CombinedResults_ListAllPeaks_SummaryAndEvaluateStayEmpty_SaveIsRefusedWithNoLock()
+    {
+        string names = Files();
+        DataGridView comb = null;
+        int summaryRows = -1, sstRows = -1;
+        string info = null;
+        float[] areas = null;
+        Run(Admin, Steps(Open(names, 4), Message(), Tab("tcMain", "tpCombRlt"), Do(fm => comb = Get<DataGridView>(Get<object>(fm, "combRlt"), "gv")),
+            Do(fm => areas = Display(fm).AllU20s.SelectMany(u => u.RltPeaks).Select(p => p.area).ToArray()),
+            Tab("tcMain", "tpSummary"), Do(fm => summaryRows = Get<DataGridView>(Get<object>(fm, "summary"), "gv").RowCount),
+            Tab("tcMain", "tpEvaluate"), Do(fm => sstRows = Get<DataGridView>(Get<object>(fm, "evaluate"), "gvCmpds").RowCount),
+            Click("btnChmSave"), Do(fm => info = Get<ToolStripItem>(fm, "ssInfo").Text)));
+        Assert.Equal(13, comb.RowCount);
+        Assert.Equal(areas.Sum(), float.Parse((string)comb.Rows[12].Cells["clmArea"].FormattedValue), 0);
+        Assert.Equal(3, summaryRows);
+        Assert.Equal(0, sstRows);
+        Assert.Equal(U2000.txts.U2000.NoLock, info);
+    }
+
+    [Fact]
+    public void Spectra_OpenAndOverlay()
+    {
+        foreach (int c in new[] { 300, 250 })
+        {
+            W20 w = new W20 { path = Dir, name = "w" + c };
+            for (int nm = 200; nm <= 400; nm++) w.AddValue(nm, 20 * (float)Math.Pow(10, -Math.Exp(-Math.Pow((nm - c) / 20.0, 2))));
+            Assert.True(w.Save());
+        }
+        W20[] w20s = null;
+        Run(Admin, Steps(Tab("tcMain", "tpSpectrum"), Click("btnOpenSpec"), Dialog(Quote(Dir + "w300.w20", Dir + "w250.w20"), "Open"),
+            S(fm => (w20s = Get<DisW20UC>(fm, "waveScan").AllW20s).Length == 2)));
+        Assert.Equal(new[] { 300f, 250f }, w20s.Select(w => w.waves[w.absorbs.IndexOf(w.absorbs.Max())]));
+        Assert.NotEqual(w20s[0].MultiColor, w20s[1].MultiColor);
+    }
+
+    [Fact]
+    public void GraphOptions_ColourTheChromatogramsAndSpectra()
+    {
+        Files();
+        Color[] colors = null;
+        Run(Admin, Steps(Open(Quote(Dir + "s1.NCH", Dir + "s2.CDF"), 2), Tab("tcMain", "tpGraphOpt"), Do(fm =>
+            {
+                Quavivan.GraphOptUC uc = Get<Quavivan.GraphOptUC>(fm, "graphOpt");
+                DataGridView gv = Get<DataGridView>(uc, "gvColors");
+                gv.Rows[0].Cells[0].Style.BackColor = Color.Orange;
+                gv.Rows[1].Cells[0].Style.BackColor = Color.Teal;
+                uc.RefreshAdopt();
+                uc.btnAdopt.PerformClick();
+                colors = Display(fm).AllU20s.Select(u => u.MultiColor).ToArray();
+            })));
+        Assert.Equal(new[] { Color.Orange.ToArgb(), Color.Teal.ToArgb() }, colors.Select(c => c.ToArgb()));
+    }
+
+    [Fact]
+    public void Environment_SavedAsWiComesBackOnOpenAndAtTheNextLogin()
+    {
+        bool[] overlap = new bool[3];
+        Func<MainFm, bool> keep(int i) { return Do(fm => overlap[i] = Get<ToolStripMenuItem>(fm, "miChmOverlap").Checked); }
+        Run(Admin, Steps(Click("btnChmOverlap"), Click("btnEnvSave"), Dialog(Dir + "e.WI", "Save"), S(fm => File.Exists(Dir + "e.WI")),
+            Click("miEnvNew"), keep(0), Click("btnEnvOpen"), Dialog(Dir + "e.WI", "Open"), S(fm => Get<ToolStripItem>(fm, "lbEnvFile").Text.EndsWith("e.WI")), keep(1)));
+        Run(Admin, keep(2));
+        Assert.Equal(new[] { false, true, true }, overlap);
+        Assert.Empty(messages);
+    }
+
+    [Fact]
+    public void Zoom_ComesBackForAFileReopenedLater()
+    {
+        Files();
+        float[] zoom = null, again = null;
+        Func<U20, float[]> range = u => new[] { u.TempToSave.xFrom, u.TempToSave.xTo, u.TempToSave.yFrom, u.TempToSave.yTo };
+        Run(Admin, Steps(Open(Quote(Dir + "s1.NCH"), 1), Tab("tcMain", "tpChromatographs"), S(fm => Cur(fm).TempToSave != null), Do(fm =>
+            {
+                Common.Display.FrameDis dis = (Common.Display.FrameDis)Display(fm).picbox.dis;
+                PointF from = dis.ToPixel(1.5f, 20), to = dis.ToPixel(4.5f, 0.5f);
+                dis.MouseDown(new MouseEventArgs(MouseButtons.Left, 1, (int)from.X, (int)from.Y, 0));
+                dis.MouseMove(new MouseEventArgs(MouseButtons.None, 0, (int)to.X, (int)to.Y, 0));
+                dis.MouseUp(new MouseEventArgs(MouseButtons.Left, 1, (int)to.X, (int)to.Y, 0));
+                zoom = range(Cur(fm));
+            })));
+        Assert.True(File.Exists(Config + "显示逻辑.arc"));
+        ((System.Collections.IList)typeof(MainFm).Assembly.GetType("Quavivan.DisLgARC").GetField("dlItems").GetValue(null)).Clear();
+        Run(Admin, Steps(Open(Quote(Dir + "s1.NCH"), 1), Do(fm => again = range(Cur(fm)))));
+        Assert.InRange(zoom[0], 1.4, 1.6);
+        Assert.Equal(zoom, again);
+    }
+
+    [Fact]
+    public void ArchiveTreeSignaturesAndUserChange_Show()
+    {
+        Files();
+        Gbl.LoadUsers();
+        int nodes = 0, signs = 0, changes = 0;
+        string holder = null;
+        Run(Admin, Steps(Open(Quote(Dir + "s1.NCH"), 1), Tab("tcCurChrom", "tpChmArchSignUser"), Do(fm =>
+            {
+                ArchSignUserUC uc = Get<ArchSignUserUC>(fm, "chmArchSignUser");
+                nodes = Get<TreeView>(uc, "tvArchive").Nodes.Count;
+                Get<Button>(uc, "btnSign").PerformClick();
+                signs = Get<ListView>(uc, "lvSignRecs").Items.Count;
+                Button modify = Get<Button>(uc, "btnModify");
+                fm.BeginInvoke((Action)(() => modify.PerformClick()));
+            }), S(fm =>
+            {
+                Form f = Shown().FirstOrDefault(x => x.GetType().Name == "ChangeUserFm");
+                if (f == null) return false;
+                TreeView tv = Get<TreeView>(f, "tv");
+                tv.SelectedNode = tv.Nodes.Cast<TreeNode>().Last();
+                Get<Button>(f, "btnOK").PerformClick();
+                return true;
+            }), S(fm => Shown().All(x => x.GetType().Name != "ChangeUserFm")), Do(fm =>
+            {
+                changes = Get<ListView>(Get<ArchSignUserUC>(fm, "chmArchSignUser"), "lvChgUserRecs").Items.Count;
+                holder = Cur(fm).Current.name;
+            })));
+        Assert.Equal(1, nodes);
+        Assert.Equal(1, signs);
+        Assert.Equal(1, changes);
+        Assert.Equal(Gbl.guest.name, holder);
+    }
+
+    [Fact]
+    public void InstallationQualification_CreatesIQchkThenAChangedFileFails()
+    {
+        string file = Application.StartupPath + "/iq-test.txt";
+        File.WriteAllText(file, "a");
+        List<string> results = new List<string>();
+        Func<MainFm, bool> result = S(fm =>
+        {
+            Form f = Shown().FirstOrDefault(x => x is InstallQualifyFm);
+            if (f == null || Get<System.ComponentModel.BackgroundWorker>(f, "bgw").IsBusy || !Get<Panel>(f, "pnlShow").Visible) return false;
+            results.Add((string)Get<DataGridView>(f, "gvSummary").Rows.Cast<DataGridViewRow>().Last().Cells[1].Value);
+            f.Close();
+            return true;
+        });
+        Gbl.SUPER = true;
+        try
+        {
+            Run(Admin, Click("miHlpIQ"), S(fm =>
+            {
+                Form f = Shown().FirstOrDefault(x => x is InstallQualifyFm);
+                if (f == null) return false;
+                Get<Button>(f, "btnCreateIQ").PerformClick();
+                return true;
+            }), result);
+            File.WriteAllText(file, "b");
+            Run(Admin, Click("miHlpIQ"), result);
+        }
+        finally { Gbl.SUPER = false; File.Delete(file); }
+        Assert.Equal(new[] { Txts.Help.Success, Txts.Help.Failed }, results);
+    }
+
+    [Fact]
+    public void Reports_PreviewEachStyle()
+    {
+        string names = Files();
+        W20 w = new W20 { path = Dir, name = "w" };
+        for (int nm = 200; nm <= 400; nm++) w.AddValue(nm, 20);
+        w.Save();
+        Dictionary<string, int> pages = new Dictionary<string, int>();
+        List<Func<MainFm, bool>> steps = new List<Func<MainFm, bool>>(Open(names, 4)) { Message(), Tab("tcMain", "tpSpectrum"), Click("btnOpenSpec"),
+            Dialog(Dir + "w.w20", "Open"), S(fm => Get<DisW20UC>(fm, "waveScan").AllW20s.Length == 1), Tab("tcMain", "tpViewPrint") };
+        foreach (string rb in new[] { "rbChromCur", "rbChromAll", "rbSpecSingle", "rbSpecComb", "rbCombRlt", "rbSummary", "rbSST" })
+        {
+            steps.Add(Do(fm => { Get<RadioButton>(Get<object>(fm, "viewPrint"), rb).PerformClick(); pages[rb] = -1; }));
+            steps.Add(Click("btnRptPreview"));
+            steps.Add(S(fm => Idle()(fm) && Get<string>(Get<object>(fm, "viewPrint"), "lbPage") != null));
+            steps.Add(S(fm => { if (!Idle()(fm)) return false; pages[rb] = Get<List<Bitmap>>(Get<object>(fm, "viewPrint"), "imgs").Count; return true; }));
+        }
+        Run(Admin, steps.ToArray());
+        Assert.Equal(new[] { 1, 4, 1, 1, 1, 1, 1 }, pages.Values);
+    }
+
+    [Fact]
+    public void SstResult_SkipsTheRsdLimitWhenOnlyOneRunHasAValue()
+    {
+        U20 a = Chrom(Dir, "a", 1), b = Chrom(Dir, "b", 1);
+        foreach (U20 u in new[] { a, b })
+        {
+            U2000.calibrate.Compound c = new U2000.calibrate.Compound(u.method.Compounds.D) { name = "B", timeWidth = 0.1f };
+            c.peakRetentionTimes.Add(u == a ? 4 : 9);
+            u.method.Compounds.D.List.Add(c);
+            u.Analysis(true, true); u.Manual_Execute(); u.PrepareRltPeaks(); u.Calculate(); u.Make(true);
+        }
+        SstResult r = new SstResult { ClmName = "clmArea", rsdperL = 5 };
+        r.Calculate("B", new List<gvColumnItem> { new gvColumnItem { clm_name = "clmArea", visible = true } }, new[] { a, b }, a);
+        Assert.True(float.IsNaN(r.rsdper));
+        Assert.Equal(1, r.result);
     }
 }
