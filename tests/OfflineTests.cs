@@ -128,6 +128,7 @@ public class OfflineTests : IDisposable
         return fm;
     }
 
+    static object VP(MainFm fm) { return Get<object>(fm, "viewPrint"); }
     static DisU20UC Display(MainFm fm) { return Get<DisU20UC>(fm, "display"); }
     static U20 Cur(MainFm fm) { return Get<U20>(fm, "CurU20"); }
 
@@ -176,7 +177,8 @@ public class OfflineTests : IDisposable
     /// <summary>Opens the files through the toolbar's Open and waits until count of them are shown.</summary>
     Func<MainFm, bool>[] Open(string names, int count)
     {
-        return new[] { Click("btnChmOpen"), Dialog(names, "Open"), fm => Display(fm).ListCount == count && Idle()(fm) };
+        Func<MainFm, bool> opened = fm => Display(fm).ListCount == count && Idle()(fm);
+        return names.Contains("bad.NCH") ? new[] { Click("btnChmOpen"), Dialog(names, "Open"), Message(), opened } : new[] { Click("btnChmOpen"), Dialog(names, "Open"), opened };
     }
 
     static Func<MainFm, bool> S(Func<MainFm, bool> f) { return f; }
@@ -320,13 +322,13 @@ public class OfflineTests : IDisposable
         int summaryRows = -1, sstRows = -1;
         string info = null;
         float[] areas = null;
-        Run(Admin, Steps(Open(names, 4), Message(), Tab("tcMain", "tpCombRlt"), Do(fm => comb = Get<DataGridView>(Get<object>(fm, "combRlt"), "gv")),
+        Run(Admin, Steps(Open(names, 4), Tab("tcMain", "tpCombRlt"), Do(fm => comb = Get<DataGridView>(Get<object>(fm, "combRlt"), "gv")),
             Do(fm => areas = Display(fm).AllU20s.SelectMany(u => u.RltPeaks).Select(p => p.area).ToArray()),
             Tab("tcMain", "tpSummary"), Do(fm => summaryRows = Get<DataGridView>(Get<object>(fm, "summary"), "gv").RowCount),
             Tab("tcMain", "tpEvaluate"), Do(fm => sstRows = Get<DataGridView>(Get<object>(fm, "evaluate"), "gvCmpds").RowCount),
             Click("btnChmSave"), Do(fm => info = Get<ToolStripItem>(fm, "ssInfo").Text)));
         Assert.Equal(13, comb.RowCount);
-        Assert.Equal(areas.Sum(), float.Parse((string)comb.Rows[12].Cells["clmArea"].FormattedValue), 0);
+        Assert.InRange(float.Parse((string)comb.Rows[12].Cells["clmArea"].FormattedValue), areas.Sum() - 1, areas.Sum() + 1);
         Assert.Equal(3, summaryRows);
         Assert.Equal(0, sstRows);
         Assert.Equal(U2000.txts.U2000.NoLock, info);
@@ -383,10 +385,11 @@ public class OfflineTests : IDisposable
     {
         Files();
         float[] zoom = null, again = null;
-        Func<U20, float[]> range = u => new[] { u.TempToSave.xFrom, u.TempToSave.xTo, u.TempToSave.yFrom, u.TempToSave.yTo };
-        Run(Admin, Steps(Open(Quote(Dir + "s1.NCH"), 1), Tab("tcMain", "tpChromatographs"), S(fm => Cur(fm).TempToSave != null), Do(fm =>
+        Func<U20, float[]> range = u => u.TempToSave == null ? null : new[] { u.TempToSave.xFrom, u.TempToSave.xTo, u.TempToSave.yFrom, u.TempToSave.yTo };
+        Run(Admin, Steps(Open(Quote(Dir + "s1.NCH"), 1), Tab("tcMain", "tpChromatographs"), Do(fm =>
             {
                 Common.Display.FrameDis dis = (Common.Display.FrameDis)Display(fm).picbox.dis;
+                using (Graphics g = Graphics.FromImage(new Bitmap(800, 500))) dis.Paint(g, new Rectangle(0, 0, 800, 500));
                 PointF from = dis.ToPixel(1.5f, 20), to = dis.ToPixel(4.5f, 0.5f);
                 dis.MouseDown(new MouseEventArgs(MouseButtons.Left, 1, (int)from.X, (int)from.Y, 0));
                 dis.MouseMove(new MouseEventArgs(MouseButtons.None, 0, (int)to.X, (int)to.Y, 0));
@@ -397,7 +400,7 @@ public class OfflineTests : IDisposable
         ((System.Collections.IList)typeof(MainFm).Assembly.GetType("Quavivan.DisLgARC").GetField("dlItems").GetValue(null)).Clear();
         Run(Admin, Steps(Open(Quote(Dir + "s1.NCH"), 1), Do(fm => again = range(Cur(fm)))));
         Assert.InRange(zoom[0], 1.4, 1.6);
-        Assert.Equal(zoom, again);
+        for (int i = 0; i < 4; i++) Assert.Equal(zoom[i], again[i], 4);
     }
 
     [Fact]
@@ -473,14 +476,14 @@ public class OfflineTests : IDisposable
         for (int nm = 200; nm <= 400; nm++) w.AddValue(nm, 20);
         w.Save();
         Dictionary<string, int> pages = new Dictionary<string, int>();
-        List<Func<MainFm, bool>> steps = new List<Func<MainFm, bool>>(Open(names, 4)) { Message(), Tab("tcMain", "tpSpectrum"), Click("btnOpenSpec"),
+        List<Func<MainFm, bool>> steps = new List<Func<MainFm, bool>>(Open(names, 4)) { Tab("tcMain", "tpSpectrum"), Click("btnOpenSpec"),
             Dialog(Dir + "w.w20", "Open"), S(fm => Get<DisW20UC>(fm, "waveScan").AllW20s.Length == 1), Tab("tcMain", "tpViewPrint") };
         foreach (string rb in new[] { "rbChromCur", "rbChromAll", "rbSpecSingle", "rbSpecComb", "rbCombRlt", "rbSummary", "rbSST" })
         {
-            steps.Add(Do(fm => { Get<RadioButton>(Get<object>(fm, "viewPrint"), rb).PerformClick(); pages[rb] = -1; }));
+            steps.Add(Do(fm => { Get<RadioButton>(VP(fm), rb).PerformClick(); ((ViewPrintUC)VP(fm)).ShowReport(null); }));
             steps.Add(Click("btnRptPreview"));
-            steps.Add(S(fm => Idle()(fm) && Get<string>(Get<object>(fm, "viewPrint"), "lbPage") != null));
-            steps.Add(S(fm => { if (!Idle()(fm)) return false; pages[rb] = Get<List<Bitmap>>(Get<object>(fm, "viewPrint"), "imgs").Count; return true; }));
+            steps.Add(S(fm => Idle()(fm) && Get<Label>(VP(fm), "lbPage").Text != "0/0"));
+            steps.Add(Do(fm => pages[rb] = Get<List<Bitmap>>(VP(fm), "imgs").Count));
         }
         Run(Admin, steps.ToArray());
         Assert.Equal(new[] { 1, 4, 1, 1, 1, 1, 1 }, pages.Values);

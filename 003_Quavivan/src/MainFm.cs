@@ -423,9 +423,9 @@ namespace Quavivan
             {
                 for (int j = 0; j < DisLgARC.dlItems.Count; j++)
                 {
-                    // Saved entries are matched by the lower-cased full path. The same
-                    // lower-casing must be used wherever items are stored, or nothing will match.
-                    if (DisLgARC.dlItems[j].file == u20s[i].fullname.ToLower())//用原始文件名路径判断是否是这个IT
+                    // Saved entries are matched by the lower-cased full path; the path itself is
+                    // stored as it is, since the load checks that the file exists (Mono does not fold case).
+                    if (DisLgARC.dlItems[j].file.ToLower() == u20s[i].fullname.ToLower())//用原始文件名路径判断是否是这个IT
                     {
                         // The stored display state is cloned, so later changes to a chromatogram
                         // do not alter the archived entry until it is closed again.
@@ -447,7 +447,7 @@ namespace Quavivan
             DisLgItem item = null;
             for (int i = 0; i < DisLgARC.dlItems.Count; i++)
             {
-                if (DisLgARC.dlItems[i].file == u20.fullname.ToLower())
+                if (DisLgARC.dlItems[i].file.ToLower() == u20.fullname.ToLower())
                 {
                     item = DisLgARC.dlItems[i];
                     break;
@@ -457,7 +457,7 @@ namespace Quavivan
             // This keeps at most one entry per lower-cased path.
             if (item == null) item = new DisLgItem();
             item.time = DateTime.Now;
-            item.file = u20.fullname.ToLower();
+            item.file = u20.fullname;
             item.disLg = u20.TempToSave;
             if (!DisLgARC.dlItems.Contains(item))
                 DisLgARC.dlItems.Add(item);
