@@ -213,8 +213,10 @@ public class OfflineTests : IDisposable
             typeof(MainFm).Assembly.GetType("Quavivan.Program").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
         }
         foreach (string f in dlls) File.Delete(f);
+        List<string> loaded = Gbl.Dlls.Where(f => f.StartsWith(Application.StartupPath)).Select(Path.GetFileName).Distinct().ToList();
+        Gbl.Dlls.RemoveAll(f => !File.Exists(f));
         Assert.Equal("admin", main.login.name);
-        Assert.Equal(dlls.Select(Path.GetFileName), Gbl.Dlls.Where(f => f.StartsWith(Application.StartupPath)).Select(Path.GetFileName).Distinct());
+        Assert.Equal(dlls.Select(Path.GetFileName), loaded);
         Assert.Same(main, U2000.gbl.main);
     }
 
