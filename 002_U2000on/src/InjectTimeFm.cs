@@ -331,6 +331,26 @@ namespace U2000on
 
         static void bgw_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
+            BgwArgu argu = (BgwArgu)e.Argument;
+            argu.address = address[argu.style];
+            try
+            {
+                // The local clock for style 0; else the time the server's web answer is dated with
+                // (the HTTP Date header, in UTC).
+                if (argu.style == 0) argu.datetime = DateTime.UtcNow;
+                else
+                {
+                    System.Net.HttpWebRequest request = (System.Net.HttpWebRequest)System.Net.WebRequest.Create(
+                        "http://" + argu.address.Trim('(', ')'));
+                    request.Method = "HEAD";
+                    request.Timeout = 5000;
+                    using (System.Net.WebResponse response = request.GetResponse())
+                        argu.datetime = DateTime.Parse(response.Headers["Date"],
+                            System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AdjustToUniversal);
+                }
+            }
+            catch (Exception ex) { argu.error = ex.Message; }
+            e.Result = argu;
         }
 
         static void bgw_RunWorkerCompleted(object sender, System.ComponentModel.RunWorkerCompletedEventArgs e)

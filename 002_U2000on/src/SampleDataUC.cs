@@ -410,7 +410,53 @@ namespace U2000on
         /// </summary>
         public void OnInstruStateChanged(Common.ICtrls.InstruState oldState, Common.ICtrls.InstruState newState)
         {
-            throw new NotImplementedException();
+            bool wait = newState == Common.ICtrls.InstruState.Wait;
+            bool view = newState == Common.ICtrls.InstruState.Process1;
+            bool run = newState == Common.ICtrls.InstruState.Process0;
+            btnViewBase.Enabled = btnStart.Enabled = wait || view;
+            btnStop.Enabled = btnAbort.Enabled = run;
+            btnSetZero.Enabled = btnWaveScan.Enabled = !run;
+
+            // A baseline view or a run records one sample per detector channel of the window,
+            // named after the injection; the samples of the last run or view make way for them.
+            if (view || run)
+            {
+                foreach (Common.Data.U20 u20 in Samples) u20play.DeleteU20(u20);
+                Samples.Clear();
+                foreach (CtrlChannel c in fmInstru.icChannels)
+                {
+                    Common.Data.U20 u20 = new Common.Data.U20();
+                    u20.iChnl = c.iChannel;
+                    u20.state = 1;
+                    u20.name = u20.experiment_title = (fmInstru.CurInjectInfo != null ? fmInstru.CurInjectInfo.Title
+                        : Common.Txts.OnMain.Sample) + (fmInstru.icChannels.Count > 1 ? " " + c.iChannel.Name : "");
+                    u20.detector_unit = c.iChannel.DetectorUnit;
+                    u20.analyse.argu.freq = c.iChannel.Frequence;
+                    u20.method = fmInstru.CurMethod;
+                    u20.background = fmInstru.DeductBkgnd;
+                    Samples.Add(u20);
+                }
+                u20play.AppendU20(Samples.ToArray());
+                ShowU20Play = true;
+            }
+            // A wave scan records one spectrum per channel on the scan display.
+            if (newState == Common.ICtrls.InstruState.WaveScan)
+            {
+                foreach (Common.Data.W20 w20 in WaveScans) w20play.DeleteW20(w20);
+                WaveScans.Clear();
+                foreach (CtrlChannel c in fmInstru.icChannels)
+                {
+                    Common.Data.W20 w20 = new Common.Data.W20();
+                    w20.iChnl = c.iChannel;
+                    w20.state = 1;
+                    w20.name = w20.experiment_title = Common.Txts.OnMain.WaveScan
+                        + (fmInstru.icChannels.Count > 1 ? " " + c.iChannel.Name : "");
+                    WaveScans.Add(w20);
+                }
+                w20play.AppendW20(WaveScans.ToArray());
+                ShowU20Play = panel3.Enabled = false;
+                btnWaveScan.Text = Common.Txts.OnMain.Scanning;
+            }
         }
 
         public void DisInvalidate()
