@@ -177,12 +177,15 @@ namespace U2000on
             // nothing is shut down or saved.
             if (e.Cancel) return;
 
-            // Backup and every product are told to close before the bindings are saved.
+            // Backup and every product in use are told to close before the bindings are saved.
             fmBackup.Main_FormClosing();
             foreach (Common.MethodUC.ComProtocol cp in Common.Gbl.ComProtocols)
             {
                 Common.ICtrls.IProduct iProduct = cp.iComProtocol;
-                iProduct.Main_FormClosing();
+                // As at load, only a product with a bound control: an unused one would save its
+                // never-loaded settings over those kept on disk.
+                if (cp.Ctrls.Exists(c => CCIs.Exists(X => X.name == c.file_group_name)))
+                    iProduct.Main_FormClosing();
             }
 
             StreamWriter writer = null;
@@ -340,7 +343,7 @@ namespace U2000on
         {
             // Instrument setup is refused while either instrument window is open.
             if (fmInstru0.Visible || fmInstru1.Visible)
-                U2000.gbl.MsgEx(Common.Txts.OnMain.UserManager,
+                U2000.gbl.MsgEx(Common.Txts.Common.InsConfig,
                     Common.Txts.OnMain.ExitInstruFirst);
             else
             {
