@@ -42,7 +42,7 @@ public class BaseTests
     }
 
     /// <summary>Runs each step on a timer tick inside the modal loop that show starts; the result of show.</summary>
-    static T Drive<T>(Func<T> show, params Action[] steps)
+    internal static T Drive<T>(Func<T> show, params Action[] steps)
     {
         int i = 0;
         using (Timer timer = new Timer { Interval = 50 })
@@ -55,7 +55,7 @@ public class BaseTests
         }
     }
 
-    static T Find<T>(Form form, string name) where T : Control { return (T)form.Controls.Find(name, true)[0]; }
+    internal static T Find<T>(Form form, string name) where T : Control { return (T)form.Controls.Find(name, true)[0]; }
 
     [Fact]
     public void FreshStoreStartsWithTheAdministratorAndSavedUsersComeBack()

@@ -1,0 +1,220 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Common;
+using Common.ICtrls;
+using Common.UserMgr;
+using U2000on;
+using Xunit;
+
+/// <summary>
+/// U2000on's jobs through its own forms: the main window as Program.Main builds it (the plug-ins of
+/// bin/Config loaded), its toolbar, the instrument window against stubs/serialdev on /dev/ttyS91.
+/// Each test has a Config folder of its own under Application.StartupPath (the runner's), so the
+/// program's settings start fresh: the administrator with an empty key, no bindings.
+/// </summary>
+[Collection("Gbl")]
+public class OnlineTests : IDisposable
+{
+    static readonly string Root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(OnlineTests).Assembly.CodeBase).LocalPath), "..", ".."));
+    static readonly string Config = Path.Combine(Application.StartupPath, "Config");
+    static readonly string Data = Path.Combine(Path.GetTempPath(), "online" + Guid.NewGuid().ToString("N"));
+    const string Port = "/dev/ttyS91";
+    readonly List<User> users = new List<User>(Gbl.users);
+    readonly List<Common.MethodUC.ComProtocol> products = new List<Common.MethodUC.ComProtocol>(Gbl.ComProtocols);
+    readonly PluginTests.Pump pump = new PluginTests.Pump();
+    readonly List<MainFm> started = new List<MainFm>();
+    Process stub;
+
+    static OnlineTests()
+    {
+        // The serial stand-in's Mono mapping, as PluginTests sets it.
+        System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(PluginTests).TypeHandle);
+    }
+
+    public OnlineTests()
+    {
+        // (A folder left aside by a killed run is put back first.)
+        if (Directory.Exists(Config + ".online")) { Directory.Delete(Config, true); Directory.Move(Config + ".online", Config); }
+        if (Directory.Exists(Config)) Directory.Move(Config, Config + ".online");
+        Directory.CreateDirectory(Config);
+        Directory.CreateDirectory(Data);
+        Gbl.LoadUsers();
+        typeof(MainFm).Assembly.GetType("U2000on.Program").GetField("fmSplash").SetValue(null, new SplashFm(Imgs.Public.SplashOn));
+    }
+
+    public void Dispose()
+    {
+        foreach (MainFm fm in started) if (!fm.IsDisposed) Close(fm);
+        if (stub != null) { Tell("quit"); if (!stub.WaitForExit(3000)) stub.Kill(); }
+        Directory.Delete(Config, true);
+        if (Directory.Exists(Config + ".online")) Directory.Move(Config + ".online", Config);
+        Directory.Delete(Data, true);
+        Gbl.users.Clear();
+        Gbl.users.AddRange(users);
+        Gbl.ComProtocols.Clear();
+        Gbl.ComProtocols.AddRange(products);
+        pump.Dispose();
+    }
+
+    /// <summary>What Program.Main does after its splash: the plug-ins of bin/Config, then the main window, shown.</summary>
+    MainFm Start()
+    {
+        MainFm.Ctrls.Clear();
+        MainFm.CCIs.Clear();
+        Gbl.ComProtocols.Clear();
+        foreach (string dll in Directory.GetFiles(Path.Combine(Root, "bin", "Config"), "*.DLL")) Gbl.LoadCtrlGroups(dll);
+        MainFm fm = new MainFm();
+        U2000.gbl.main = fm;
+        started.Add(fm);
+        fm.Show();
+        pump.For(200);
+        return fm;
+    }
+
+    static void Close(MainFm fm)
+    {
+        foreach (Form child in fm.MdiChildren) if (child.Visible) { child.Activate(); child.Close(); }
+        fm.Close();
+    }
+
+    /// <summary>The stand-in on /dev/ttyS91, its chromatogram starting now.</summary>
+    void StartStub()
+    {
+        ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "serialdev", "serialdev.py") + "\" solvaro --link " + Port + " --key-every 0");
+        psi.UseShellExecute = false;
+        psi.RedirectStandardInput = true;
+        psi.RedirectStandardOutput = true;
+        stub = Process.Start(psi);
+        Assert.NotNull(stub.StandardOutput.ReadLine());
+    }
+
+    void Tell(string command) { stub.StandardInput.WriteLine(command); stub.StandardInput.Flush(); }
+
+    static T Get<T>(object o, string name)
+    {
+        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+    }
+
+    static void Click(object o, string button)
+    {
+        object b = Get<object>(o, button);
+        if (b is ToolStripItem) ((ToolStripItem)b).PerformClick(); else ((Button)b).PerformClick();
+    }
+
+    /// <summary>Clicks a button of o and runs the steps in the dialogs it opens.</summary>
+    static void Modal(object o, string button, params Action[] steps) { BaseTests.Drive(() => { Click(o, button); return 0; }, steps); }
+
+    static Action Login(string name, string key)
+    {
+        return () =>
+        {
+            BaseTests.Find<ComboBox>(Gbl.dlgLogin, "cbName").Text = name;
+            BaseTests.Find<TextBox>(Gbl.dlgLogin, "tbKey").Text = key;
+            BaseTests.Find<Button>(Gbl.dlgLogin, "btnOK").PerformClick();
+        };
+    }
+
+    /// <summary>Types the file into the open file dialog held in the field of o, and accepts.</summary>
+    static Action FileDialog(object o, string field, string file)
+    {
+        return () =>
+        {
+            FileDialog dlg = Get<FileDialog>(o, field);
+            Get<ComboBox>(dlg, "fileNameComboBox").Text = file;
+            Get<Button>(dlg, "openSaveButton").PerformClick();
+        };
+    }
+
+    /// <summary>Closes the message box shown, giving its text.</summary>
+    static Action Answer(List<string> texts)
+    {
+        return () =>
+        {
+            Form box = Application.OpenForms.Cast<Form>().Last(f => f.GetType().Name.Contains("MessageBox"));
+            texts.Add(string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text).Where(t => t != "")) + "|" + box.Text);
+            box.Close();
+        };
+    }
+
+    /// <summary>Binds the Solvaro controls to instrument 1 in the configuration dialog, connecting its port there.</summary>
+    Action[] BindSolvaro(MainFm fm)
+    {
+        return new Action[]
+        {
+            Login("admin", ""),
+            () =>
+            {
+                InsConfigFm dlg = Get<InsConfigFm>(fm, "dlgInsConfig");
+                ListView lv = Get<ListView>(dlg, "lvCtrls");
+                foreach (ListViewItem item in lv.Items) item.Selected = item.Text.StartsWith("solvaro.dll:");
+                Click(dlg, "btnInstru1");
+                ComboBox cb = Get<ComboBox>(dlg, "cbProducts");
+                cb.SelectedItem = "Solvaro.DLL: 501";
+                // Posted, so that the next step runs in the dialog it opens.
+                dlg.BeginInvoke((Action)(() => Click(dlg, "btnConn")));
+            },
+            () =>
+            {
+                Form conn = Gbl.ComProtocols.First(cp => cp.file == "Solvaro.DLL").iComProtocol.ConnFm;
+                BaseTests.Find<ComboBox>(conn, "cbComPort").SelectedItem = Port;
+                BaseTests.Find<Button>(conn, "btnConn").PerformClick();
+                conn.Close();
+            },
+            () => Click(Get<InsConfigFm>(fm, "dlgInsConfig"), "btnOK"),
+        };
+    }
+
+    [Fact]
+    public void Main_StartsToTheMainWindow()
+    {
+        // Program.Main itself, closing its main window once it shows.
+        MethodInfo main = typeof(MainFm).Assembly.EntryPoint;
+        string title = null;
+        bool splashGone = false;
+        using (Timer timer = new Timer { Interval = 300 })
+        {
+            timer.Tick += (s, e) =>
+            {
+                MainFm fm = Application.OpenForms.OfType<MainFm>().FirstOrDefault();
+                if (fm == null || !fm.Visible) return;
+                timer.Stop();
+                title = fm.Text;
+                splashGone = !Application.OpenForms.OfType<SplashFm>().Any();
+                fm.Close();
+            };
+            timer.Start();
+            main.Invoke(null, new object[] { new string[0] });
+        }
+        Assert.Equal(U2000.gbl.SoftName + " " + U2000.gbl.TitleOn, title);
+        Assert.True(splashGone);
+        Assert.True(File.Exists(Path.Combine(Config, "仪器配置.txt")));
+    }
+
+    [Fact]
+    public void InsConfig_BindsSolvaroToInstrument1_HeldAfterRestart_PortReconnects()
+    {
+        StartStub();
+        MainFm fm = Start();
+        Modal(fm, "btnInsConfig", BindSolvaro(fm));
+        IProduct solvaro = Gbl.ComProtocols.First(cp => cp.file == "Solvaro.DLL").iComProtocol;
+        Assert.Equal(1, solvaro.ConnState);
+        Close(fm);
+        Assert.Equal(0, solvaro.ConnState);
+        Assert.Equal(new[] { "solvaro.dll:501.进样信息|1", "solvaro.dll:501.通道|1", "solvaro.dll:501.管理|1" },
+            File.ReadAllLines(Path.Combine(Config, "仪器配置.txt")));
+
+        // The restart: the binding holds, and Solvaro opens the port it was connected to.
+        fm = Start();
+        Assert.Equal(3, MainFm.CCIs.Count(ci => ci.instru == 0 && ci.name.StartsWith("solvaro.dll:")));
+        solvaro = Gbl.ComProtocols.First(cp => cp.file == "Solvaro.DLL").iComProtocol;
+        Assert.Equal(1, solvaro.ConnState);
+        // Unbound products are left alone at the close: their settings files are not written.
+        Close(fm);
+        Assert.False(File.Exists(Path.Combine(Config, "BranoLin.arc")));
+    }
+}
