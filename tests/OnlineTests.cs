@@ -95,9 +95,14 @@ public class OnlineTests : IDisposable
 
     void Tell(string command) { stub.StandardInput.WriteLine(command); stub.StandardInput.Flush(); }
 
+    /// <summary>A field of o, or of the class it derives from.</summary>
     static T Get<T>(object o, string name)
     {
-        return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(o);
+        for (Type t = o.GetType(); ; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+            if (f != null) return (T)f.GetValue(o);
+        }
     }
 
     static void Click(object o, string button)
@@ -216,5 +221,112 @@ public class OnlineTests : IDisposable
         // Unbound products are left alone at the close: their settings files are not written.
         Close(fm);
         Assert.False(File.Exists(Path.Combine(Config, "BranoLin.arc")));
+    }
+
+    static readonly string[] Solvaro1 = { "solvaro.dll:501.进样信息|1", "solvaro.dll:501.通道|1", "solvaro.dll:501.管理|1" };
+
+    /// <summary>
+    /// The stand-in, the main window started with Solvaro bound to instrument 1 on its port (as the
+    /// configuration leaves it), and instrument 1 opened by the administrator.
+    /// </summary>
+    InstruFm Instru1()
+    {
+        StartStub();
+        File.WriteAllLines(Path.Combine(Config, "仪器配置.txt"), Solvaro1);
+        File.WriteAllText(Path.Combine(Config, "Solvaro.arc"), "COM: " + Port + "\n");
+        MainFm fm = Start();
+        Modal(fm, "btnInstru0", Login("admin", ""));
+        return Get<InstruFm>(fm, "fmInstru0");
+    }
+
+    /// <summary>The plug-in control's panel on the window's instrument configuration page.</summary>
+    static Control Panel(InstruFm instru, string ctrl)
+    {
+        return instru.insConfig.tcInsConfig.TabPages.Cast<TabPage>().First(p => p.Text == ctrl).Controls[0];
+    }
+
+    /// <summary>Shows the page of the instrument window (and the method page within it).</summary>
+    static void Page(InstruFm instru, string page, string method = null)
+    {
+        Get<TabControl>(instru, "tcMain").SelectedTab = Get<TabPage>(instru, page);
+        if (method != null) Get<TabControl>(instru, "tcMethod").SelectedTab = Get<TabPage>(instru, method);
+    }
+
+    /// <summary>Edits a text box of a plug-in panel as a user does, and adopts it.</summary>
+    static void Adopt(InstruFm instru, string ctrl, string box, string text)
+    {
+        Page(instru, "tpMethod", "tpInsConfig");
+        Control panel = Panel(instru, ctrl);
+        instru.insConfig.tcInsConfig.SelectedTab = (TabPage)panel.Parent;
+        TextBox tb = (TextBox)panel.Controls.Find(box, true)[0];
+        tb.Text = text;
+        PluginTests.KeyUp(tb);
+        ((Button)panel.Controls.Find("btnAdopt", true)[0]).PerformClick();
+    }
+
+    static byte[] Bytes(Common.Data.Method method)
+    {
+        MemoryStream ms = new MemoryStream();
+        method.MtdWrite(new BinaryWriter(ms));
+        return ms.ToArray();
+    }
+
+    [Fact]
+    public void Instrument1_Login_ShowsThePluginPanels()
+    {
+        InstruFm instru = Instru1();
+        Assert.True(instru.Visible);
+        Assert.Equal(new[] { "进样信息", "通道", "管理" }, instru.insConfig.tcInsConfig.TabPages.Cast<TabPage>().Select(p => p.Text));
+        Assert.Equal("10", ((TextBox)Panel(instru, "进样信息").Controls.Find("tbVolumn", true)[0]).Text);
+        Assert.Equal(3, instru.Ctrls.Count);
+        Assert.Single(instru.icChannels);
+    }
+
+    [Fact]
+    public void Method_SavedAsMtd_OpensWithEveryPart()
+    {
+        InstruFm instru = Instru1();
+        string file = Path.Combine(Data, "m.MTD");
+        Adopt(instru, "进样信息", "tbVolumn", "25");
+        instru.CurMethod.ItgResult.D.MinHeight = 7;
+        byte[] saved = Bytes(instru.CurMethod);
+        Modal(instru, "btnMethodSaveas", FileDialog(instru, "sfdMTD", file));
+        Assert.Equal(file, instru.MethodFile);
+
+        Click(instru, "btnMethodNew");
+        Assert.NotEqual(saved, Bytes(instru.CurMethod));
+        Modal(instru, "btnMethodOpen", FileDialog(instru, "ofdMTD", file));
+        Assert.Equal(saved, Bytes(instru.CurMethod));
+        Assert.Equal("25", ((TextBox)Panel(instru, "进样信息").Controls.Find("tbVolumn", true)[0]).Text);
+    }
+
+    [Fact]
+    public void ExpInfo_SavedAsEi_OpensWithItsFields()
+    {
+        InstruFm instru = Instru1();
+        string file = Path.Combine(Data, "e.EI");
+        Page(instru, "tpExpInfo");
+        var fields = new Dictionary<string, string> { { "tbProject", "课题1" }, { "tbDepartment", "分析室2" }, { "tbSummary", "备注3" }, { "tbSavePath", Data + "\\%Y" } };
+        foreach (var f in fields) Get<TextBox>(instru.expInfo, f.Key).Text = f.Value;
+        Get<CheckBox>(instru.expInfo, "cbExportTxt").Checked = true;
+        Modal(instru, "btnExpInfoSaveas", FileDialog(instru.expInfo, "sfdEI", file));
+
+        Click(instru, "btnExpInfoNew");
+        Assert.Equal("", Get<TextBox>(instru.expInfo, "tbProject").Text);
+        Modal(instru, "btnExpInfoOpen", FileDialog(instru.expInfo, "ofdEI", file));
+        Assert.Equal(file, instru.expInfo.ExpInfoFile);
+        foreach (var f in fields) Assert.Equal(f.Value, Get<TextBox>(instru.expInfo, f.Key).Text);
+        Assert.True(Get<CheckBox>(instru.expInfo, "cbExportTxt").Checked);
+    }
+
+    [Fact]
+    public void Start_RefusesASavePathWithAnInvalidCharacter()
+    {
+        InstruFm instru = Instru1();
+        Get<TextBox>(instru.expInfo, "tbSavePath").Text = Data + "\\a|b";
+        List<string> shown = new List<string>();
+        Modal(instru.sampleData, "btnStart", Answer(shown));
+        Assert.Contains(Txts.OnMain.InvalidPath, Assert.Single(shown));
+        Assert.Equal(InstruState.Wait, instru.CurState);
     }
 }

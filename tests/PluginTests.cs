@@ -112,7 +112,7 @@ public class PluginTests
 
     static void Read(IMethod m, byte[] bytes) { m.Read(new BinaryReader(new MemoryStream(bytes))); }
 
-    static void KeyUp(Control c)
+    internal static void KeyUp(Control c)
     {
         typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new KeyEventArgs(Keys.A) });
     }
