@@ -141,7 +141,7 @@ public class OnlineTests : IDisposable
         return () =>
         {
             Form box = Application.OpenForms.Cast<Form>().Last(f => f.GetType().Name.Contains("MessageBox"));
-            texts.Add(string.Join(" ", box.Controls.Cast<Control>().Select(c => c.Text).Where(t => t != "")) + "|" + box.Text);
+            texts.Add(box.Text + ": " + Get<string>(box, "msgbox_text"));
             box.Close();
         };
     }
