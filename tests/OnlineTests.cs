@@ -49,7 +49,16 @@ public class OnlineTests : IDisposable
 
     public void Dispose()
     {
-        foreach (MainFm fm in started) if (!fm.IsDisposed) Close(fm);
+        // Closed and disposed here, with what they hold, as Mono's finalizers fail on tool strip hosts.
+        foreach (MainFm fm in started)
+        {
+            if (!fm.IsDisposed) Close(fm);
+            // The windows' progress bars, moved to the main strip and off it again, belong to no strip.
+            foreach (string f in new[] { "fmInstru0", "fmInstru1" }) Get<ToolStripItem>(Get<Form>(fm, f), "ssProgress").Dispose();
+            foreach (string f in new[] { "fmInstru0", "fmInstru1", "fmLog", "fmUsers", "dlgInsConfig", "dlgAbout" })
+                Get<Form>(fm, f)?.Dispose();
+            fm.Dispose();
+        }
         if (stub != null) { Tell("quit"); if (!stub.WaitForExit(3000)) stub.Kill(); }
         Directory.Delete(Config, true);
         if (Directory.Exists(Config + ".online")) Directory.Move(Config + ".online", Config);
@@ -109,6 +118,13 @@ public class OnlineTests : IDisposable
     {
         object b = Get<object>(o, button);
         if (b is ToolStripItem) ((ToolStripItem)b).PerformClick(); else ((Button)b).PerformClick();
+    }
+
+    /// <summary>Clicks an item of the log's toolbar, whose handler is the strip's (Mono's PerformClick does not raise it).</summary>
+    static void ItemClick(LogFm log, string item)
+    {
+        typeof(LogFm).GetMethod("tsMain_ItemClicked", BindingFlags.NonPublic | BindingFlags.Instance)
+            .Invoke(log, new object[] { null, new ToolStripItemClickedEventArgs(Get<ToolStripItem>(log, item)) });
     }
 
     /// <summary>Clicks a button of o and runs the steps in the dialogs it opens.</summary>
@@ -328,5 +344,152 @@ public class OnlineTests : IDisposable
         Modal(instru.sampleData, "btnStart", Answer(shown));
         Assert.Contains(Txts.OnMain.InvalidPath, Assert.Single(shown));
         Assert.Equal(InstruState.Wait, instru.CurState);
+    }
+
+    /// <summary>The audit entries written since from.</summary>
+    static List<LogItem> Audit(DateTime from)
+    {
+        string day = Path.Combine(Application.StartupPath, "Audit", DateTime.Now.ToString("yyyy-MM"), DateTime.Now.ToString("dd"));
+        return Directory.GetFiles(day).Select(LogItem.Read).Where(li => li != null && li.time >= from).ToList();
+    }
+
+    [Fact]
+    public void BaselineView_ShowsTheLiveSignalAndNoiseDrift()
+    {
+        InstruFm instru = Instru1();
+        // A trigger within SecuritySeconds of the window's last change is refused.
+        pump.For(instru.insConfig.SecuritySeconds * 1000);
+        Click(instru.sampleData, "btnViewBase");
+        Assert.Equal(InstruState.Process1, instru.CurState);
+        Common.Data.U20 u20 = Assert.Single(instru.sampleData.Samples);
+        Assert.Same(u20, instru.sampleData.u20play.RetU20(0));
+
+        // Noise and drift are measured every eleventh tick of the window's 1 s timer.
+        Label noiseDrift = instru.sampleData.u20play.lbNoiseDrift;
+        Assert.True(pump.Until(() => noiseDrift.Text != "", 15000));
+        Assert.StartsWith(U2000.txts.U2000.Noise, noiseDrift.Text);
+        Assert.True(noiseDrift.Visible);
+        Assert.InRange(u20.ordinate_values.Count, 300, 700);
+        Assert.EndsWith("mAU", Get<ToolStripStatusLabel>(instru, "ssSignal").Text);
+
+        Click(instru.sampleData, "btnViewBase");
+        Assert.Equal(InstruState.Wait, instru.CurState);
+        Assert.Equal(0, u20.state);
+    }
+
+    [Fact]
+    public void Run_EndsAtTheEndTimeByItself_KeyStartsOne_StopAbort_EachLoggedAsAborted()
+    {
+        InstruFm instru = Instru1();
+        DateTime from = DateTime.Now;
+        Adopt(instru, "进样信息", "tbEndTime", "0.45");
+        Page(instru, "tpSampleData");
+        pump.For(instru.insConfig.SecuritySeconds * 1000);
+        Click(instru.sampleData, "btnStart");
+        Assert.Equal(InstruState.Process0, instru.CurState);
+        Common.Data.U20 u20 = Assert.Single(instru.sampleData.Samples);
+        Assert.EndsWith("Sample-0000", u20.name);
+
+        // The curve grows, and the stand-in's first peak (20 s after it started) is integrated on the way.
+        int n = 0;
+        Assert.True(pump.Until(() => u20.ordinate_values.Count > (n = Math.Max(n, 200)), 10000));
+        Assert.True(pump.Until(() => u20.RltPeaks.Count != 0, 30000));
+        Assert.True(pump.Until(() => instru.CurState == InstruState.Wait, 10000));
+        Assert.InRange(u20.analyse.Minutes, 0.45, 0.5);
+
+        pump.For(instru.insConfig.SecuritySeconds * 1000);
+        Tell("key");
+        Assert.True(pump.Until(() => instru.CurState == InstruState.Process0));
+        pump.For(instru.insConfig.SecuritySeconds * 1000);
+        Click(instru.sampleData, "btnStop");
+        Assert.Equal(InstruState.Wait, instru.CurState);
+
+        pump.For(instru.insConfig.SecuritySeconds * 1000);
+        Click(instru.sampleData, "btnStart");
+        pump.For(instru.insConfig.SecuritySeconds * 1000);
+        Click(instru.sampleData, "btnAbort");
+        Assert.Equal(InstruState.Wait, instru.CurState);
+
+        // Without the token every end is an abort: logged so, and nothing saved.
+        Assert.Equal(3, Audit(from).Count(li => li.operate == Txts.OnMain.AbortSample && li.style == LogItemStyle.Sample));
+        Assert.Equal("", u20.fullname ?? "");
+    }
+
+    [Fact]
+    public void Log_ListsTheEntriesOfTheDay_ByType()
+    {
+        string mark = Guid.NewGuid().ToString();
+        Gbl.WriteLogFile(Txts.Common.File, mark, "a.MTD");
+        Gbl.WriteLog(LogItemStyle.BinaryData, Txts.OnMain.AbortSample, mark, null, null);
+        MainFm fm = Start();
+        Modal(fm, "btnLog", Login("admin", ""));
+        LogFm log = Get<LogFm>(fm, "fmLog");
+        ItemClick(log, "btnQuery");
+        Click(log, "btnOK");
+        DataGridView gv = Get<DataGridView>(log, "gvLog");
+        Func<string[]> marked = () => gv.Rows.Cast<DataGridViewRow>().Where(r => (string)r.Cells["clmNote1"].Value == mark)
+            .Select(r => (string)r.Cells["clmOperate"].Value).ToArray();
+        Assert.True(pump.Until(() => marked().Length == 2));
+        ItemClick(log, "btnSample");
+        Assert.Equal(new[] { Txts.Common.File }, marked());
+        log.Close();
+    }
+
+    [Fact]
+    public void UserManager_AddsAUserOfEachRank_RefusesADuplicate_TheNewUserLogsIn()
+    {
+        MainFm fm = Start();
+        List<string> shown = new List<string>();
+        Func<string, string, string, string, Action> create = (name, rank, level, key) => () =>
+        {
+            UsersFm users = Get<UsersFm>(fm, "fmUsers");
+            BaseTests.Find<TextBox>(users, "tbName").Text = name;
+            BaseTests.Find<ComboBox>(users, "cbRank").SelectedItem = rank;
+            BaseTests.Find<TextBox>(users, "tbLevel").Text = level;
+            BaseTests.Find<TextBox>(users, "tbKey").Text = key;
+            Button btnUser = BaseTests.Find<Button>(users, "btnUser");
+            users.BeginInvoke((Action)(() => btnUser.PerformClick()));
+        };
+        Modal(fm, "btnUsrManager", Login("admin", ""),
+            create("助理1", Txts.OnMain.rkAssist, "", "k2"),
+            create("u1", Txts.OnMain.rkUser, "1", "k1"),
+            create("u1", Txts.OnMain.rkUser, "2", "k3"), Answer(shown),
+            () => BaseTests.Find<Button>(Get<UsersFm>(fm, "fmUsers"), "btnOK").PerformClick());
+        Assert.Equal(new[] { Txts.OnMain.UsrName + Txts.OnMain.Exists }, shown.Select(t => t.Substring(t.IndexOf(": ") + 2)));
+        Assert.Equal(new[] { "admin", "助理1", "u1" }, Gbl.users.Select(u => u.name));
+        Assert.Equal(new[] { -1, -2, 1 }, Gbl.users.Select(u => u.rank));
+
+        Modal(fm, "btnInstru0", Login("u1", "k1"));
+        Assert.True(Get<InstruFm>(fm, "fmInstru0").Visible);
+        Assert.Equal("u1", Get<InstruFm>(fm, "fmInstru0").login.name);
+    }
+
+    [Fact]
+    public void Windows_TileHorizontallyAndVertically()
+    {
+        MainFm fm = Start();
+        Modal(fm, "btnInstru0", Login("admin", ""));
+        Modal(fm, "btnInstru1", Login("admin", ""));
+        InstruFm a = Get<InstruFm>(fm, "fmInstru0"), b = Get<InstruFm>(fm, "fmInstru1");
+        Click(fm, "btnWinHorz");
+        Assert.Equal(a.Width, b.Width);
+        Assert.NotEqual(a.Top, b.Top);
+        Click(fm, "btnWinVert");
+        Assert.Equal(a.Height, b.Height);
+        Assert.NotEqual(a.Left, b.Left);
+    }
+
+    [Fact]
+    public void About_Shows()
+    {
+        MainFm fm = Start();
+        string title = null;
+        BaseTests.Drive(() => { Get<ToolStripMenuItem>(fm, "miHlpAbout").PerformClick(); return 0; }, () =>
+        {
+            AboutFm about = Get<AboutFm>(fm, "dlgAbout");
+            title = about.Text;
+            about.Close();
+        });
+        Assert.Equal(Txts.About.AboutNewOn, title);
     }
 }
