@@ -382,7 +382,7 @@ public class OnlineTests : IDisposable
     {
         InstruFm instru = Instru1();
         DateTime from = DateTime.Now;
-        Adopt(instru, "进样信息", "tbEndTime", "0.45");
+        Adopt(instru, "进样信息", "tbEndTime", "0.6");
         Page(instru, "tpSampleData");
         pump.For(instru.insConfig.SecuritySeconds * 1000);
         Click(instru.sampleData, "btnStart");
@@ -390,12 +390,13 @@ public class OnlineTests : IDisposable
         Common.Data.U20 u20 = Assert.Single(instru.sampleData.Samples);
         Assert.EndsWith("Sample-0000", u20.name);
 
-        // The curve grows, and the stand-in's first peak (20 s after it started) is integrated on the way.
+        // The curve grows, and the stand-in's first peak (20 s after it started) is integrated on the
+        // way, by the processing of every eleventh tick.
         int n = 0;
         Assert.True(pump.Until(() => u20.ordinate_values.Count > (n = Math.Max(n, 200)), 10000));
-        Assert.True(pump.Until(() => u20.RltPeaks.Count != 0, 30000));
+        Assert.True(pump.Until(() => u20.analyse.mpeaks.Count != 0, 30000));
         Assert.True(pump.Until(() => instru.CurState == InstruState.Wait, 10000));
-        Assert.InRange(u20.analyse.Minutes, 0.45, 0.5);
+        Assert.InRange(u20.analyse.Minutes, 0.6, 0.65);
 
         pump.For(instru.insConfig.SecuritySeconds * 1000);
         Tell("key");
