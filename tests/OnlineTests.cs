@@ -296,6 +296,9 @@ public class OnlineTests : IDisposable
         Assert.Equal("10", ((TextBox)Panel(instru, "进样信息").Controls.Find("tbVolumn", true)[0]).Text);
         Assert.Equal(3, instru.Ctrls.Count);
         Assert.Single(instru.icChannels);
+        // A first session starts from the default experiment information.
+        Assert.Equal(new ExpInfo().SavePath, Get<TextBox>(instru.expInfo, "tbSavePath").Text);
+        Assert.Equal("", Get<TextBox>(instru.expInfo, "tbSummary").Text);
     }
 
     [Fact]

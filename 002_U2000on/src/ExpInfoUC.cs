@@ -30,6 +30,8 @@ namespace U2000on
             cbExportTxt.Text = Common.Txts.ExpInfo.Export + "TXT";
             // Shows the date when the panel was built. It is not read from or saved into ExpInfo.
             lbInfoTimeV.Text = DateTime.Now.ToLongDateString();
+            // Starts from the defaults (save path Data\%M %D\...), not the designer's sample text.
+            New();
         }
 
 

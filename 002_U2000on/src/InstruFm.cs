@@ -364,6 +364,7 @@ namespace U2000on
             // them.
             pnlExpInfo.Location = pnlMtdFile.Location;
             ssMain.Visible = false;
+            ssAction.Text = ssInfo.Text = "";
 
             insConfig.Dock = DockStyle.Fill;
             icSamplers = new List<CtrlSampler>();
@@ -449,6 +450,9 @@ namespace U2000on
             strip.Items.Insert(0, ssSignal);
             strip.Items.Insert(1, ssTime);
             strip.Items.Insert(2, ssProgress);
+            // The window's own strip is hidden, so its status and error texts show there too.
+            strip.Items.Insert(3, ssAction);
+            strip.Items.Insert(4, ssInfo);
         }
 
         private void tcMain_SelectedIndexChanged(object sender, EventArgs e)
@@ -920,15 +924,17 @@ namespace U2000on
                 // The final analysis must be set up before ProcessSample runs it in the
                 // background.
                 foreach (U20 u20 in sampleData.Samples) u20.Analysis(false, true);
-                int itick = 0;
-                // Waits on the UI thread for earlier processing to finish, for up to about 5000
-                // sleeps. If the worker is still busy after that, ssRunAsync refuses and
-                // ProcessEnd never runs, so the state stays Process0.
-                while (bgwSS.IsBusy) {
-                    System.Threading.Thread.Sleep(1);
-                    if (itick++ > 5000) { break; }
+                // Earlier processing still running finishes first: its worker clears IsBusy through
+                // this thread, so the final processing is started from its completion.
+                if (bgwSS.IsBusy) {
+                    RunWorkerCompletedEventHandler next = null;
+                    next = delegate {
+                        bgwSS.RunWorkerCompleted -= next;
+                        ssRunAsync(Txts.Common.Process, ProcessSample, ProcessEnd, sampleData.Samples.ToArray());
+                    };
+                    bgwSS.RunWorkerCompleted += next;
                 }
-                ssRunAsync(Txts.Common.Process, ProcessSample, ProcessEnd, sampleData.Samples.ToArray());
+                else ssRunAsync(Txts.Common.Process, ProcessSample, ProcessEnd, sampleData.Samples.ToArray());
             }
             else
             {
