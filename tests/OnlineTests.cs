@@ -59,7 +59,7 @@ public class OnlineTests : IDisposable
                 Get<Form>(fm, f)?.Dispose();
             fm.Dispose();
         }
-        if (stub != null) { Tell("quit"); if (!stub.WaitForExit(3000)) stub.Kill(); }
+        if (stub != null) PluginTests.Stop(stub);
         Directory.Delete(Config, true);
         if (Directory.Exists(Config + ".online")) Directory.Move(Config + ".online", Config);
         Directory.Delete(Data, true);
@@ -92,17 +92,7 @@ public class OnlineTests : IDisposable
     }
 
     /// <summary>The stand-in on /dev/ttyS91, its chromatogram starting now.</summary>
-    void StartStub()
-    {
-        ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "serialdev", "serialdev.py") + "\" solvaro --link " + Port + " --key-every 0");
-        psi.UseShellExecute = false;
-        psi.RedirectStandardInput = true;
-        psi.RedirectStandardOutput = true;
-        stub = Process.Start(psi);
-        Assert.NotNull(stub.StandardOutput.ReadLine());
-    }
-
-    void Tell(string command) { stub.StandardInput.WriteLine(command); stub.StandardInput.Flush(); }
+    void StartStub() { stub = PluginTests.StartStub("serialdev/serialdev.py", "solvaro --link " + Port + " --key-every 0"); }
 
     /// <summary>A field of o, or of the class it derives from.</summary>
     static T Get<T>(object o, string name)
@@ -402,7 +392,7 @@ public class OnlineTests : IDisposable
         Assert.InRange(u20.analyse.Minutes, 0.6, 0.65);
 
         pump.For(instru.insConfig.SecuritySeconds * 1000);
-        Tell("key");
+        PluginTests.Tell(stub, "key");
         Assert.True(pump.Until(() => instru.CurState == InstruState.Process0));
         pump.For(instru.insConfig.SecuritySeconds * 1000);
         Click(instru.sampleData, "btnStop");
@@ -495,5 +485,40 @@ public class OnlineTests : IDisposable
             about.Close();
         });
         Assert.Equal(Txts.About.AboutNewOn, title);
+    }
+
+    [Fact]
+    public void InjectTime_TestShowsTheDateOfTheAddress_OkKeepsTheChoice()
+    {
+        ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", "backupserver", "backupserver.py") + "\" --port 0 --root \"" + Data + "\"");
+        psi.UseShellExecute = false;
+        psi.RedirectStandardOutput = true;
+        Process server = Process.Start(psi);
+        try
+        {
+            // "listening on 127.0.0.1:PORT"
+            string target = server.StandardOutput.ReadLine().Split(' ').Last(), shown = null;
+            MainFm fm = Start();
+            Modal(fm, "btnInjectTime", () =>
+            {
+                InjectTimeFm dlg = Get<InjectTimeFm>(fm, "dlgInjectTime");
+                Get<TextBox>(dlg, "tbTarget").Text = target;
+                Get<RadioButton>(dlg, "rb6").Checked = true;
+                Click(dlg, "btnTest");
+                Label lbTest = Get<Label>(dlg, "lbTest");
+                pump.Until(() => lbTest.Text.Contains("("));
+                shown = lbTest.Text;
+                Click(dlg, "btnOK");
+            });
+            Assert.EndsWith(" (" + target + ")", shown);
+            Assert.InRange(DateTime.Parse(shown.Substring(0, shown.Length - target.Length - 3)), DateTime.Now.AddMinutes(-1), DateTime.Now);
+            Assert.Equal(6, InstruFm.InjTimeStyle);
+        }
+        finally
+        {
+            InstruFm.InjTimeStyle = 0;
+            server.Kill();
+            server.WaitForExit();
+        }
     }
 }

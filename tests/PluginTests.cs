@@ -83,7 +83,7 @@ public class PluginTests
 
     static T Find<T>(Control parent, string name) where T : Control { return (T)parent.Controls.Find(name, true)[0]; }
 
-    static Process StartStub(string script, string args)
+    internal static Process StartStub(string script, string args)
     {
         ProcessStartInfo psi = new ProcessStartInfo("python3", "\"" + Path.Combine(Root, "stubs", script) + "\" " + args);
         psi.UseShellExecute = false;
@@ -95,9 +95,9 @@ public class PluginTests
         return p;
     }
 
-    static void Tell(Process stub, string command) { stub.StandardInput.WriteLine(command); stub.StandardInput.Flush(); }
+    internal static void Tell(Process stub, string command) { stub.StandardInput.WriteLine(command); stub.StandardInput.Flush(); }
 
-    static void Stop(Process stub)
+    internal static void Stop(Process stub)
     {
         Tell(stub, "quit");
         if (!stub.WaitForExit(3000)) stub.Kill();
