@@ -36,15 +36,26 @@ public class OnlineTests : IDisposable
         System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(PluginTests).TypeHandle);
     }
 
+    /// <summary>The program's settings files that the tests write, each set aside while they run.</summary>
+    static readonly string[] Settings = { "仪器配置.txt", "Users.dat", "Backup.arc", "Solvaro.arc", "BranoLin.arc", "仪器1.ui", "仪器2.ui" };
+
     public OnlineTests()
     {
-        // (A folder left aside by a killed run is put back first.)
-        if (Directory.Exists(Config + ".online")) { Directory.Delete(Config, true); Directory.Move(Config + ".online", Config); }
-        if (Directory.Exists(Config)) Directory.Move(Config, Config + ".online");
         Directory.CreateDirectory(Config);
+        foreach (string f in Settings)
+            if (File.Exists(Path.Combine(Config, f))) File.Move(Path.Combine(Config, f), Path.Combine(Config, f + ".online"));
         Directory.CreateDirectory(Data);
         Gbl.LoadUsers();
         typeof(MainFm).Assembly.GetType("U2000on.Program").GetField("fmSplash").SetValue(null, new SplashFm(Imgs.Public.SplashOn));
+        Fresh();
+    }
+
+    /// <summary>As in a new process: no plug-in or binding yet.</summary>
+    static void Fresh()
+    {
+        MainFm.Ctrls.Clear();
+        MainFm.CCIs.Clear();
+        Gbl.ComProtocols.Clear();
     }
 
     public void Dispose()
@@ -60,8 +71,11 @@ public class OnlineTests : IDisposable
             fm.Dispose();
         }
         if (stub != null) PluginTests.Stop(stub);
-        Directory.Delete(Config, true);
-        if (Directory.Exists(Config + ".online")) Directory.Move(Config + ".online", Config);
+        foreach (string f in Settings)
+        {
+            File.Delete(Path.Combine(Config, f));
+            if (File.Exists(Path.Combine(Config, f + ".online"))) File.Move(Path.Combine(Config, f + ".online"), Path.Combine(Config, f));
+        }
         Directory.Delete(Data, true);
         Gbl.users.Clear();
         Gbl.users.AddRange(users);
@@ -73,9 +87,7 @@ public class OnlineTests : IDisposable
     /// <summary>What Program.Main does after its splash: the plug-ins of bin/Config, then the main window, shown.</summary>
     MainFm Start()
     {
-        MainFm.Ctrls.Clear();
-        MainFm.CCIs.Clear();
-        Gbl.ComProtocols.Clear();
+        Fresh();
         foreach (string dll in Directory.GetFiles(Path.Combine(Root, "bin", "Config"), "*.DLL")) Gbl.LoadCtrlGroups(dll);
         MainFm fm = new MainFm();
         U2000.gbl.main = fm;
@@ -258,12 +270,19 @@ public class OnlineTests : IDisposable
         if (method != null) Get<TabControl>(instru, "tcMethod").SelectedTab = Get<TabPage>(instru, method);
     }
 
-    /// <summary>Edits a text box of a plug-in panel as a user does, and adopts it.</summary>
-    static void Adopt(InstruFm instru, string ctrl, string box, string text)
+    /// <summary>Shows the plug-in control's panel on the method's instrument configuration page.</summary>
+    static Control Shown(InstruFm instru, string ctrl)
     {
         Page(instru, "tpMethod", "tpInsConfig");
         Control panel = Panel(instru, ctrl);
         instru.insConfig.tcInsConfig.SelectedTab = (TabPage)panel.Parent;
+        return panel;
+    }
+
+    /// <summary>Edits a text box of a plug-in panel as a user does, and adopts it.</summary>
+    static void Adopt(InstruFm instru, string ctrl, string box, string text)
+    {
+        Control panel = Shown(instru, ctrl);
         TextBox tb = (TextBox)panel.Controls.Find(box, true)[0];
         tb.Text = text;
         PluginTests.KeyUp(tb);
@@ -371,7 +390,7 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
-    public void Run_EndsAtTheEndTimeByItself_KeyStartsOne_StopAbort_EachLoggedAsAborted()
+    public void Run_EndsAtTheEndTimeByItself_KeyUnderEachStyle_StopAbort_EachLoggedAsAborted()
     {
         InstruFm instru = Instru1();
         DateTime from = DateTime.Now;
@@ -391,9 +410,22 @@ public class OnlineTests : IDisposable
         Assert.True(pump.Until(() => instru.CurState == InstruState.Wait, 10000));
         Assert.InRange(u20.analyse.Minutes, 0.6, 0.65);
 
-        pump.For(instru.insConfig.SecuritySeconds * 1000);
-        PluginTests.Tell(stub, "key");
+        // The stand-in's key under the default style, start-stop, starts a run and stops it.
+        Action key = () => { pump.For(instru.insConfig.SecuritySeconds * 1000); PluginTests.Tell(stub, "key"); };
+        key();
         Assert.True(pump.Until(() => instru.CurState == InstruState.Process0));
+        key();
+        Assert.True(pump.Until(() => instru.CurState == InstruState.Wait));
+        // Under start-start, a key in a run stops it and starts the next one 2.4 s later.
+        ((RadioButton)Shown(instru, "管理").Controls.Find("rbsmStartStart", true)[0]).PerformClick();
+        Page(instru, "tpSampleData");
+        key();
+        Assert.True(pump.Until(() => instru.CurState == InstruState.Process0));
+        u20 = instru.sampleData.Samples[0];
+        key();
+        Assert.True(pump.Until(() => instru.CurState == InstruState.Wait));
+        Assert.True(pump.Until(() => instru.CurState == InstruState.Process0 && instru.sampleData.Samples[0] != u20, 5000));
+
         pump.For(instru.insConfig.SecuritySeconds * 1000);
         Click(instru.sampleData, "btnStop");
         Assert.Equal(InstruState.Wait, instru.CurState);
@@ -405,7 +437,7 @@ public class OnlineTests : IDisposable
         Assert.Equal(InstruState.Wait, instru.CurState);
 
         // Without the token every end is an abort: logged so, and nothing saved.
-        Assert.Equal(3, Audit(from).Count(li => li.operate == Txts.OnMain.AbortSample && li.style == LogItemStyle.Sample));
+        Assert.Equal(5, Audit(from).Count(li => li.operate == Txts.OnMain.AbortSample && li.style == LogItemStyle.Sample));
         Assert.Equal("", u20.fullname ?? "");
     }
 

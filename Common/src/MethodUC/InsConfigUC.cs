@@ -14,7 +14,7 @@ namespace Common.MethodUC
     {
         public TabControl tcInsConfig = new TabControl();
         /// <summary>The seconds after a change of state during which triggers are refused.</summary>
-        public int SecuritySeconds = 3;
+        public int SecuritySeconds = 2;
         /// <summary>The image indices of the tabs by kind of control.</summary>
         public int idxSampler, idxManage, idxOther, idxDetector, idxNotify, idxResult;
 
