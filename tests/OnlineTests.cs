@@ -14,8 +14,8 @@ using Xunit;
 /// <summary>
 /// U2000on's jobs through its own forms: the main window as Program.Main builds it (the plug-ins of
 /// bin/Config loaded), its toolbar, the instrument window against stubs/serialdev on /dev/ttyS91.
-/// Each test has a Config folder of its own under Application.StartupPath (the runner's), so the
-/// program's settings start fresh: the administrator with an empty key, no bindings.
+/// Each test starts as a new process would, with the settings files it writes under
+/// Application.StartupPath (the runner's) set aside: the administrator with an empty key, no bindings.
 /// </summary>
 [Collection("Gbl")]
 public class OnlineTests : IDisposable
