@@ -503,6 +503,9 @@ public class OnlineTests : IDisposable
         Click(fm, "btnWinVert");
         Assert.Equal(a.Height, b.Height);
         Assert.NotEqual(a.Left, b.Left);
+        // The active window's status, its own strip being hidden, shows on the main strip.
+        ToolStripItemCollection items = Get<StatusStrip>(fm, "ssMain").Items;
+        Assert.Contains(new[] { a, b }, f => items.Contains(Get<ToolStripItem>(f, "ssInfo")));
     }
 
     [Fact]
