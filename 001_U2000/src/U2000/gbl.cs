@@ -17,8 +17,8 @@ namespace U2000
     {
         public static string SoftName = "N2000+";
         public static string Company = "";
-        public static string TitleOn = "";
-        public static string TitleOff = "";
+        public static string TitleOn = "在线色谱工作站";
+        public static string TitleOff = "离线色谱工作站";
         public static string CurTitle = "";
         public static Form main;
 
