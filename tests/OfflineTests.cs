@@ -45,7 +45,7 @@ public class OfflineTests : IDisposable
         }
     }
 
-    static T Get<T>(object o, string name)
+    internal static T Get<T>(object o, string name)
     {
         for (Type t = o.GetType(); t != null; t = t.BaseType)
         {

@@ -10,6 +10,7 @@ using Common.ICtrls;
 using Common.UserMgr;
 using U2000on;
 using Xunit;
+using static OfflineTests;
 
 /// <summary>
 /// U2000on's jobs through its own forms: the main window as Program.Main builds it (the plug-ins of
@@ -107,15 +108,6 @@ public class OnlineTests : IDisposable
     void StartStub() { stub = PluginTests.StartStub("serialdev/serialdev.py", "solvaro --link " + Port + " --key-every 0"); }
 
     /// <summary>A field of o, or of the class it derives from.</summary>
-    static T Get<T>(object o, string name)
-    {
-        for (Type t = o.GetType(); ; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
-            if (f != null) return (T)f.GetValue(o);
-        }
-    }
-
     static void Click(object o, string button)
     {
         object b = Get<object>(o, button);

@@ -925,16 +925,15 @@ namespace U2000on
                 // background.
                 foreach (U20 u20 in sampleData.Samples) u20.Analysis(false, true);
                 // Earlier processing still running finishes first: its worker clears IsBusy through
-                // this thread, so the final processing is started from its completion.
+                // this thread, so the final processing of this run's samples is started from its completion.
+                U20[] samples = sampleData.Samples.ToArray();
+                Action process = () => ssRunAsync(Txts.Common.Process, ProcessSample, ProcessEnd, samples);
                 if (bgwSS.IsBusy) {
                     RunWorkerCompletedEventHandler next = null;
-                    next = delegate {
-                        bgwSS.RunWorkerCompleted -= next;
-                        ssRunAsync(Txts.Common.Process, ProcessSample, ProcessEnd, sampleData.Samples.ToArray());
-                    };
+                    next = delegate { bgwSS.RunWorkerCompleted -= next; process(); };
                     bgwSS.RunWorkerCompleted += next;
                 }
-                else ssRunAsync(Txts.Common.Process, ProcessSample, ProcessEnd, sampleData.Samples.ToArray());
+                else process();
             }
             else
             {
