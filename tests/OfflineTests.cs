@@ -371,6 +371,105 @@ public class OfflineTests : IDisposable
     }
 
     [Fact]
+    public void Open_TheExperimentInformationPageShowsTheFile()
+    {
+        Files();
+        Image shown = null, built = null;
+        Run(Admin, Steps(Open(Quote(Dir + "s1.NCH"), 1), Tab("tcMain", "tpCurChrom"), Tab("tcCurChrom", "tpChmExpInfo"),
+            Do(fm => { shown = Get<PictureBox>(fm, "chmExpInfo").Image; built = Cur(fm).EiImage; })));
+        Assert.NotNull(built);
+        Assert.Same(built, shown);
+    }
+
+    [Fact]
+    public void Open_TheInstrumentPageShowsTheSolvaroSettingsTheFileCarries_AnUnloadedPlugInsBlockIsKept()
+    {
+        // Solvaro from bin/Config, as Program.Main loads Config\*.DLL (unless a test loaded it already).
+        var products = new List<Common.MethodUC.ComProtocol>(Gbl.ComProtocols);
+        var dlls = new List<string>(Gbl.Dlls);
+        if (!products.Exists(c => c.file == "Solvaro.DLL"))
+            Gbl.LoadCtrlGroups(Path.Combine(Path.GetDirectoryName(new Uri(typeof(OfflineTests).Assembly.CodeBase).LocalPath), "..", "..", "bin", "Config", "Solvaro.DLL"));
+        Common.MethodUC.ComProtocol cp = Gbl.ComProtocols.First(c => c.file == "Solvaro.DLL");
+        Common.ICtrls.IMethod m = cp.iComProtocol.OnCtrls[0].Method;
+        m.New();
+        m.GetType().GetProperty("Volumn").SetValue(m, 25);
+        MemoryStream block = new MemoryStream();
+        m.Write(new BinaryWriter(block));
+        m.New();
+        // The blocks as U2000on writes a sample of Solvaro bound to an instrument, and one of a plug-in not here.
+        U20 u = Chrom(Dir, "s1", 1);
+        u.method.InsConfig.names.AddRange(new[] { "solvaro.dll:501.进样信息", "other.dll:9.x" });
+        u.method.InsConfig.blocks.AddRange(new[] { block.ToArray(), new byte[] { 1, 2, 3 } });
+        Assert.True(u.Save());
+        Image shown = null;
+        U20 cur = null;
+        try
+        {
+            Run(Admin, Steps(Open(Quote(Dir + "s1.NCH"), 1), Tab("tcMain", "tpCurChrom"), Tab("tcCurChrom", "tpChmInsConfig"),
+                Do(fm => { shown = Get<PictureBox>(fm, "chmInsConfig").Image; cur = Cur(fm); })));
+        }
+        finally
+        {
+            Gbl.ComProtocols.Clear(); Gbl.ComProtocols.AddRange(products);
+            Gbl.Dlls.Clear(); Gbl.Dlls.AddRange(dlls);
+        }
+        Assert.Same(cur.IcImage, shown);
+        Assert.Equal(new[] { "进样信息|", "进样体积[uL]:|25" }, Assert.Single(cur.IcTables).Lines.Select(l => l[0] + "|" + l[1]));
+        Assert.Equal(new byte[] { 1, 2, 3 }, cur.method.InsConfig.blocks[1]);
+    }
+
+    [Fact]
+    public void ItgResultPage_ShowsTheCurrentChromatogram()
+    {
+        Files();
+        bool chrom = false, scan = true;
+        U20 shown = null, cur = null;
+        Run(Admin, Steps(Open(Quote(Dir + "s1.NCH"), 1), Tab("tcMain", "tpCurChrom"), Tab("tcCurChrom", "tpChmItgRlt"), Do(fm =>
+            {
+                Common.MethodUC.ItgResultUC uc = Get<Common.MethodUC.ItgResultUC>(fm, "chmItgResult");
+                chrom = uc.u20play.Visible;
+                scan = uc.w20play.Visible;
+                shown = uc.u20play.CurU20;
+                cur = Cur(fm);
+            })));
+        Assert.True(chrom);
+        Assert.False(scan);
+        Assert.Same(cur, shown);
+    }
+
+    [Fact]
+    public void ChromatogramGraphOptions_ColourItsIntegrationDisplayAndItsReport_TheOverlayKeepsItsColour()
+    {
+        Files();
+        Color itg = Color.Empty, overlay = Color.Empty;
+        Bitmap page = null;
+        Run(Admin, Steps(Open(Quote(Dir + "s1.NCH"), 1), Tab("tcMain", "tpCurChrom"), Tab("tcCurChrom", "tpChmGraphOpt"),
+            Adopt("chmGraphOpt", p => Get<Panel>(p, "pnlForeColor").BackColor = Color.Orange), Tab("tcCurChrom", "tpChmItgRlt"), Do(fm =>
+            {
+                itg = ((Common.Display.ListDis)Get<Common.MethodUC.ItgResultUC>(fm, "chmItgResult").u20play.picbox.dis).ItemColor(0);
+                overlay = ((Common.Display.ListDis)Display(fm).picbox.dis).ItemColor(0);
+            }), Tab("tcMain", "tpViewPrint"), Do(fm => { Get<RadioButton>(VP(fm), "rbChromCur").PerformClick(); ((ViewPrintUC)VP(fm)).ShowReport(null); }),
+            Click("btnRptPreview"), S(fm => Idle()(fm) && Get<Label>(VP(fm), "lbPage").Text != "0/0"), Do(fm => page = Get<List<Bitmap>>(VP(fm), "imgs")[0])));
+        Assert.Equal(Color.Orange.ToArgb(), itg.ToArgb());
+        Assert.Equal(Color.Blue.ToArgb(), overlay.ToArgb());
+        Assert.Contains(Enumerable.Range(0, page.Width * page.Height), i => page.GetPixel(i % page.Width, i / page.Width).ToArgb() == Color.Orange.ToArgb());
+    }
+
+    [Fact]
+    public void TxtFormatDialog_OkClosesIt()
+    {
+        Form dlg = null;
+        Run(Admin, Click("miChmTXT1"), S(fm =>
+        {
+            dlg = Shown().FirstOrDefault(x => x.GetType().Name == "TxtFm");
+            if (dlg == null) return false;
+            All(dlg).OfType<Button>().First(b => b.Text == Txts.Common.Ok).PerformClick();
+            return true;
+        }), S(fm => !dlg.Visible));
+        Assert.Equal(DialogResult.OK, dlg.DialogResult);
+    }
+
+    [Fact]
     public void Environment_SavedAsWiComesBackOnOpenAndAtTheNextLogin()
     {
         bool[] overlap = new bool[3];

@@ -434,6 +434,28 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void Run_DeductsTheExperimentsBackgroundFromTheFirstPoint()
+    {
+        InstruFm instru = Instru1();
+        // A flat 10 mAU background chromatogram, chosen on the experiment information page.
+        Common.Data.U20 bk = new Common.Data.U20 { path = Data + "/", name = "bk" };
+        bk.ordinate_values.AddRange(Enumerable.Repeat(10f, 2000));
+        Assert.True(bk.Save());
+        Page(instru, "tpExpInfo");
+        Get<CheckBox>(instru.expInfo, "cbDeductBase").Checked = true;
+        Get<TextBox>(instru.expInfo, "tbBaseFile").Text = Data + "/bk.NCH";
+        Page(instru, "tpSampleData");
+        pump.For(instru.insConfig.SecuritySeconds * 1000);
+        Click(instru.sampleData, "btnStart");
+        Common.Data.U20 u20 = Assert.Single(instru.sampleData.Samples);
+        bool grew = pump.Until(() => u20.analyse.smooth.Count > 20, 10000);
+        float deducted = grew ? u20.ordinate_values[0] - u20.analyse.smooth[0] : float.NaN;
+        pump.For(instru.insConfig.SecuritySeconds * 1000);
+        Click(instru.sampleData, "btnStop");
+        Assert.Equal(10f, deducted, 3);
+    }
+
+    [Fact]
     public void Log_ListsTheEntriesOfTheDay_ByType()
     {
         string mark = Guid.NewGuid().ToString();

@@ -434,6 +434,9 @@ namespace U2000on
                     u20.analyse.argu.freq = c.iChannel.Frequence;
                     u20.method = fmInstru.CurMethod;
                     u20.background = fmInstru.DeductBkgnd;
+                    // Started as an initialising analysis does, so the background is smoothed
+                    // and deducted from the first point.
+                    u20.OriSmooth(true);
                     Samples.Add(u20);
                 }
                 u20play.AppendU20(Samples.ToArray());

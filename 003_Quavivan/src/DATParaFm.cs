@@ -151,11 +151,11 @@ namespace Quavivan
         }
 
         /// <summary>
-        /// OK sets no DialogResult, so only Cancel or Escape closes this form.
+        /// The format is only shown, so OK closes the form as Cancel does.
         /// </summary>
         void btnOK_Click(object sender, EventArgs e)
         {
-            
+            DialogResult = DialogResult.OK;
         }
 
         protected override void OnKeyDown(KeyEventArgs e)

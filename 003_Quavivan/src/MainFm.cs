@@ -537,6 +537,7 @@ namespace Quavivan
                 maxProgress += perProgress;
                 bgw.ReportProgress((int)maxProgress);
                 u20.Make(true);
+                u20.CreateEiIcImages();
                 u20s.Add(u20);
             }
             return u20s.ToArray();

@@ -32,6 +32,18 @@ namespace Common
             if (!Dlls.Contains(file)) Dlls.Add(file);
         }
 
+        /// <summary>
+        /// The loaded control named file_group_name as the online program names it (file:product.control,
+        /// lower case); null when its plug-in is not loaded.
+        /// </summary>
+        public static ICtrl FindCtrl(string file_group_name)
+        {
+            foreach (ComProtocol cp in ComProtocols)
+                foreach (ICtrl ic in AllCtrls(cp.iComProtocol))
+                    if ((cp.file + ":" + cp.iComProtocol.Name + "." + ic.Name).ToLower() == file_group_name) return ic;
+            return null;
+        }
+
         /// <summary>The controls of a product that the online program drives.</summary>
         public static List<ICtrl> AllCtrls(IProduct iProduct)
         {

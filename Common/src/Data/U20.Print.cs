@@ -33,17 +33,23 @@ namespace Common.Data
 
         /// <summary>
         /// Draws EiImage and IcImage from the experiment information, IcTables and method.ReportEdit;
-        /// empty IcTables are filled from the report lines of the method's instrument controls.
+        /// empty IcTables are filled from the report lines of the method's instrument controls, or,
+        /// for a method read without controls, of the loaded plug-in control of each block's name
+        /// with that block read into it (a block whose plug-in is not loaded shows nothing).
         /// </summary>
         public void CreateEiIcImages()
         {
+            InsConfigPart ic = method.InsConfig;
             if (IcTables.Count == 0)
-                foreach (Ctrl ctrl in method.InsConfig.ctrls)
+                for (int i = 0; i < (ic.ctrls.Count != 0 ? ic.ctrls.Count : ic.names.Count); i++)
                 {
-                    if (ctrl.iCtrl == null) continue;
+                    ICtrl iCtrl = ic.ctrls.Count != 0 ? ic.ctrls[i].iCtrl : Gbl.FindCtrl(ic.names[i]);
+                    if (iCtrl == null) continue;
+                    if (ic.ctrls.Count == 0 && iCtrl.Method != null && ic.blocks[i].Length > 0)
+                        iCtrl.Method.Read(new System.IO.BinaryReader(new System.IO.MemoryStream(ic.blocks[i])));
                     Content content = new Content();
-                    content.Append(ctrl.iCtrl.Name, "");
-                    ctrl.iCtrl.View(content);
+                    content.Append(iCtrl.Name, "");
+                    iCtrl.View(content);
                     IcTables.Add(content);
                 }
             EiImage = LinesImage(ExpInfoLines());

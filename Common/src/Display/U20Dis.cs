@@ -33,10 +33,11 @@ namespace Common.Display
             return u.analyse.smooth.Count > 0 ? u.analyse.smooth : u.ordinate_values;
         }
 
+        /// <summary>Gray for a background; a chromatogram drawn with its own method's options takes their colour, others keep theirs.</summary>
         public override Color ItemColor(int index)
         {
             U20 u = At(index);
-            return u.IsBkGnd ? Color.Gray : u.MultiColor.A != 0 ? u.MultiColor : Palette(index);
+            return u.IsBkGnd ? Color.Gray : u.MultiColor.A != 0 && opt != u.method.GraphOpt ? u.MultiColor : Palette(index);
         }
 
         protected override string ItemName(object item)

@@ -146,15 +146,15 @@ namespace Common.MethodUC
             ResumeLayout(false);
         }
 
-        /// <summary>Shows u20play (true) or w20play (false).</summary>
+        /// <summary>Shows u20play (true) or w20play (false), w20play only while it holds scans.</summary>
         public bool ShowU20Play
         {
             get { return showU20Play; }
             set
             {
-                showU20Play = value;
-                u20play.Visible = value;
-                w20play.Visible = !value;
+                showU20Play = value || w20play.picbox.dis.Count == 0;
+                u20play.Visible = showU20Play;
+                w20play.Visible = !showU20Play;
             }
         }
 
