@@ -40,12 +40,13 @@ namespace Common.Data
         public void CreateEiIcImages()
         {
             InsConfigPart ic = method.InsConfig;
+            bool read = ic.ctrls.Count == 0;
             if (IcTables.Count == 0)
-                for (int i = 0; i < (ic.ctrls.Count != 0 ? ic.ctrls.Count : ic.names.Count); i++)
+                for (int i = 0; i < (read ? ic.names.Count : ic.ctrls.Count); i++)
                 {
-                    ICtrl iCtrl = ic.ctrls.Count != 0 ? ic.ctrls[i].iCtrl : Gbl.FindCtrl(ic.names[i]);
+                    ICtrl iCtrl = read ? Gbl.FindCtrl(ic.names[i]) : ic.ctrls[i].iCtrl;
                     if (iCtrl == null) continue;
-                    if (ic.ctrls.Count == 0 && iCtrl.Method != null && ic.blocks[i].Length > 0)
+                    if (read && iCtrl.Method != null && ic.blocks[i].Length > 0)
                         iCtrl.Method.Read(new System.IO.BinaryReader(new System.IO.MemoryStream(ic.blocks[i])));
                     Content content = new Content();
                     content.Append(iCtrl.Name, "");
