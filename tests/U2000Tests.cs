@@ -68,6 +68,45 @@ public class U2000Tests
     }
 
     [Fact]
+    public void InternalStandardUnderLogAmountsScalesByTheStandardsAmount()
+    {
+        ChromatogramData d = new ChromatogramData();
+        d.cmpds.AmtStyle = AmtStyle.LgOrigin;
+        Compound c = Calibrated(d.cmpds, new float[] { 1, 10, 100 }, new float[] { 2, 20, 200 }, CurveFit.Linear, false, AmtStyle.LgOrigin);
+        Compound istd = new Compound(d.cmpds);
+        d.cmpds.List.Add(istd);
+        c.istd = istd;
+        peak std = d.analyse.NewPeak(true), pk = d.analyse.NewPeak(true);
+        std.cmpd = istd;
+        std.area = 10;
+        pk.cmpd = c;
+        pk.area = 60;
+        d.analyse.mpeaks.Add(std);
+        foreach (float amount in new[] { 5f, 0.5f })
+        {
+            istd.istdAmount = amount;
+            pk.CalcuAmount(RespStyle.LgArea, AmtStyle.LgOrigin);
+            Assert.Equal(amount * 30, pk.amount, 3);
+        }
+    }
+
+    [Fact]
+    public void RemovedInternalStandardIsSavedAsNone()
+    {
+        CompoundList list = new CompoundList();
+        Compound istd = Calibrated(list, new float[] { 1, 2 }, new float[] { 10, 20 }, CurveFit.Linear, false);
+        Compound c = Calibrated(list, new float[] { 1, 2 }, new float[] { 3, 7 }, CurveFit.Linear, false);
+        c.istd = istd;
+        list.List.Remove(istd);
+        MemoryStream ms = new MemoryStream();
+        list.Write(new BinaryWriter(ms));
+        ms.Position = 0;
+        CompoundList back = new CompoundList();
+        back.Read(new BinaryReader(ms));
+        Assert.Null(Assert.Single(back.List).istd);
+    }
+
+    [Fact]
     public void CompoundTableIdentifiesPeaksByTimeWindow()
     {
         ChromatogramData d = new ChromatogramData { calcu = { ResultStyle = ResultStyle.Identified } };

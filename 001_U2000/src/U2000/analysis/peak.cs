@@ -395,7 +395,7 @@ namespace U2000.analysis
                             {
                                 case AmtStyle.Origin: istd_amt = istd.istdAmount; break;
                                 // The standard's amount goes into the same log space as the
-                                // calibration, so the product below is in that space too.
+                                // calibration, where scaling by it is the sum below.
                                 case AmtStyle.LnOrigin: istd_amt = (float)Math.Log(istd.istdAmount); break;
                                 case AmtStyle.LgOrigin: istd_amt = (float)Math.Log10(istd.istdAmount); break;
                             }
@@ -403,7 +403,7 @@ namespace U2000.analysis
                         }
                     }
                 }
-                if (istd_resp <= 0 || istd_amt<=0)
+                if (istd_resp <= 0 || istd.istdAmount <= 0)
                     this.amount = float.NaN;
                 else
                 {
@@ -412,7 +412,7 @@ namespace U2000.analysis
                     // gives 4.0.
                     float r = amt / istd_resp;
                     float[] vs = cmpd.func.Calcu_amountF(r);
-                    if (vs.Length == 1) this.amount =istd_amt*vs[0];
+                    if (vs.Length == 1) this.amount = amtStyle == AmtStyle.Origin ? istd_amt * vs[0] : istd_amt + vs[0];
                 }
             }
             if (float.IsNaN(this.amount)) return;

@@ -221,8 +221,8 @@ public class Compound: IComparable, IDisposable {
 		bw.Write(timeWidth);
 		bw.Write(color.ToArgb());
 		// The internal standard is saved by list position, so the list order must be the same on
-		// load as on save.
-		bw.Write(istd!=null ? istd.No : -1);
+		// load as on save; one no longer in the list is saved as none.
+		bw.Write(IstdNo);
 		bw.Write(istdAmount);
 		bw.Write(cusFactors);
 		bw.Write(levels.Count);

@@ -155,10 +155,10 @@ namespace U2000.data
                 }
 
                 int i;
-                // ordinate_values appends rather than replaces, so loading twice into one object
-                // doubles the signal.
+                // ordinate_values is a list: it is emptied first, so loading again replaces the signal.
                 if (baname == "ordinate_values")
                 {
+                    ordinate_values.Clear();
                     for (i = 0; i < data.floats.Length; i++)
                         ordinate_values.Add(data.floats[i]);
                     return true;
