@@ -147,11 +147,8 @@ public class OfflineTests : IDisposable
         return u;
     }
 
-    /// <summary>
-    /// s1.NCH (held by the administrator, with one archive), s2.CDF, s3.DAT, s4.TXT of the same
-    /// run at other sizes, and bad.NCH that does not parse; the names for the open dialog.
-    /// </summary>
-    string Files()
+    /// <summary>s1.NCH, held by the administrator, with one archive.</summary>
+    U20 Held()
     {
         U20 u = Chrom(Dir, "s1", 1);
         u.login = u.Current = Admin;
@@ -160,6 +157,16 @@ public class OfflineTests : IDisposable
         u.archives.Add(a);
         u.idxCurArch = 0;
         Assert.True(u.Save());
+        return u;
+    }
+
+    /// <summary>
+    /// s1.NCH (held by the administrator, with one archive), s2.CDF, s3.DAT, s4.TXT of the same
+    /// run at other sizes, and bad.NCH that does not parse; the names for the open dialog.
+    /// </summary>
+    string Files()
+    {
+        Held();
         U20 c = Chrom(Dir, "s2", 1.1);
         c.Analysis(true, true);
         c.ExportCDF();
@@ -536,6 +543,138 @@ public class OfflineTests : IDisposable
         Assert.Equal(1, signs);
         Assert.Equal(1, changes);
         Assert.Equal(Gbl.guest.name, holder);
+    }
+
+    /// <summary>Calls show, which opens a modal dialog, and runs the steps on a timer tick inside it, each until it returns true.</summary>
+    static void Modal(Action show, params Func<bool>[] steps)
+    {
+        int i = 0;
+        DateTime end = DateTime.Now.AddSeconds(20);
+        using (Timer t = new Timer { Interval = 100 })
+        {
+            t.Tick += (s, e) =>
+            {
+                if (i < steps.Length && DateTime.Now > end) foreach (Form f in Shown()) f.Close();
+                else if (i < steps.Length && steps[i]()) i++;
+            };
+            t.Start();
+            show();
+        }
+        if (i < steps.Length) throw new TimeoutException("step " + i);
+    }
+
+    static Func<bool> On<T>(Func<T, bool> step) where T : Form
+    {
+        return () => { T f = Shown().OfType<T>().FirstOrDefault(); return f != null && step(f); };
+    }
+
+    [Fact]
+    public void ArchivePanel_ADownwardWheelTurnScrollsDown_AnUpwardOneOnlyUp()
+    {
+        using (Form f = new Form { ClientSize = new Size(800, 400) })
+        {
+            ArchSignUserUC uc = new ArchSignUserUC { Dock = DockStyle.Fill };
+            f.Controls.Add(uc);
+            Get<PictureBox>(uc, "pbAudits").Image = new Bitmap(300, 3000);
+            f.Show();
+            Application.DoEvents();
+            Panel p = Get<Panel>(uc, "pnlAudits");
+            MethodInfo wheel = typeof(Control).GetMethod("OnMouseWheel", BindingFlags.NonPublic | BindingFlags.Instance);
+            int[] moved = new int[2];
+            for (int k = 0; k < 2; k++)
+            {
+                p.VerticalScroll.Value = 1000;
+                wheel.Invoke(p, new object[] { new MouseEventArgs(MouseButtons.None, 0, 10, 10, k == 0 ? -120 : 120) });
+                moved[k] = p.VerticalScroll.Value - 1000;
+            }
+            int step = p.VerticalScroll.LargeChange;
+            Assert.Equal(new[] { step + 10, -step }, moved);
+        }
+    }
+
+    /// <summary>The holder of a file held by holder, after admin opened ChangeUserFm for it and step ran in it.</summary>
+    User ChangeUser(User holder, Func<ChangeUserFm, bool> step)
+    {
+        U20 u = Chrom(Dir, "s1", 1);
+        u.login = Admin;
+        u.Current = holder;
+        Modal(() => new ChangeUserFm().ShowDialog(u, Admin), On(step));
+        return u.Current;
+    }
+
+    [Fact]
+    public void ChangeUser_OpensForAHolderWithoutANode()
+    {
+        User holder = ChangeUser(new User { name = "x", rank = 3 }, f =>
+        {
+            TreeView tv = Get<TreeView>(f, "tv");
+            tv.SelectedNode = tv.Nodes.Cast<TreeNode>().Last();
+            Get<Button>(f, "btnOK").PerformClick();
+            return true;
+        });
+        Assert.Same(Gbl.guest, holder);
+    }
+
+    [Fact]
+    public void ChangeUser_AUserUnderSameNamedAssistantsOfTwoAdministratorsIsListedOnce()
+    {
+        User admin = new User { name = "admin", rank = -1 }, boss = new User { name = "boss", rank = -1 };
+        User s1 = new User { name = "s", rank = -2, Owner = admin };
+        Gbl.users.Clear();
+        Gbl.users.AddRange(new[] { admin, boss, s1, new User { name = "s", rank = -2, Owner = boss }, new User { name = "u", rank = 1, Owner = s1 } });
+        List<TreeNode> nodes = new List<TreeNode>();
+        Func<TreeNodeCollection, IEnumerable<TreeNode>> all = null;
+        all = ns => ns.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(all(n.Nodes)));
+        try
+        {
+            ChangeUser(Admin, f =>
+            {
+                nodes.AddRange(all(Get<TreeView>(f, "tv").Nodes));
+                Get<Button>(f, "btnCancel").PerformClick();
+                return true;
+            });
+        }
+        finally { Gbl.LoadUsers(); }
+        Assert.Single(nodes, n => n.Text == "1: u");
+        Assert.All(nodes, n => Assert.NotNull(n.Tag));
+    }
+
+    /// <summary>s1.NCH saved with one archive, then given a compound; the result of saving it through ChmSaveFm while the steps run.</summary>
+    bool ChmSave(string path, out U20 u, params Func<bool>[] steps)
+    {
+        U20 c = u = Held();
+        c.method.Compounds.D.List.Add(new U2000.calibrate.Compound(c.method.Compounds.D) { name = "B" });
+        c.path = path;
+        bool saved = false;
+        Modal(() => saved = new ChmSaveFm().ShowDialog(Admin, c), steps);
+        return saved;
+    }
+
+    [Fact]
+    public void ChmSave_ShowsTheChangesForTheirReasonsAndNote()
+    {
+        U20 u;
+        Assert.True(ChmSave(Dir, out u, On<ChmSaveFm>(f =>
+        {
+            Get<DataGridView>(f, "gvAudit").Rows[0].Cells[3].Value = "why";
+            Get<TextBox>(f, "tbNote").Text = "note";
+            Get<Button>(f, "btnOK").PerformClick();
+            return true;
+        })));
+        Assert.Equal(2, u.archives.Count);
+        Assert.Equal("why", u.archives[1].ais[0].reason);
+        Assert.Equal("note", u.archives[1].note);
+    }
+
+    [Fact]
+    public void ChmSave_AFailedWriteIsNoSuccess()
+    {
+        U20 u;
+        Func<bool> ok = On<ChmSaveFm>(f => { f.BeginInvoke((Action)Get<Button>(f, "btnOK").PerformClick); return true; });
+        Func<bool> cancel = On<ChmSaveFm>(f => { Get<Button>(f, "btnCancel").PerformClick(); return true; });
+        Func<MainFm, bool> message = Message();
+        Assert.False(ChmSave(Dir + "missing", out u, ok, () => message(null), cancel));
+        Assert.Single(messages);
     }
 
     [Fact]

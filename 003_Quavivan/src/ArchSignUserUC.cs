@@ -99,13 +99,12 @@ namespace Quavivan
         private void pnlAudits_MouseWheel(object sender, MouseEventArgs e)
         {
             Panel p = sender as Panel;
-            // Only a downward wheel turn (negative Delta) can be consumed here, and only when the
-            // scrollbar is shown and already off the top; every other case is left to the panel's
-            // default wheel handling.
-            if (!(p.VerticalScroll.Visible && (p.VerticalScroll.Value != 0 || e.Delta <= 0) && e.Delta >= 0)) return;
-            // Adds 10 on top of the panel's own wheel scroll. Assigning past Maximum throws, so
-            // the value must stay within the scrollbar range.
-            p.VerticalScroll.Value += 10 ;
+            // Only a downward wheel turn (negative Delta) is consumed here, and only when the
+            // scrollbar is shown; every other case is left to the panel's default wheel handling.
+            if (!(p.VerticalScroll.Visible && e.Delta < 0)) return;
+            // Adds 10 on top of the panel's own wheel scroll, stopping where the last screenful
+            // shows (assigning past Maximum throws).
+            p.VerticalScroll.Value = Math.Min(p.VerticalScroll.Value + 10, p.VerticalScroll.Maximum - p.VerticalScroll.LargeChange + 1);
             p.Invalidate();
         }
         //
@@ -258,6 +257,7 @@ namespace Quavivan
             g = Graphics.FromImage(bmp);
             g.DrawImage(imgLong, 0, 0);
             g.Dispose();
+            imgLong.Dispose();
             return bmp;
         }
         //

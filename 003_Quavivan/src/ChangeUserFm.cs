@@ -146,8 +146,10 @@ namespace Quavivan
             gt.Tag = Gbl.guest;
 
             tv.ExpandAll();
-            // The file's current holder is matched by name and rank.
+            // The file's current holder is matched by name and rank; a holder with no node in the
+            // tree (rank 0, or a missing owner) gets no mark.
             tv.SelectedNode = FindNode(tv.Nodes, FileLocal);
+            if (tv.SelectedNode == null) return;
             // Images 4 to 7 are the second set of icons, so adding 4 marks the current holder with
             // the alternate icon of the same kind.
             tv.SelectedNode.ImageIndex += 4;
@@ -206,7 +208,7 @@ namespace Quavivan
             TreeNode tn = null;
 
             //boss
-            if (user.rank == -1) tn = tv.Nodes.Add(user.name, Txts.OnMain.rkAdmin, 0, 0);
+            if (user.rank == -1) tn = tv.Nodes.Add(Txts.OnMain.rkAdmin, user.name, 0, 0);
 
             //assist
             if (user.rank == -2)
@@ -234,11 +236,11 @@ namespace Quavivan
                     tn = team.Nodes.Add(Txts.OnMain.rkUser, user.rank + ": " + user.name, 2, 2);
                     break;
                 }
-                // A user whose owner is not a top-level node is placed under a matching assistant,
-                // one level down.
+                // A user whose owner is not a top-level node is placed under the first matching
+                // assistant, one level down.
                 if (tn == null)
                 {
-                    for (int i = 0; i < tv.Nodes.Count; i++)
+                    for (int i = 0; tn == null && i < tv.Nodes.Count; i++)
                     {
                         for (int j = 0; j < tv.Nodes[i].Nodes.Count; j++)
                         {
@@ -261,7 +263,7 @@ namespace Quavivan
             // an administrator.
             btnOK.Enabled = false;
             var user = selUser = e.Node.Tag as User;
-            if (user.name == FileLocal.name) return;
+            if (user.name == FileLocal.name && user.rank == FileLocal.rank) return;
 
             if (LogUser.rank == -2 && user.rank == -1) return;
             btnOK.Enabled = true;

@@ -107,15 +107,12 @@ namespace Quavivan
             if (count == 1) return u20.Save(); // identical
             else
             {
-                // The title and date are set before the OK path runs, so an automatic save still
-                // carries them.
-                Text = Txts.Common.Save + ": " + u20.name; // support auto save
+                Text = Txts.Common.Save + ": " + u20.name;
                 lbDate.Text = Txts.OffMain.Date + ": " + DateTime.Now.ToLongDateString();
 
-                // Changes are recorded at once with empty reasons instead of waiting for the user;
-                // the form is never shown modally here.
-                btnOK_Click(null, null);
-                return true;
+                // The user gives the reasons and a note; OK records them and closes the form only
+                // once the file is written, so a failed write or Cancel returns false.
+                return ShowDialog() == DialogResult.OK;
             }
         }
 

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Common;
 using Common.Display;
 using System.IO;
+using System.Globalization;
 
 namespace Quavivan
 {
@@ -63,12 +64,12 @@ namespace Quavivan
                 string[] s2 = s[2].Split(',');
                 if (s2.Length != 4) return null;
                 DisLg disLg = new DisLg(false);
-                // The floats are parsed with the current culture. A comma decimal separator would
-                // split the ranges into more than four parts and fail the count check.
-                disLg.xFrom = float.Parse(s2[0].Trim());
-                disLg.xTo = float.Parse(s2[1].Trim());
-                disLg.yFrom = float.Parse(s2[2].Trim());
-                disLg.yTo = float.Parse(s2[3].Trim());
+                // The floats are read and written in the invariant culture, so a comma decimal
+                // separator never splits the ranges into more than four parts.
+                disLg.xFrom = float.Parse(s2[0].Trim(), CultureInfo.InvariantCulture);
+                disLg.xTo = float.Parse(s2[1].Trim(), CultureInfo.InvariantCulture);
+                disLg.yFrom = float.Parse(s2[2].Trim(), CultureInfo.InvariantCulture);
+                disLg.yTo = float.Parse(s2[3].Trim(), CultureInfo.InvariantCulture);
                 DisLgItem item = new DisLgItem();
                 item.time = time;
                 item.file = file;
@@ -83,7 +84,7 @@ namespace Quavivan
             s += "|" + file;
             // The format is time|file|xFrom,xTo,yFrom,yTo, for example
             // 5248...|C:\a.spc|0,100,-1,1.
-            s += "|" + disLg.xFrom + "," + disLg.xTo + "," + disLg.yFrom + "," + disLg.yTo;
+            s += string.Format(CultureInfo.InvariantCulture, "|{0},{1},{2},{3}", disLg.xFrom, disLg.xTo, disLg.yFrom, disLg.yTo);
             return s;
         }
     }

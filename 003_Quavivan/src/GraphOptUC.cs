@@ -286,8 +286,8 @@ namespace Quavivan
             DataGridViewCellStyle style;
             if (!(e.ColumnIndex == 0 && e.RowIndex >= 0)) return;
             if (dlgColor == null) dlgColor = new ColorDialog();
-            // This uses CurrentCell, which the double click has already moved to the clicked cell.
-            style = gvColors.CurrentCell.Style;
+            // The clicked cell, which a right-button double click does not make current.
+            style = gvColors.Rows[e.RowIndex].Cells[e.ColumnIndex].Style;
             dlgColor.Color = style.BackColor;
             if (dlgColor.ShowDialog() != DialogResult.OK) return;
             // Only the grid changes here. pt.Colors is updated only when Refresh(false) runs.

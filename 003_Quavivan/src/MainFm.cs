@@ -634,11 +634,11 @@ namespace Quavivan
         private void tpEiIc_MouseWheel(object sender, MouseEventArgs e)
         {
             var tp = sender as TabPage;
-            // Scrolls down 10 pixels when the vertical scrollbar is visible and the wheel delta is
-            // zero or more, and either the page is already scrolled or the delta is exactly zero.
-            if (tp.VerticalScroll.Visible && (tp.VerticalScroll.Value != 0 || e.Delta <= 0) && e.Delta >= 0)
+            // After the page's own scroll, a downward wheel turn scrolls 10 pixels more while the
+            // vertical scrollbar is visible, stopping where the last screenful shows.
+            if (tp.VerticalScroll.Visible && e.Delta < 0)
             {
-                tp.VerticalScroll.Value += 10;
+                tp.VerticalScroll.Value = Math.Min(tp.VerticalScroll.Value + 10, tp.VerticalScroll.Maximum - tp.VerticalScroll.LargeChange + 1);
                 tp.Invalidate();
             }
         }

@@ -75,11 +75,11 @@ namespace Quavivan
         private void pnlPreview_MouseWheel(object sender, MouseEventArgs e)
         {
             var panel = sender as Panel;
-            // The view scrolls by EDGE only while the vertical bar is visible and the wheel delta
-            // is not negative. A positive delta is also ignored when already at the top.
-            if (panel.VerticalScroll.Visible && !(panel.VerticalScroll.Value == 0 && e.Delta > 0) && e.Delta >= 0)
+            // After the panel's own scroll, a downward wheel turn scrolls EDGE more while the
+            // vertical bar is visible, stopping where the last screenful shows.
+            if (panel.VerticalScroll.Visible && e.Delta < 0)
             {
-                panel.VerticalScroll.Value += EDGE;
+                panel.VerticalScroll.Value = Math.Min(panel.VerticalScroll.Value + EDGE, panel.VerticalScroll.Maximum - panel.VerticalScroll.LargeChange + 1);
                 panel.Invalidate();
             }
         }
