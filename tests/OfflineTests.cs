@@ -554,7 +554,7 @@ public class OfflineTests : IDisposable
         {
             t.Tick += (s, e) =>
             {
-                if (i < steps.Length && DateTime.Now > end) foreach (Form f in Shown()) f.Close();
+                if (DateTime.Now > end) foreach (Form f in Shown()) f.Close();
                 else if (i < steps.Length && steps[i]()) i++;
             };
             t.Start();
@@ -671,10 +671,10 @@ public class OfflineTests : IDisposable
     {
         U20 u;
         Func<bool> ok = On<ChmSaveFm>(f => { f.BeginInvoke((Action)Get<Button>(f, "btnOK").PerformClick); return true; });
-        Func<bool> cancel = On<ChmSaveFm>(f => { Get<Button>(f, "btnCancel").PerformClick(); return true; });
         Func<MainFm, bool> message = Message();
-        Assert.False(ChmSave(Dir + "missing", out u, ok, () => message(null), cancel));
+        Assert.False(ChmSave(Dir + "missing", out u, ok, () => message(null)));
         Assert.Single(messages);
+        Assert.Equal(2, u.archives.Count);
     }
 
     [Fact]

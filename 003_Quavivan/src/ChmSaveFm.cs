@@ -110,8 +110,8 @@ namespace Quavivan
                 Text = Txts.Common.Save + ": " + u20.name;
                 lbDate.Text = Txts.OffMain.Date + ": " + DateTime.Now.ToLongDateString();
 
-                // The user gives the reasons and a note; OK records them and closes the form only
-                // once the file is written, so a failed write or Cancel returns false.
+                // The user gives the reasons and a note; OK records them and writes the file, and
+                // only a successful write returns true.
                 return ShowDialog() == DialogResult.OK;
             }
         }
@@ -213,7 +213,9 @@ namespace Quavivan
                 u20.idxCurArch = u20.archives.Count - 1;
             }
 
-            if (u20.Save()) DialogResult = DialogResult.OK;
+            // A failed write closes the form too, so OK pressed again cannot add the archive twice;
+            // the archive stays current and is written by the next save.
+            DialogResult = u20.Save() ? DialogResult.OK : DialogResult.Cancel;
         }
 
         /// <summary>
