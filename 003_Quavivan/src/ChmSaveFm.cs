@@ -107,15 +107,12 @@ namespace Quavivan
             if (count == 1) return u20.Save(); // identical
             else
             {
-                // The title and date are set before the OK path runs, so an automatic save still
-                // carries them.
-                Text = Txts.Common.Save + ": " + u20.name; // support auto save
+                Text = Txts.Common.Save + ": " + u20.name;
                 lbDate.Text = Txts.OffMain.Date + ": " + DateTime.Now.ToLongDateString();
 
-                // Changes are recorded at once with empty reasons instead of waiting for the user;
-                // the form is never shown modally here.
-                btnOK_Click(null, null);
-                return true;
+                // The user gives the reasons and a note; OK records them and writes the file, and
+                // only a successful write returns true.
+                return ShowDialog() == DialogResult.OK;
             }
         }
 
@@ -216,7 +213,9 @@ namespace Quavivan
                 u20.idxCurArch = u20.archives.Count - 1;
             }
 
-            if (u20.Save()) DialogResult = DialogResult.OK;
+            // A failed write closes the form too, so OK pressed again cannot add the archive twice;
+            // the archive stays current and is written by the next save.
+            DialogResult = u20.Save() ? DialogResult.OK : DialogResult.Cancel;
         }
 
         /// <summary>
