@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -143,7 +144,8 @@ public class PluginTests
 
     /// <summary>
     /// The connection dialog lists the stand-in's port and opens it; its frames become values of
-    /// each channel through OnGetData, and SetZero makes the next value of that channel 0.
+    /// each channel through OnGetData, SetZero makes the next value of that channel 0, and a
+    /// Connect on the open port opens it anew.
     /// </summary>
     [Theory]
     [InlineData("Solvaro.DLL", "solvaro")]
@@ -175,6 +177,13 @@ public class PluginTests
             Assert.Equal(0f, values[last][n]);
             Assert.InRange(values[last][n + 5], -0.1f, 0.1f);
             if (channels.Count > 1) Assert.NotEqual(0f, values[channels[0]][first]);
+
+            // The earlier parse worker ends, and frames go on.
+            FieldInfo worker = product.GetType().GetFields(BindingFlags.NonPublic | BindingFlags.Instance).First(f => f.FieldType == typeof(BackgroundWorker));
+            BackgroundWorker before = (BackgroundWorker)worker.GetValue(product);
+            n = values[last].Count;
+            Assert.Equal(1, product.GetType().GetMethod("Connect").Invoke(product, new object[] { "/dev/ttyS90" }));
+            Assert.True(pump.Until(() => !before.IsBusy && values[last].Count > n + 10));
 
             btnConn.PerformClick();
             Assert.Equal("打开", btnConn.Text);

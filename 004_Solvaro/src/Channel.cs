@@ -62,9 +62,11 @@ namespace Solvaro
 
         public void Submit(bool key, params float[] values)
         {
-            // With no subscriber or no values, the key press is not forwarded either.
-            if (onGetData == null || values.Length == 0) return;
-            onGetData(this, values);
+            // With no subscriber or no values, the key press is not forwarded either. The handler
+            // is read once, as another thread may unsubscribe the last one meanwhile.
+            GetDataHandler handler = onGetData;
+            if (handler == null || values.Length == 0) return;
+            handler(this, values);
             if (key)
             {
                 var manage = RetInstruManage();

@@ -51,7 +51,7 @@ namespace Solvaro
             this.tbFreq.ReadOnly = true;
             this.tbFreq.Size = new System.Drawing.Size(84, 22);
             this.tbFreq.TabIndex = 1;
-            this.tbFreq.Text = "20";
+            this.tbFreq.Text = "40";
             // 
             // tbDetectorUnit
             // 

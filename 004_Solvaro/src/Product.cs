@@ -142,34 +142,41 @@ namespace Solvaro
 
         void bgwParse_DoWork(object sender, DoWorkEventArgs e)
         {
-            while (!bgwParse.CancellationPending)
+            // The worker's own flag: after a reconnect the field holds the next worker.
+            BackgroundWorker worker = sender as BackgroundWorker;
+            while (!worker.CancellationPending)
             {
                 try
                 {
                     // Mono never raises DataReceived, so the worker also takes what the port holds.
                     if (comm.IsOpen && comm.BytesToRead > 0) comm_DataReceived(comm, null);
 
-                    // Leading bytes are dropped until a header (V0 value, K0 key) is in front;
-                    // scanning waits for 4 bytes.
-                    while (buffer.Count >= 4)
+                    // Scanning and decoding hold the lock, as the port's reads and Disconnect
+                    // change the buffer.
+                    lock (buffer)
                     {
-                        if (buffer[0] == V0
-                            || buffer[0] == K0) break;
+                        // Leading bytes are dropped until a header (V0 value, K0 key) is in front;
+                        // scanning waits for 4 bytes.
+                        while (buffer.Count >= 4)
+                        {
+                            if (buffer[0] == V0
+                                || buffer[0] == K0) break;
 
-                        lock (buffer) { buffer.RemoveAt(0); }
-                    }
+                            buffer.RemoveAt(0);
+                        }
 
-                    // A frame is 4 bytes: a header, then three data bytes.
-                    if (buffer.Count >= 4)
-                    {
-                        Package p = new Package();
-                        p.key0 = buffer[0] == K0;
-                        // For example, a raw reading of 1000 gives 2.84.
-                        p.value0 = ToInt(buffer, 1) * 0.00284f;
-                        lock (buffer) { buffer.RemoveRange(0, 4); }
-                        // ProgressChanged delivers the frame through the synchronization context
-                        // captured when the worker started.
-                        bgwParse.ReportProgress(1, p);
+                        // A frame is 4 bytes: a header, then three data bytes.
+                        if (buffer.Count >= 4)
+                        {
+                            Package p = new Package();
+                            p.key0 = buffer[0] == K0;
+                            // For example, a raw reading of 1000 gives 2.84.
+                            p.value0 = ToInt(buffer, 1) * 0.00284f;
+                            buffer.RemoveRange(0, 4);
+                            // ProgressChanged delivers the frame through the synchronization context
+                            // captured when the worker started.
+                            worker.ReportProgress(1, p);
+                        }
                     }
 
                     // A short sleep between passes keeps the loop from spinning.
