@@ -51,7 +51,9 @@ namespace BranoLin
         /// </summary>
         public void Submit(bool key, params float[] values)
         {
-            if (this.OnGetData != null) this.OnGetData(this, values);
+            // The handler is read once, as another thread may unsubscribe the last one meanwhile.
+            GetDataHandler handler = this.OnGetData;
+            if (handler != null) handler(this, values);
 
             if (key)
             {

@@ -230,46 +230,42 @@ namespace BranoLin
 
 				bool key;
 				bool found = false;
-				// All 8 bytes must be present before buffer[4] is read.
-				while (this.buffer.Count >= 8)
+				// Checking and reading a frame hold the lock, as the port's reads and Disconnect
+				// change the buffer.
+				lock (this.buffer)
 				{
-					key = (this.buffer[0] == 0xC0) || (this.buffer[0] == 0xE0);
-					if (!key)
+					// All 8 bytes must be present before buffer[4] is read.
+					while (this.buffer.Count >= 8)
 					{
-						lock (this.buffer)
+						key = (this.buffer[0] == 0xC0) || (this.buffer[0] == 0xE0);
+						if (!key)
 						{
 							this.buffer.RemoveAt(0);
+							continue;
 						}
-						continue;
-					}
 
-					key = (this.buffer[4] == 0xC1) || (this.buffer[4] == 0xE1);
-					if (key)
-					{
-						found = true;
-						break;
-					}
+						key = (this.buffer[4] == 0xC1) || (this.buffer[4] == 0xE1);
+						if (key)
+						{
+							found = true;
+							break;
+						}
 
-					lock (this.buffer)
-					{
 						this.buffer.RemoveAt(0);
 					}
-				}
 
-				if (found)
-				{
-					// Each count is scaled by 0.00284, e.g. 1000 counts gives 2.84.
-					Package package = new Package();
-					package.key0 = this.buffer[0] == 0xE0;
-					package.key1 = this.buffer[4] == 0xE1;
-					package.value0 = this.ToInt(this.buffer, 1) * 0.00284f;
-					package.value1 = this.ToInt(this.buffer, 5) * 0.00284f;
-					lock (this.buffer)
+					if (found)
 					{
+						// Each count is scaled by 0.00284, e.g. 1000 counts gives 2.84.
+						Package package = new Package();
+						package.key0 = this.buffer[0] == 0xE0;
+						package.key1 = this.buffer[4] == 0xE1;
+						package.value0 = this.ToInt(this.buffer, 1) * 0.00284f;
+						package.value1 = this.ToInt(this.buffer, 5) * 0.00284f;
 						//清除8个数据
 						this.buffer.RemoveRange(0, 8);
+						worker.ReportProgress(1, package);
 					}
-					worker.ReportProgress(1, package);
 				}
 
 				// Yields for 1 ms so the loop does not spin while waiting for bytes.
