@@ -68,6 +68,19 @@ public class PluginTests
         public void For(int ms) { DateTime end = DateTime.Now.AddMilliseconds(ms); Until(() => DateTime.Now > end, ms + 1000); }
     }
 
+    /// <summary>
+    /// A UI thread's context: what is posted runs in the message loop of the thread that made it.
+    /// Mono's WindowsFormsSynchronizationContext, which making a control installs, posts to the
+    /// first thread that made one.
+    /// </summary>
+    class Looped : SynchronizationContext
+    {
+        readonly Control marshal = new Control();
+        public Looped() { marshal.CreateControl(); }
+        public override void Post(SendOrPostCallback d, object state) { marshal.BeginInvoke(d, state); }
+        public override SynchronizationContext CreateCopy() { return this; }
+    }
+
     /// <summary>Loads a plug-in DLL as the programs do and returns the product it adds.</summary>
     static IProduct Load(string dll)
     {
@@ -343,7 +356,8 @@ public class PluginTests
     /// <summary>
     /// Against the card's stand-in on 127.0.0.1: connect from the dialog, pass Identify, read and
     /// write the frequency, stream mode A to both channels at the set rate, a key of channel 2
-    /// starts a run, and bad frames are listed with their reason in the Operate panel.
+    /// starts a run, bad frames are listed with their reason in the Operate panel, and frames
+    /// cut across socket reads still give values.
     /// </summary>
     [Fact]
     public void NetCard_ConnectIdentifyFrequencyModeA_BadFramesListed()
@@ -402,6 +416,12 @@ public class PluginTests
             Assert.True(pump.Until(() => listed("校验失败") && listed("<?>")));
             Assert.False(listed("需要应答?"));
 
+            // Each frame sent in two pieces is put together again (before the 5-s stall message).
+            Tell(stub, "split");
+            pump.For(200);
+            n = values[channels[1]].Count;
+            Assert.True(pump.Until(() => values[channels[1]].Count > n + 10, 3000));
+
             btnConn.PerformClick();
             Assert.True(pump.Until(() => product.ConnState == 0));
             fm.Close();
@@ -412,6 +432,50 @@ public class PluginTests
             pump.Until(() => product.ConnState == 0, 2000);
             Stop(stub);
         }
+    }
+
+    /// <summary>
+    /// Connect on a live link, called on a UI thread as from the programs: the old link closes
+    /// and the new one comes up and answers. The thread is its own, so that a wait that never
+    /// ends fails the test.
+    /// </summary>
+    [Fact]
+    public void NetCard_ConnectOnLiveLink_Reconnects()
+    {
+        Process stub = StartStub("netcard/netcard.py", "--key-every 0");
+        string result = null;
+        Thread ui = new Thread(() =>
+        {
+            try
+            {
+                IProduct product = Load("SzNetCard.DLL");
+                SynchronizationContext.SetSynchronizationContext(new Looped());
+                MethodInfo connect = product.GetType().GetMethod("Connect");
+                FieldInfo identify = product.GetType().GetField("Identify");
+                Func<Func<bool>, bool> until = done =>
+                {
+                    for (DateTime end = DateTime.Now.AddSeconds(3); !done(); Thread.Sleep(2))
+                        if (DateTime.Now > end) return false; else Application.DoEvents();
+                    return true;
+                };
+                connect.Invoke(product, new object[] { "127.0.0.1", 500 });
+                identify.SetValue(null, "");
+                result = connect.Invoke(product, new object[] { "127.0.0.1", 500 }) + " "
+                    + until(() => (string)identify.GetValue(null) == "(通过)") + " " + product.ConnState;
+                Disconnect(product);
+                until(() => product.ConnState == 0);
+            }
+            catch (Exception e) { result = e.ToString(); }
+        });
+        ui.IsBackground = true;
+        ui.SetApartmentState(ApartmentState.STA);
+        ui.Start();
+        try
+        {
+            Assert.True(ui.Join(10000));
+            Assert.Equal("1 True 1", result);
+        }
+        finally { Stop(stub); }
     }
 
     /// <summary>

@@ -67,7 +67,9 @@ namespace SzNetCard
         /// </summary>
         public void Submit(bool key, params float[] values)
         {
-            if (OnGetData != null) OnGetData(this, values);
+            // The handler is read once, as another thread may unsubscribe the last one meanwhile.
+            GetDataHandler handler = OnGetData;
+            if (handler != null) handler(this, values);
 
             if (key)
             {

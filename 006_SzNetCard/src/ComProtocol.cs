@@ -6,6 +6,7 @@ using Common.ICtrls;
 using System.Threading;
 using System.Net.Sockets;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Data;
 
@@ -124,10 +125,13 @@ namespace SzNetCard
                 lock (buffers) 
                     buffers.Clear();
 
-                // Spins on the UI thread; RunWorkerCompleted is raised through the UI context, so
-                // this only ends if ConnState already reached 0 by another path.
+                // RunWorkerCompleted is raised through the UI context, so called on the UI thread
+                // the wait lets its messages through, or it would never end.
                 while (ConnState != 0)
+                {
+                    Application.DoEvents();
                     System.Threading.Thread.Sleep(1);
+                }
 
                 // Throws on timeout or refusal, which lands in the catch and leaves ConnState
                 // unchanged.
@@ -166,9 +170,9 @@ namespace SzNetCard
                     tmrReConnect.Tick += new EventHandler(tmrReConnect_Tick);
                 }
                 tmrReConnect.Enabled = true;
-                // Resetting the last-seen count makes the stall check start fresh for the new
-                // link.
-                lstTickSA = 0;
+                // Resetting the counts makes the stall check start fresh for the new link: no check
+                // before its first reading.
+                ticksa = lstTickSA = 0;
                 return ConnState;
             }
             catch (Exception ex)
@@ -227,7 +231,7 @@ namespace SzNetCard
         #region --接收线程: SZ => buffer--
         /// <summary>
         /// Polls the socket every 1 ms. Every read chunk is queued whole; frames can span or share
-        /// chunks, and the parser treats each chunk separately.
+        /// chunks, and the parser completes a frame cut at a chunk's end with the next chunk.
         /// </summary>
         private void bgwReceiveSend_DoWork(object sender, DoWorkEventArgs e)
         {
@@ -344,6 +348,8 @@ namespace SzNetCard
         private void bgwPickPackage_DoWork(object sender, DoWorkEventArgs e)
         {
             BackgroundWorker bgw = sender as BackgroundWorker;
+            // The start of a frame cut at the end of a chunk, put before the next chunk.
+            List<byte> cut = new List<byte>();
 
             while (!bgw.CancellationPending)
             {
@@ -358,6 +364,9 @@ namespace SzNetCard
 
                 if (bytes != null)
                 {
+                    cut.AddRange(bytes);
+                    bytes = cut.ToArray();
+                    cut.Clear();
                     for (int ii = 0; ii < bytes.Length; )
                     {
                         int i = ii++;
@@ -365,14 +374,14 @@ namespace SzNetCard
 
                         // Skips MAC, FuncID and ParamID; ii now points at the length byte.
                         ii += 3;
-                        if (ii >= bytes.Length) break;
+                        if (ii >= bytes.Length) { cut.AddRange(bytes.Skip(i)); break; }
 
                         int dataLen = bytes[ii++];
                         // Length byte N means N+1 data bytes, followed by 2 checksum bytes; e.g.
-                        // N=6 gives 7 data bytes. A frame cut at the chunk end is dropped, not
-                        // kept for the next chunk.
+                        // N=6 gives 7 data bytes. A frame cut at the chunk end is kept for the
+                        // next chunk.
                         ii += dataLen + 3;
-                        if (ii >= bytes.Length) break;
+                        if (ii >= bytes.Length) { cut.AddRange(bytes.Skip(i)); break; }
 
                         bool endOK = bytes[ii++] == 0x16;
 

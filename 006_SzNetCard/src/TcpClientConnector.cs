@@ -59,17 +59,27 @@ namespace SzNetCard
             public void Abort()
             {
                 // Abort runs at most once; the flag also tells the connect thread to close a
-                // connection that completes late.
-                if (this.Aborted) return;
-                this.Aborted = true;
-                try
+                // connection that completes late. Under the lock the connect thread is either
+                // still connecting, or done with its result: then its pool thread may already run
+                // other work, and only a client it left is closed.
+                lock (this)
                 {
-                    // Thread can still be null if the pool thread has not started yet; the empty
-                    // catch absorbs that and any abort failure.
-                    this.Thread.Abort();
-                }
-                catch
-                {
+                    if (this.Aborted) return;
+                    this.Aborted = true;
+                    if (this.Completed.WaitOne(0, false))
+                    {
+                        if (this.TcpClient != null) this.TcpClient.Close();
+                        return;
+                    }
+                    try
+                    {
+                        // Thread can still be null if the pool thread has not started yet; the empty
+                        // catch absorbs that and any abort failure.
+                        this.Thread.Abort();
+                    }
+                    catch
+                    {
+                    }
                 }
             }
         }
@@ -118,39 +128,48 @@ namespace SzNetCard
             // Let the calling thread know how to abort us if things are taking too long
             cs.Thread = Thread.CurrentThread;
 
+            TcpClient tcpClient = null;
             try
             {
-                TcpClient tcpClient = new TcpClient();
+                tcpClient = new TcpClient();
                 // Blocks until the connection succeeds or fails; the caller may have given up by
                 // then.
                 tcpClient.Connect(cs.IP);
 
                 // Enforce nice clean close under all circumstances
-                if (cs.Aborted)
+                lock (cs)
                 {
-                    try
+                    if (cs.Aborted)
                     {
-                        // Closing the client also closes the stream, according to the docs
-                        tcpClient.GetStream().Close();
+                        try
+                        {
+                            // Closing the client also closes the stream, according to the docs
+                            tcpClient.GetStream().Close();
+                        }
+                        catch { }
+                        try
+                        {
+                            tcpClient.Close();
+                        }
+                        catch { }
                     }
-                    catch { }
-                    try
+                    else
                     {
-                        tcpClient.Close();
+                        cs.TcpClient = tcpClient;
+                        cs.Completed.Set();
                     }
-                    catch { }
-                }
-                else
-                {
-                    cs.TcpClient = tcpClient;
-                    cs.Completed.Set();
                 }
             }
             catch (Exception e)
             {
-                // Something went wrong. Save the exception so it can be thrown to the caller.
-                cs.Exception = e;
-                cs.Completed.Set();
+                // Something went wrong. The client is closed, and the exception saved so it can
+                // be thrown to the caller.
+                if (tcpClient != null) tcpClient.Close();
+                lock (cs)
+                {
+                    cs.Exception = e;
+                    cs.Completed.Set();
+                }
             }
         }
     }

@@ -14,7 +14,8 @@ Requests have FuncID bit 7 clear; every reply sets it:
   an error     ->  8F with a code: 1 no such function, 2 no such parameter, 4 value out of range,
                    5 checksum error
 Commands on a piped stdin: "key 1" / "key 2" sets a channel's key on the next data frame,
-"badsum" / "badend" sends a data frame with a wrong checksum / terminator, "quit" stops.
+"badsum" / "badend" sends a data frame with a wrong checksum / terminator, "split" sends each
+later data frame in two pieces 10 ms apart, "quit" stops.
 """
 import argparse
 import os
@@ -44,7 +45,7 @@ class Card:
         self.freq, self.key_every = 20, args.key_every
         self.lock = threading.Lock()
         self.conn, self.streaming, self.mac = None, False, 0x11
-        self.keys, self.bad = set(), []
+        self.keys, self.bad, self.split = set(), [], False
 
     def send(self, data):
         with self.lock:
@@ -122,6 +123,10 @@ class Card:
                 if self.bad:
                     kind = self.bad.pop(0)
                     out[-2 if kind == 'badsum' else -1] ^= 0xFF
+                if self.split:
+                    self.send(bytes(out[:6]))
+                    time.sleep(0.01)
+                    out = out[6:]
                 self.send(bytes(out))
                 t += period
             time.sleep(period)
@@ -134,6 +139,8 @@ def commands(card, stop):
             card.keys.add(int(words[1]))
         elif words[:1] in (['badsum'], ['badend']):
             card.bad.append(words[0])
+        elif words[:1] == ['split']:
+            card.split = True
         elif words[:1] == ['quit']:
             stop.set()
 
