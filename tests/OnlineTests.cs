@@ -505,6 +505,33 @@ public class OnlineTests : IDisposable
     }
 
     [Fact]
+    public void UserManager_TakesASignatureThatAnotherProgramHoldsOpenForReading()
+    {
+        string file = Path.Combine(Data, "sign.png");
+        using (System.Drawing.Bitmap bmp = new System.Drawing.Bitmap(4, 4)) bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+        MainFm fm = Start();
+        Func<UsersFm> users = () => Get<UsersFm>(fm, "fmUsers");
+        Exception error = null;
+        byte[] sign = null;
+        // An image viewer has the picture open.
+        using (new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.Read))
+            Modal(fm, "btnUsrManager", Login("admin", ""),
+                () => users().BeginInvoke((Action)(() =>
+                {
+                    try
+                    {
+                        typeof(UsersFm).GetMethod("pbSign_MouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(users(), new object[] { null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                    }
+                    catch (TargetInvocationException ex) { error = ex.InnerException; }
+                })),
+                () => { if (error == null) FileDialog(users(), "ofdSign", file)(); },
+                () => { sign = BaseTests.Find<PictureBox>(users(), "pbSign").Tag as byte[]; BaseTests.Find<Button>(users(), "btnCancel").PerformClick(); });
+        Assert.Null(error);
+        Assert.Equal(File.ReadAllBytes(file), sign);
+    }
+
+    [Fact]
     public void Windows_TileHorizontallyAndVertically()
     {
         MainFm fm = Start();

@@ -410,11 +410,11 @@ namespace U2000on
             // the admin or another assistant.
             if (rbModifyUser.Checked && LogUser.rank == -2)
             {
-                if (user.rank == -1 || (user.rank == -2 && user.name != LogUser.name))
+                if (user.rank == -1 || (user.rank == -2 && e.Node != LogNode))
                     btnUser.Enabled = false;
 
                 if (btnUser.Enabled && user.rank > 0 &&
-                    e.Node.Parent != null && (e.Node.Parent.Tag as Common.UserMgr.User).name != LogUser.name)
+                    e.Node.Parent != null && e.Node.Parent != LogNode)
                     btnUser.Enabled = false;
             }
 
@@ -426,7 +426,7 @@ namespace U2000on
                     btnUser.Enabled = false;
 
                 if (btnUser.Enabled && LogUser.rank == -2 && e.Node.Parent != null &&
-                    (e.Node.Parent.Tag as Common.UserMgr.User).name != LogUser.name)
+                    e.Node.Parent != LogNode)
                     btnUser.Enabled = false;
             }
 
@@ -477,7 +477,7 @@ namespace U2000on
 
                 ofdSign.InitialDirectory = System.IO.Path.GetDirectoryName(ofdSign.FileName);
 
-                using (System.IO.FileStream fs = new System.IO.FileStream(ofdSign.FileName, System.IO.FileMode.Open))
+                using (System.IO.FileStream fs = new System.IO.FileStream(ofdSign.FileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
                 {
                     byte[] buf = new byte[fs.Length];
                     // A short read clears the signature to an empty array rather than storing a
@@ -489,7 +489,8 @@ namespace U2000on
                         return;
                     }
 
-                    pbSign.Image = Image.FromStream(new System.IO.MemoryStream(buf));
+                    try { pbSign.Image = Image.FromStream(new System.IO.MemoryStream(buf)); }
+                    catch (Exception err) { U2000.gbl.MsgE(ofdSign.Title, err.Message); return; }
                     pbSign.Tag = buf;
                 }
             }
