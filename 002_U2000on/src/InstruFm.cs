@@ -705,11 +705,13 @@ namespace U2000on
                         TriggerSample(TriggerStyle.End);
                         return;
                     }
-                    if (process_tick == 0)
+                    // A period whose previous processing still runs is skipped, so the timer raises
+                    // no busy message.
+                    if (process_tick == 0 && !bgwSS.IsBusy)
                         ssRunAsync(Txts.Common.Process, ProcessSample, ShowResult, sampleData.Samples.ToArray());
                     break;
                 case InstruState.WaveScan:	//扫描-
-                    if (process_tick++ >= ProcessTick) {
+                    if (process_tick++ >= ProcessTick && !bgwSS.IsBusy) {
                         ssRunAsync(Txts.Common.Process, ProcessSample, null, sampleData.WaveScans.ToArray());
                         process_tick = 0;
                     }
@@ -885,7 +887,7 @@ namespace U2000on
                         }
                         u20.archives.Add(archive);
                         // Exports run only when the sample itself was saved. A failure for one
-                        // sample is swallowed so the other samples are still handled.
+                        // sample is shown, and the other samples are still handled.
                         if (u20.Save()) {
                             if (expInfo.data.ExportDat) {
                                 path = expInfo.GetExportDatPath(CurInjectCounter);
@@ -910,7 +912,7 @@ namespace U2000on
                                 u20.ExportTXT(file);
                             }
                         }
-                    } catch { }
+                    } catch (Exception ex) { gbl.MsgE(Txts.OnMain.Sample + ": " + u20.name, ex.Message); }
                 }
                 foreach (U20 u20 in sampleData.Samples)
                 {
@@ -1008,7 +1010,7 @@ namespace U2000on
                 w20.path = path;
                 w20.name = name;
                 if (w20.Save()) sampleData.DisInvalidate();
-            } catch { }
+            } catch (Exception ex) { gbl.MsgE(Txts.OnMain.WaveScan + ": " + w20.name, ex.Message); }
             // Makes the next WaveScan tick process the saved scans at once.
             process_tick = ProcessTick;
             sampleData.btnWaveScan.Text = Txts.OnMain.ExitScan;
