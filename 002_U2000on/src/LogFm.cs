@@ -151,9 +151,11 @@ namespace U2000on
             if (tsb == btnSample || tsb == btnRptPrint || tsb == btnInsConfig || tsb == btnFile || tsb == btnInsConfig2)
             {
                 // The filter is rebuilt from items, so toggling a type needs no new disk scan.
+                // While a query still fills items, its completion shows them through the new filter.
                 tsb.Checked = !tsb.Checked;
                 SetVisibleStyles();
-                ShowItems();
+                if (!bgw.IsBusy)
+                    ShowItems();
             }
         }
 
