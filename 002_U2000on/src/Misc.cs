@@ -284,6 +284,8 @@ namespace U2000on
                 // reach the main window.
                 MainFm mf = new MainFm(); U2000.gbl.main = mf;
                 Application.Run(mf);
+                // The mutex stays reachable until the main form closes, so no second copy starts meanwhile.
+                GC.KeepAlive(mutex);
             }
         }
     }
