@@ -286,7 +286,8 @@ namespace U2000on
             }
 
             //加载新基线
-            fmInstru.ssRunAsync(Common.Txts.Common.Load + Common.Txts.Common.Chromatograph, LoadBkGnd, GetBkGnd, ofdBkGnd.FileName);
+            fmInstru.ssRunAsync(Common.Txts.Common.Load + Common.Txts.Common.Chromatograph, LoadBkGnd, GetBkGnd, ofdBkGnd.FileName,
+                fmInstru.CurState == Common.ICtrls.InstruState.WaveScan);
         }
 
         /// <summary>
@@ -295,9 +296,8 @@ namespace U2000on
         /// </summary>
         object[] LoadBkGnd(System.ComponentModel.BackgroundWorker bgw, params object[] paras)
         {
-            // The state is read again here. If it changed since the dialog, the file is parsed as
-            // the other type.
-            if (fmInstru.CurState != Common.ICtrls.InstruState.WaveScan)
+            // The kind is the one chosen with the file, even if the state has changed since.
+            if (!(bool)paras[1])
             {
                 Common.Data.U20 u20 = new Common.Data.U20();
                 if (!u20.Load(fmInstru.login, paras[0] as string)) return null;
