@@ -7,7 +7,7 @@ namespace BranoLin
         public float value0;
         public float value1;
         /// <summary>
-        /// Shared by every package and saved by SzNetCardArc.
+        /// Shared by every package and saved by BranoLinArc.
         /// </summary>
         public static float zero0 = 0f;
         public static float zero1 = 0f;

@@ -20,7 +20,7 @@ namespace BranoLin
 		/// without holding a Product.
 		/// </summary>
 		public static int tick;
-		public static SzNetCardArc arc = new SzNetCardArc();
+		public static BranoLinArc arc = new BranoLinArc();
 		private Sampler sampler1;
 		private Sampler sampler2;
 		private Channel channel1;

@@ -8,7 +8,7 @@ namespace BranoLin
     /// <summary>
     /// Settings file with lines of the form "Key: value".
     /// </summary>
-    public class SzNetCardArc : ArcRW
+    public class BranoLinArc : ArcRW
     {
         public string COM = "";
 
