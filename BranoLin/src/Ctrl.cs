@@ -90,9 +90,9 @@ namespace BranoLin
 		{
 			// The panel is disabled while the instrument is busy or in error, and enabled for any
 			// other state. A part without a Display is skipped.
-			bool enabled = (state == InstruState.Process0) || (state == InstruState.WaveScan);
+			bool busy = (state == InstruState.Process0) || (state == InstruState.WaveScan);
 
-			if (this.Display != null) this.Display.Enabled = !enabled;
+			if (this.Display != null) this.Display.Enabled = !busy;
 		}
 
 		//Product中订阅委托事件

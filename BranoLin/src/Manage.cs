@@ -167,8 +167,8 @@ namespace BranoLin
         /// </summary>
         public override void NotifyInstruChanged(InstruState old, InstruState state)
         {
-            bool set = (state == InstruState.Process0 || state == InstruState.WaveScan);
-            (Display as DescriptUC).Set(!set);
+            bool busy = (state == InstruState.Process0 || state == InstruState.WaveScan);
+            (Display as DescriptUC).Set(!busy);
         }
     }
 
