@@ -202,9 +202,9 @@ namespace BranoLin
 				lock (this.buffer)
 				{
 					int bytesToRead = this.comm.BytesToRead;
-					byte[] buffer = new byte[bytesToRead];
-					this.comm.Read(buffer, 0, bytesToRead);
-					this.buffer.AddRange(buffer);
+					byte[] received = new byte[bytesToRead];
+					this.comm.Read(received, 0, bytesToRead);
+					this.buffer.AddRange(received);
 				}
 			}
 			catch (Exception ex)
