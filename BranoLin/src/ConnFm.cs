@@ -18,7 +18,7 @@ namespace BranoLin
         private ComboBox cbComPort;
         private Product comProtocol;
         private Timer timer1;
-        private int Tick;
+        private int lastTick;
         private Panel panel1;
         private Label label2;
 
@@ -173,9 +173,9 @@ namespace BranoLin
         {
             // The panel toggles at most once per 500 ms tick, and only if data arrived since the
             // last tick.
-            if (Product.tick != this.Tick)
+            if (Product.tick != this.lastTick)
             {
-                this.Tick = Product.tick;
+                this.lastTick = Product.tick;
                 this.panel1.Visible = !this.panel1.Visible;
             }
         }
