@@ -156,7 +156,7 @@ namespace BranoLin
         private void ConnFm_Load(object sender, EventArgs e)
         {
             string[] portNames = SerialPort.GetPortNames();
-            Array.Sort<string>(portNames);
+            Array.Sort(portNames);
             this.cbComPort.Items.Clear();
             this.cbComPort.Items.AddRange(portNames);
             this.lbStatus.Text = "";
