@@ -18,7 +18,7 @@ namespace BranoLin
         private ComboBox cbComPort;
         private Product comProtocol;
         private Timer timer1;
-        private int Tick;
+        private int lastTick;
         private Panel panel1;
         private Label label2;
 
@@ -72,50 +72,50 @@ namespace BranoLin
             this.label2 = new System.Windows.Forms.Label();
             base.SuspendLayout();
             this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(15, 0x13);
+            this.label1.Location = new System.Drawing.Point(15, 19);
             this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(0x20, 14);
+            this.label1.Size = new System.Drawing.Size(32, 14);
             this.label1.TabIndex = 7;
             this.label1.Text = "COM";
             this.lbStatus.AutoEllipsis = true;
             this.lbStatus.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
             this.lbStatus.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.lbStatus.Location = new System.Drawing.Point(0, 0x6d);
+            this.lbStatus.Location = new System.Drawing.Point(0, 109);
             this.lbStatus.Name = "lbStatus";
-            this.lbStatus.Size = new System.Drawing.Size(0x179, 0x12);
+            this.lbStatus.Size = new System.Drawing.Size(377, 18);
             this.lbStatus.TabIndex = 6;
             this.lbStatus.Text = "label4";
             this.btnConn.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            this.btnConn.Location = new System.Drawing.Point(0x108, 0x3b);
+            this.btnConn.Location = new System.Drawing.Point(264, 59);
             this.btnConn.Name = "btnConn";
-            this.btnConn.Size = new System.Drawing.Size(0x53, 0x1d);
+            this.btnConn.Size = new System.Drawing.Size(83, 29);
             this.btnConn.TabIndex = 4;
             this.btnConn.Text = "打开";
             this.btnConn.UseVisualStyleBackColor = true;
             this.btnConn.Click += new System.EventHandler(this.btnConn_Click);
             this.cbComPort.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbComPort.FormattingEnabled = true;
-            this.cbComPort.Location = new System.Drawing.Point(70, 0x10);
+            this.cbComPort.Location = new System.Drawing.Point(70, 16);
             this.cbComPort.Name = "cbComPort";
-            this.cbComPort.Size = new System.Drawing.Size(0x79, 0x16);
+            this.cbComPort.Size = new System.Drawing.Size(121, 22);
             this.cbComPort.TabIndex = 8;
             this.timer1.Enabled = true;
             this.timer1.Interval = 500;
             this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
             this.panel1.BackColor = System.Drawing.Color.Blue;
-            this.panel1.Location = new System.Drawing.Point(10, 0x55);
+            this.panel1.Location = new System.Drawing.Point(10, 85);
             this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(0x12, 0x10);
+            this.panel1.Size = new System.Drawing.Size(18, 16);
             this.panel1.TabIndex = 9;
             this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(0x22, 0x57);
+            this.label2.Location = new System.Drawing.Point(34, 87);
             this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(0xc1, 14);
+            this.label2.Size = new System.Drawing.Size(193, 14);
             this.label2.TabIndex = 10;
             this.label2.Text = "(手工定位有信号的端口: 方块闪烁)";
             base.AutoScaleDimensions = new System.Drawing.SizeF(7f, 14f);
             base.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(0x179, 0x7f);
+            this.ClientSize = new System.Drawing.Size(377, 127);
             base.Controls.Add(this.label2);
             base.Controls.Add(this.panel1);
             base.Controls.Add(this.cbComPort);
@@ -156,7 +156,7 @@ namespace BranoLin
         private void ConnFm_Load(object sender, EventArgs e)
         {
             string[] portNames = SerialPort.GetPortNames();
-            Array.Sort<string>(portNames);
+            Array.Sort(portNames);
             this.cbComPort.Items.Clear();
             this.cbComPort.Items.AddRange(portNames);
             this.lbStatus.Text = "";
@@ -173,9 +173,9 @@ namespace BranoLin
         {
             // The panel toggles at most once per 500 ms tick, and only if data arrived since the
             // last tick.
-            if (Product.tick != this.Tick)
+            if (Product.tick != this.lastTick)
             {
-                this.Tick = Product.tick;
+                this.lastTick = Product.tick;
                 this.panel1.Visible = !this.panel1.Visible;
             }
         }
