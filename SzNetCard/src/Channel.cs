@@ -20,16 +20,16 @@ namespace SzNetCard
         #region --显示数据设置--
         public override bool DisplayMethodRefresh(bool read)
         {
-            ChannelUC ucUVVis = Display as ChannelUC;
+            ChannelUC ucChannel = Display as ChannelUC;
             if (read)
             {
-                ucUVVis.tbDetectorUnit.Text = DetectorUnit;
+                ucChannel.tbDetectorUnit.Text = DetectorUnit;
 
-                ucUVVis.btnAdopt.Enabled = false;
+                ucChannel.btnAdopt.Enabled = false;
             }
             else
             {
-                (Method as ChannelData).DetectorUnit = ucUVVis.tbDetectorUnit.Text;
+                (Method as ChannelData).DetectorUnit = ucChannel.tbDetectorUnit.Text;
             }
 
             return true;
