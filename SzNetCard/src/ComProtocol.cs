@@ -59,7 +59,7 @@ namespace SzNetCard
         /// parse worker, always accessed under lock.
         /// </summary>
         Queue<byte[]> buffers = new Queue<byte[]>();
-        DateTime get_last = DateTime.Now;
+        DateTime lastReceived = DateTime.Now;
         /// <summary>
         /// Outgoing frames queued by Send and written one at a time by send1, oldest first.
         /// </summary>
@@ -250,18 +250,18 @@ namespace SzNetCard
 
                         lock (buffers)
                             buffers.Enqueue(bytes);
-                        get_last = DateTime.Now;
+                        lastReceived = DateTime.Now;
                         // A chunk ending in the frame terminator is taken as a finished reply, so
                         // the next queued command goes out at once.
                         if (bytes[bytes.Length - 1] == 0x16) send1();
                     }
-                    TimeSpan ss = DateTime.Now.Subtract(get_last);
+                    TimeSpan ss = DateTime.Now.Subtract(lastReceived);
                     // Without a reply for over a second the next command is still sent, so a lost
                     // reply does not stall the queue.
                     if (ss.TotalMilliseconds > 1000) 
                     { 
                         send1();
-                        get_last = DateTime.Now;
+                        lastReceived = DateTime.Now;
                     }
                     // Any pass without an exception marks the link as up again, overriding an
                     // earlier error state.
