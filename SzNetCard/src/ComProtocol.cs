@@ -51,7 +51,7 @@ namespace SzNetCard
         System.Net.Sockets.NetworkStream nsClient;
         System.Windows.Forms.Timer tmrReConnect;
         int lstTickSA = 0;
-        int same = 0;
+        int sameTicks = 0;
         BackgroundWorker bgwReceiveSend;
         BackgroundWorker bgwPickPackage;
         /// <summary>
@@ -204,7 +204,7 @@ namespace SzNetCard
 
         /// <summary>
         /// Once per second. If the ModeA count stays unchanged for 5 ticks a message is shown once;
-        /// same keeps counting past 5, so it is not repeated until data moves again.
+        /// sameTicks keeps counting past 5, so it is not repeated until data moves again.
         /// </summary>
         private void tmrReConnect_Tick(object sender, EventArgs e)
         {
@@ -214,8 +214,8 @@ namespace SzNetCard
 
             if (ticksa == lstTickSA)
             {
-                same++;
-                if (same == 5)
+                sameTicks++;
+                if (sameTicks == 5)
                 {
                     MessageBox.Show("尝试重新连接!");
                 }
@@ -223,7 +223,7 @@ namespace SzNetCard
             else
             {
                 lstTickSA = ticksa;
-                same = 0;
+                sameTicks = 0;
             }
         }
         #endregion
