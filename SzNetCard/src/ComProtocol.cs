@@ -331,7 +331,7 @@ namespace SzNetCard
                     byte[] bytes = package.ToBytes;
                     nsClient.Write(bytes, 0, bytes.Length);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                 }
             }
@@ -485,7 +485,6 @@ namespace SzNetCard
                     break;
                 case 1:
                     Package p = e.UserState as Package;
-                    string s = "[" + p.Function + "] ";
 
                     if (p.error != null)
                     {
