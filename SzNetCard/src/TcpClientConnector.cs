@@ -112,7 +112,7 @@ namespace SzNetCard
             }
             state.Abort();
             // The timeout is reported with this socket error code.
-            throw new SocketException(11001); // 11001 is: WSAHOST_NOT_FOUND            
+            throw new SocketException((int)SocketError.HostNotFound);
         }
 
         /// <summary>
