@@ -56,12 +56,12 @@ namespace SzNetCard
             }
 
         }
-        static private char[] ifc = Path.GetInvalidFileNameChars();
+        static private char[] invalidFileNameChars = Path.GetInvalidFileNameChars();
         static private string InvalidNameChars( string name )
         {
             // Stays null when nothing is invalid, which the caller tests with IsNullOrEmpty.
             string chrs = null;
-            foreach ( char chr in ifc )
+            foreach ( char chr in invalidFileNameChars )
                 if ( name.Contains( chr.ToString() ) ) 
                     chrs += chr;
             return chrs;
