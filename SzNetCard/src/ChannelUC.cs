@@ -96,7 +96,7 @@ namespace SzNetCard
         {
             // Method must be a ChannelData here, or the cast yields null and this line throws.
             // Adopt stays enabled only while the typed unit differs from the stored one.
-            this.btnAdopt.Enabled = !(this.tbDetectorUnit.Text == (this.channel.Method as ChannelData).DetectorUnit);
+            this.btnAdopt.Enabled = this.tbDetectorUnit.Text != (this.channel.Method as ChannelData).DetectorUnit;
         }
     }
 }

@@ -97,7 +97,6 @@ namespace SzNetCard
         public override void View( Content content )
         {
             content.Append( "进样体积[uL]:", ( this.Method as SamplerData ).Volumn.ToString() );
-            return;
         }
 
         //仪器状态改变时
