@@ -29,8 +29,8 @@ namespace SzNetCard
         /// </summary>
         public override void NotifyInstruChanged(InstruState old, InstruState state)
         {
-            bool set = (state == InstruState.Process0 || state == InstruState.WaveScan);
-            (Display as DescriptUC).Set(!set);
+            bool busy = (state == InstruState.Process0 || state == InstruState.WaveScan);
+            (Display as DescriptUC).Set(!busy);
         }
     }
 
