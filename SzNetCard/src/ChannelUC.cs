@@ -49,31 +49,31 @@ namespace SzNetCard
             this.btnAdopt = new System.Windows.Forms.Button();
             base.SuspendLayout();
             this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(0x2a, 0x2a);
+            this.label1.Location = new System.Drawing.Point(42, 42);
             this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(0x4e, 14);
+            this.label1.Size = new System.Drawing.Size(78, 14);
             this.label1.TabIndex = 0;
             this.label1.Text = "采集频率[Hz]";
-            this.tbFreq.Location = new System.Drawing.Point(0x8b, 0x27);
+            this.tbFreq.Location = new System.Drawing.Point(139, 39);
             this.tbFreq.Name = "tbFreq";
             this.tbFreq.ReadOnly = true;
-            this.tbFreq.Size = new System.Drawing.Size(0x54, 0x16);
+            this.tbFreq.Size = new System.Drawing.Size(84, 22);
             this.tbFreq.TabIndex = 1;
             this.tbFreq.Text = "40";
-            this.tbDetectorUnit.Location = new System.Drawing.Point(0x8b, 0x4c);
+            this.tbDetectorUnit.Location = new System.Drawing.Point(139, 76);
             this.tbDetectorUnit.Name = "tbDetectorUnit";
-            this.tbDetectorUnit.Size = new System.Drawing.Size(0x54, 0x16);
+            this.tbDetectorUnit.Size = new System.Drawing.Size(84, 22);
             this.tbDetectorUnit.TabIndex = 0;
             this.tbDetectorUnit.KeyUp += new System.Windows.Forms.KeyEventHandler(this.tbDetectorUnit_KeyUp);
             this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(0x2a, 0x4f);
+            this.label2.Location = new System.Drawing.Point(42, 79);
             this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(0x37, 14);
+            this.label2.Size = new System.Drawing.Size(55, 14);
             this.label2.TabIndex = 2;
             this.label2.Text = "信号单位";
-            this.btnAdopt.Location = new System.Drawing.Point(0x10c, 130);
+            this.btnAdopt.Location = new System.Drawing.Point(268, 130);
             this.btnAdopt.Name = "btnAdopt";
-            this.btnAdopt.Size = new System.Drawing.Size(0x4b, 0x1b);
+            this.btnAdopt.Size = new System.Drawing.Size(75, 27);
             this.btnAdopt.TabIndex = 4;
             this.btnAdopt.Text = "采用";
             this.btnAdopt.UseVisualStyleBackColor = true;
@@ -87,7 +87,7 @@ namespace SzNetCard
             base.Controls.Add(this.label1);
             base.Font = new System.Drawing.Font("Tahoma", 9f);
             base.Name = "ChannelUC";
-            base.Size = new System.Drawing.Size(0x179, 0x101);
+            base.Size = new System.Drawing.Size(377, 257);
             base.ResumeLayout(false);
             base.PerformLayout();
         }
@@ -96,7 +96,7 @@ namespace SzNetCard
         {
             // Method must be a ChannelData here, or the cast yields null and this line throws.
             // Adopt stays enabled only while the typed unit differs from the stored one.
-            this.btnAdopt.Enabled = !(this.tbDetectorUnit.Text == (this.channel.Method as ChannelData).DetectorUnit);
+            this.btnAdopt.Enabled = this.tbDetectorUnit.Text != (this.channel.Method as ChannelData).DetectorUnit;
         }
     }
 }

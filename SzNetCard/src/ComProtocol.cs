@@ -51,7 +51,7 @@ namespace SzNetCard
         System.Net.Sockets.NetworkStream nsClient;
         System.Windows.Forms.Timer tmrReConnect;
         int lstTickSA = 0;
-        int same = 0;
+        int sameTicks = 0;
         BackgroundWorker bgwReceiveSend;
         BackgroundWorker bgwPickPackage;
         /// <summary>
@@ -59,7 +59,7 @@ namespace SzNetCard
         /// parse worker, always accessed under lock.
         /// </summary>
         Queue<byte[]> buffers = new Queue<byte[]>();
-        DateTime get_last = DateTime.Now;
+        DateTime lastReceived = DateTime.Now;
         /// <summary>
         /// Outgoing frames queued by Send and written one at a time by send1, oldest first.
         /// </summary>
@@ -204,7 +204,7 @@ namespace SzNetCard
 
         /// <summary>
         /// Once per second. If the ModeA count stays unchanged for 5 ticks a message is shown once;
-        /// same keeps counting past 5, so it is not repeated until data moves again.
+        /// sameTicks keeps counting past 5, so it is not repeated until data moves again.
         /// </summary>
         private void tmrReConnect_Tick(object sender, EventArgs e)
         {
@@ -214,8 +214,8 @@ namespace SzNetCard
 
             if (ticksa == lstTickSA)
             {
-                same++;
-                if (same == 5)
+                sameTicks++;
+                if (sameTicks == 5)
                 {
                     MessageBox.Show("尝试重新连接!");
                 }
@@ -223,7 +223,7 @@ namespace SzNetCard
             else
             {
                 lstTickSA = ticksa;
-                same = 0;
+                sameTicks = 0;
             }
         }
         #endregion
@@ -250,18 +250,18 @@ namespace SzNetCard
 
                         lock (buffers)
                             buffers.Enqueue(bytes);
-                        get_last = DateTime.Now;
+                        lastReceived = DateTime.Now;
                         // A chunk ending in the frame terminator is taken as a finished reply, so
                         // the next queued command goes out at once.
                         if (bytes[bytes.Length - 1] == 0x16) send1();
                     }
-                    TimeSpan ss = DateTime.Now.Subtract(get_last);
+                    TimeSpan ss = DateTime.Now.Subtract(lastReceived);
                     // Without a reply for over a second the next command is still sent, so a lost
                     // reply does not stall the queue.
                     if (ss.TotalMilliseconds > 1000) 
                     { 
                         send1();
-                        get_last = DateTime.Now;
+                        lastReceived = DateTime.Now;
                     }
                     // Any pass without an exception marks the link as up again, overriding an
                     // earlier error state.
@@ -331,7 +331,7 @@ namespace SzNetCard
                     byte[] bytes = package.ToBytes;
                     nsClient.Write(bytes, 0, bytes.Length);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                 }
             }
@@ -485,7 +485,6 @@ namespace SzNetCard
                     break;
                 case 1:
                     Package p = e.UserState as Package;
-                    string s = "[" + p.Function + "] ";
 
                     if (p.error != null)
                     {
