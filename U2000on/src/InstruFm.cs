@@ -320,8 +320,8 @@ namespace U2000on
             }
 
             // Wires events and logs each controller in only after the typed lists are filled,
-            // because foo walks icSamplers, icChannels and icManage.
-            foo(true, null);
+            // because LinkCtrls walks icSamplers, icChannels and icManage.
+            LinkCtrls(true, null);
 
             sampleData.btnWaveScan.Visible = icManage != null ? icManage.iManage.WaveScanVisible : false;
         }
@@ -437,9 +437,9 @@ namespace U2000on
             sampleData.WaveScans.Clear();
             sampleData.u20play.ClearU20s();
             sampleData.w20play.picbox.dis.ClearItems();
-            foo(false, e);
+            LinkCtrls(false, e);
             Visible = false;
-            // Set after foo unlinks, so controllers already detached receive no state notification
+            // Set after LinkCtrls unlinks, so controllers already detached receive no state notification
             // for this change.
             CurState = InstruState.Wait;
             SaveUI();
@@ -1072,7 +1072,7 @@ namespace U2000on
         /// arguments on. The same form is used for both so they stay paired. Removing with a new
         /// delegate works because delegates compare equal by target and method.
         /// </summary>
-        private void foo(bool link, FormClosingEventArgs e)
+        private void LinkCtrls(bool link, FormClosingEventArgs e)
         {
             ICtrl iCtrl = null;
             try {
