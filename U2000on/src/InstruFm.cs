@@ -128,11 +128,11 @@ namespace U2000on
                     if (mf.ToLower().EndsWith(".ei")) eis.Add(line);
                     if (mf.ToLower().EndsWith(".mtd")) mfs.Add(line);
                 } sr.Close();
-                // get returns "" when the user has no entry. MethodOpen("") then finds no file and
+                // GetUserFile returns "" when the user has no entry. MethodOpen("") then finds no file and
                 // starts a blank method without showing a dialog, because only null opens the
                 // dialog.
-                String ei = get(eis);
-                String mtd = get(mfs);
+                String ei = GetUserFile(eis);
+                String mtd = GetUserFile(mfs);
                 expInfo.Open(ei);
                 SetAnalyst();
                 MethodOpen(mtd);
@@ -144,8 +144,8 @@ namespace U2000on
         /// </summary>
         public void SaveUI()
         {
-            set(eis, expInfo.ExpInfoFile);
-            set(mfs, MethodFile);
+            SetUserFile(eis, expInfo.ExpInfoFile);
+            SetUserFile(mfs, MethodFile);
             String file = Application.StartupPath + "\\Config\\" + Name + ".ui";
             StreamWriter sw = new StreamWriter(file);
             for (int i = 0; i < eis.Count; i++) sw.WriteLine(eis[i]);
@@ -155,7 +155,7 @@ namespace U2000on
         /// <summary>
         /// The user name match is exact and case-sensitive. The first matching line wins.
         /// </summary>
-        String get(List<String> items)
+        String GetUserFile(List<String> items)
         {
             for (int i = 0; i < items.Count; i++) {
                 String[] its = items[i].Split('|');
@@ -168,7 +168,7 @@ namespace U2000on
         /// the user and malformed lines are removed (j-- keeps the index on the next item), and a
         /// new line is appended only if the user had none.
         /// </summary>
-        void set(List<String> items, String file)
+        void SetUserFile(List<String> items, String file)
         {
             int i = -1;
             for (int j = 0; j < items.Count; j++) {
