@@ -196,7 +196,7 @@ namespace U2000on
                     // current chromatogram.
                     List<String> items = CurMethod.Calculate.CurNames; items.Clear();
                     if (sampleData.u20play.CurU20 != null)
-                        foreach (U2000.analysis.peak pk in ((U20)sampleData.u20play.CurU20).RltPeaks)
+                        foreach (U2000.analysis.peak pk in sampleData.u20play.CurU20.RltPeaks)
                             if (!string.IsNullOrEmpty(pk.name)) items.Add(pk.name);
                     calculate.ShowPart(CurMethod.Calculate);
                 }
@@ -675,7 +675,7 @@ namespace U2000on
                         process_tick = 0;
                     }
                     if (tcMain.SelectedTab == tpSampleData && sampleData.Samples.Count != 0
-                        && ((U20)sampleData.Samples[0]).state != 0) sampleData.DisInvalidate();
+                        && sampleData.Samples[0].state != 0) sampleData.DisInvalidate();
                     break;
                 case InstruState.Process0:	//检测-定量/定性分析过程
                     if (CurMethod.ItgResult.AdoptChanged) {
@@ -694,13 +694,13 @@ namespace U2000on
                     // (process_tick == 0), because ShowResult redraws when it finishes.
                     if (tcMain.SelectedTab == tpSampleData && process_tick != 0
                         && sampleData.Samples.Count != 0
-                        && ((U20)sampleData.Samples[0]).state != 0) sampleData.DisInvalidate();
+                        && sampleData.Samples[0].state != 0) sampleData.DisInvalidate();
                     // Ends the run automatically once the first sample passes the injection end
                     // time. Both values are in minutes, so an EndTime of 5 stops at the first tick
                     // after 5.0 min of data. An EndTime of 0 or below means no automatic end.
                     if (sampleData.Samples.Count != 0 && CurInjectInfo != null
                         && CurInjectInfo.EndTime > 0
-                        && CurInjectInfo.EndTime < ((U20)sampleData.Samples[0]).analyse.Minutes)
+                        && CurInjectInfo.EndTime < sampleData.Samples[0].analyse.Minutes)
                     {
                         TriggerSample(TriggerStyle.End);
                         return;
@@ -741,7 +741,7 @@ namespace U2000on
                 s += (string.IsNullOrEmpty(s) ? "" : ", ") + channel.CurValue.ToString("0.000 ") + channel.iChannel.DetectorUnit;
             ssSignal.Text = s;
             ssTime.Text = CurState == InstruState.Wait ? "" : sampleData.Samples.Count == 0 ? ""
-                : ((U20)sampleData.Samples[0]).analyse.Minutes.ToString("0.000 min");
+                : sampleData.Samples[0].analyse.Minutes.ToString("0.000 min");
         }
         #endregion
 
