@@ -169,7 +169,7 @@ namespace U2000on
         /// One folder dialog is created on first use and shared by the save and both export
         /// buttons. Its description is the same for all three.
         /// </summary>
-        private void btnPathCom()
+        private void InitPathDialog()
         {
             if (dlgSavePath == null)
             {
@@ -181,7 +181,7 @@ namespace U2000on
 
         private void btnSavePath_Click(object sender, EventArgs e)
         {
-            btnPathCom();
+            InitPathDialog();
             // The picker starts in the folder resolved for the current inject counter, and that
             // folder gets created here as a side effect.
             dlgSavePath.SelectedPath = GetSavePath(fmInstru.CurInjectCounter);
@@ -289,14 +289,14 @@ namespace U2000on
 
         private void btnExportDat_Click(object sender, EventArgs e)
         {
-            btnPathCom(); 
+            InitPathDialog(); 
             dlgSavePath.SelectedPath = GetExportDatPath(fmInstru.CurInjectCounter);
             if (dlgSavePath.ShowDialog() == DialogResult.OK) tbExportDat.Text = dlgSavePath.SelectedPath;
         }
 
         private void btnExportTxt_Click(object sender, EventArgs e)
         {
-            btnPathCom();
+            InitPathDialog();
             dlgSavePath.SelectedPath = GetExportTxtPath(fmInstru.CurInjectCounter);
             if (dlgSavePath.ShowDialog() == DialogResult.OK) tbExportTxt.Text = dlgSavePath.SelectedPath;
         }
