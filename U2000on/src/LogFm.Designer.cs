@@ -425,7 +425,7 @@ namespace U2000on
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "LogFm";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.LogFm_FormClosing);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.AuditFm_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.LogFm_KeyDown);
             this.statusStrip1.ResumeLayout(false);
             this.statusStrip1.PerformLayout();
             this.panel1.ResumeLayout(false);

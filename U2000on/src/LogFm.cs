@@ -78,7 +78,7 @@ namespace U2000on
             SetVisibleStyles();
         }
 
-        private void AuditFm_KeyDown(object sender, KeyEventArgs e)
+        private void LogFm_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.KeyCode == Keys.Escape)
                 Close();
