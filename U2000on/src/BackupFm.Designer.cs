@@ -162,7 +162,7 @@ namespace U2000on
             this.miClearInfo.Name = "miClearInfo";
             this.miClearInfo.Size = new System.Drawing.Size(129, 22);
             this.miClearInfo.Text = "ClearInfo";
-            this.miClearInfo.Click += new System.EventHandler(this.cms_Click);
+            this.miClearInfo.Click += new System.EventHandler(this.miClearInfo_Click);
             // 
             // gv
             // 

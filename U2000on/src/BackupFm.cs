@@ -156,7 +156,7 @@ namespace U2000on
                 case 3: lbStatus.Text = ""; break;
             }
         }
-        private void cms_Click(object sender, EventArgs e)
+        private void miClearInfo_Click(object sender, EventArgs e)
         {
             for (int R = 0; R < gv.RowCount; R++) gv.Rows[R].Cells[clmInfo.Index].Value = null;
         }
