@@ -244,12 +244,12 @@ namespace U2000on
             {
                 mutex.Close(); mutex = null;
                 Process current = Process.GetCurrentProcess();
-                string qfi = current.MainModule.FileName;
+                string exeFile = current.MainModule.FileName;
                 Process[] ps = Process.GetProcessesByName(current.ProcessName);
                 // Only another process from the same executable path is brought forward. If none
                 // is found, Main just returns and nothing starts.
                 foreach (Process p in ps)
-                    if (p.MainModule.FileName == qfi && p.Id != current.Id)
+                    if (p.MainModule.FileName == exeFile && p.Id != current.Id)
                     {
                         ShowWindowAsync(p.MainWindowHandle, WS_SHOWNORMAL);
                         SetForegroundWindow(p.MainWindowHandle);
