@@ -63,10 +63,9 @@ namespace U2000on
         private bool check_folder()
         {
             lbTestV.Text = lbStatus.Text = "";
-            string s;
             folder = tbFolder.Text;
             if (string.IsNullOrEmpty(folder)) { lbStatus.Text = Txts.Backup.FolderNull; return false; }
-            if ((s = Gbl.InvalidPathChars(folder)) != null) { lbStatus.Text = Txts.Backup.FolderInvalid; return false; }
+            if (Gbl.InvalidPathChars(folder) != null) { lbStatus.Text = Txts.Backup.FolderInvalid; return false; }
             // The folder must be relative. Empty, rooted or bad-character folders are refused and
             // the reason is shown in the status line.
             if (Path.IsPathRooted(folder)) { lbStatus.Text = Txts.Backup.FolderRooted; return false; }
@@ -264,7 +263,6 @@ namespace U2000on
                     infoCell.Value = Txts.Backup.FileNoExists;
                 else
                 {
-                    FileInfo fi = new FileInfo(F);
                     loadU = new Common.Data.U20();
                     if (!loadU.Load(Gbl.users[0], F))
                         infoCell.Value = Txts.Backup.FileLoadFailed;
