@@ -217,8 +217,8 @@ namespace U2000on
             this.Samples = new List<Common.Data.U20>();
             this.WaveScans = new List<Common.Data.W20>();
 
-            ((Common.Display.FrameDis)u20play.picbox.dis).Single = false;
-            ((Common.Display.FrameDis)w20play.picbox.dis).Single = false;
+            u20play.picbox.dis.Single = false;
+            w20play.picbox.dis.Single = false;
 
             u20play.lbNoiseDrift_CanShow = true;
 
@@ -240,7 +240,7 @@ namespace U2000on
 
         object[] SampleDataUC_OnAdopt(object[] paras)
         {
-            ((Common.Display.FrameDis)u20play.picbox.dis).Must = true;
+            u20play.picbox.dis.Must = true;
             return null;
         }
 
