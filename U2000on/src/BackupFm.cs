@@ -63,10 +63,9 @@ namespace U2000on
         private bool check_folder()
         {
             lbTestV.Text = lbStatus.Text = "";
-            string s;
             folder = tbFolder.Text;
             if (string.IsNullOrEmpty(folder)) { lbStatus.Text = Txts.Backup.FolderNull; return false; }
-            if ((s = Gbl.InvalidPathChars(folder)) != null) { lbStatus.Text = Txts.Backup.FolderInvalid; return false; }
+            if (Gbl.InvalidPathChars(folder) != null) { lbStatus.Text = Txts.Backup.FolderInvalid; return false; }
             // The folder must be relative. Empty, rooted or bad-character folders are refused and
             // the reason is shown in the status line.
             if (Path.IsPathRooted(folder)) { lbStatus.Text = Txts.Backup.FolderRooted; return false; }
@@ -156,7 +155,7 @@ namespace U2000on
                 case 3: lbStatus.Text = ""; break;
             }
         }
-        private void cms_Click(object sender, EventArgs e)
+        private void miClearInfo_Click(object sender, EventArgs e)
         {
             for (int R = 0; R < gv.RowCount; R++) gv.Rows[R].Cells[clmInfo.Index].Value = null;
         }
@@ -264,7 +263,6 @@ namespace U2000on
                     infoCell.Value = Txts.Backup.FileNoExists;
                 else
                 {
-                    FileInfo fi = new FileInfo(F);
                     loadU = new Common.Data.U20();
                     if (!loadU.Load(Gbl.users[0], F))
                         infoCell.Value = Txts.Backup.FileLoadFailed;

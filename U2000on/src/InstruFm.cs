@@ -128,11 +128,11 @@ namespace U2000on
                     if (mf.ToLower().EndsWith(".ei")) eis.Add(line);
                     if (mf.ToLower().EndsWith(".mtd")) mfs.Add(line);
                 } sr.Close();
-                // get returns "" when the user has no entry. MethodOpen("") then finds no file and
+                // GetUserFile returns "" when the user has no entry. MethodOpen("") then finds no file and
                 // starts a blank method without showing a dialog, because only null opens the
                 // dialog.
-                String ei = get(eis);
-                String mtd = get(mfs);
+                String ei = GetUserFile(eis);
+                String mtd = GetUserFile(mfs);
                 expInfo.Open(ei);
                 SetAnalyst();
                 MethodOpen(mtd);
@@ -144,8 +144,8 @@ namespace U2000on
         /// </summary>
         public void SaveUI()
         {
-            set(eis, expInfo.ExpInfoFile);
-            set(mfs, MethodFile);
+            SetUserFile(eis, expInfo.ExpInfoFile);
+            SetUserFile(mfs, MethodFile);
             String file = Application.StartupPath + "\\Config\\" + Name + ".ui";
             StreamWriter sw = new StreamWriter(file);
             for (int i = 0; i < eis.Count; i++) sw.WriteLine(eis[i]);
@@ -155,7 +155,7 @@ namespace U2000on
         /// <summary>
         /// The user name match is exact and case-sensitive. The first matching line wins.
         /// </summary>
-        String get(List<String> items)
+        String GetUserFile(List<String> items)
         {
             for (int i = 0; i < items.Count; i++) {
                 String[] its = items[i].Split('|');
@@ -168,7 +168,7 @@ namespace U2000on
         /// the user and malformed lines are removed (j-- keeps the index on the next item), and a
         /// new line is appended only if the user had none.
         /// </summary>
-        void set(List<String> items, String file)
+        void SetUserFile(List<String> items, String file)
         {
             int i = -1;
             for (int j = 0; j < items.Count; j++) {
@@ -196,7 +196,7 @@ namespace U2000on
                     // current chromatogram.
                     List<String> items = CurMethod.Calculate.CurNames; items.Clear();
                     if (sampleData.u20play.CurU20 != null)
-                        foreach (U2000.analysis.peak pk in ((U20)sampleData.u20play.CurU20).RltPeaks)
+                        foreach (U2000.analysis.peak pk in sampleData.u20play.CurU20.RltPeaks)
                             if (!string.IsNullOrEmpty(pk.name)) items.Add(pk.name);
                     calculate.ShowPart(CurMethod.Calculate);
                 }
@@ -320,8 +320,8 @@ namespace U2000on
             }
 
             // Wires events and logs each controller in only after the typed lists are filled,
-            // because foo walks icSamplers, icChannels and icManage.
-            foo(true, null);
+            // because LinkCtrls walks icSamplers, icChannels and icManage.
+            LinkCtrls(true, null);
 
             sampleData.btnWaveScan.Visible = icManage != null ? icManage.iManage.WaveScanVisible : false;
         }
@@ -437,9 +437,9 @@ namespace U2000on
             sampleData.WaveScans.Clear();
             sampleData.u20play.ClearU20s();
             sampleData.w20play.picbox.dis.ClearItems();
-            foo(false, e);
+            LinkCtrls(false, e);
             Visible = false;
-            // Set after foo unlinks, so controllers already detached receive no state notification
+            // Set after LinkCtrls unlinks, so controllers already detached receive no state notification
             // for this change.
             CurState = InstruState.Wait;
             SaveUI();
@@ -675,7 +675,7 @@ namespace U2000on
                         process_tick = 0;
                     }
                     if (tcMain.SelectedTab == tpSampleData && sampleData.Samples.Count != 0
-                        && ((U20)sampleData.Samples[0]).state != 0) sampleData.DisInvalidate();
+                        && sampleData.Samples[0].state != 0) sampleData.DisInvalidate();
                     break;
                 case InstruState.Process0:	//检测-定量/定性分析过程
                     if (CurMethod.ItgResult.AdoptChanged) {
@@ -694,13 +694,13 @@ namespace U2000on
                     // (process_tick == 0), because ShowResult redraws when it finishes.
                     if (tcMain.SelectedTab == tpSampleData && process_tick != 0
                         && sampleData.Samples.Count != 0
-                        && ((U20)sampleData.Samples[0]).state != 0) sampleData.DisInvalidate();
+                        && sampleData.Samples[0].state != 0) sampleData.DisInvalidate();
                     // Ends the run automatically once the first sample passes the injection end
                     // time. Both values are in minutes, so an EndTime of 5 stops at the first tick
                     // after 5.0 min of data. An EndTime of 0 or below means no automatic end.
                     if (sampleData.Samples.Count != 0 && CurInjectInfo != null
                         && CurInjectInfo.EndTime > 0
-                        && CurInjectInfo.EndTime < ((U20)sampleData.Samples[0]).analyse.Minutes)
+                        && CurInjectInfo.EndTime < sampleData.Samples[0].analyse.Minutes)
                     {
                         TriggerSample(TriggerStyle.End);
                         return;
@@ -741,7 +741,7 @@ namespace U2000on
                 s += (string.IsNullOrEmpty(s) ? "" : ", ") + channel.CurValue.ToString("0.000 ") + channel.iChannel.DetectorUnit;
             ssSignal.Text = s;
             ssTime.Text = CurState == InstruState.Wait ? "" : sampleData.Samples.Count == 0 ? ""
-                : ((U20)sampleData.Samples[0]).analyse.Minutes.ToString("0.000 min");
+                : sampleData.Samples[0].analyse.Minutes.ToString("0.000 min");
         }
         #endregion
 
@@ -1072,7 +1072,7 @@ namespace U2000on
         /// arguments on. The same form is used for both so they stay paired. Removing with a new
         /// delegate works because delegates compare equal by target and method.
         /// </summary>
-        private void foo(bool link, FormClosingEventArgs e)
+        private void LinkCtrls(bool link, FormClosingEventArgs e)
         {
             ICtrl iCtrl = null;
             try {
