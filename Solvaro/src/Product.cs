@@ -11,7 +11,7 @@ namespace Solvaro
 {
     class Product : IProduct
     {
-        public static SzNetCardArc arc = new SzNetCardArc();
+        public static SolvaroArc arc = new SolvaroArc();
 
         Channel channel;
         public virtual string Company { get { return "Example Instruments Co., Ltd."; } }
@@ -228,7 +228,7 @@ namespace Solvaro
         public float value0;
     }
 
-    public class SzNetCardArc : ArcRW
+    public class SolvaroArc : ArcRW
     {
         public string COM = "";
 
