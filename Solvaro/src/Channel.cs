@@ -6,12 +6,12 @@ namespace Solvaro
 {
     class Channel : Ctrl, IChannel
     {
-        Product comProtocol;
+        Product product;
         int no;
 
-        public Channel(Product comProtocol, string name, int no)
+        public Channel(Product product, string name, int no)
         {
-            this.comProtocol = comProtocol;
+            this.product = product;
             Name = name;
             this.no = no;
 

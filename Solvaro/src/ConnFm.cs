@@ -6,13 +6,13 @@ namespace Solvaro
 {
     partial class ConnFm : Form
     {
-        Product comProtocol;
+        Product product;
 
-        public ConnFm(Product comProtocol)
+        public ConnFm(Product product)
         {
             InitializeComponent();
 
-            this.comProtocol = comProtocol;
+            this.product = product;
         }
 
         private void ConnFm_Load(object sender, EventArgs e)
@@ -27,10 +27,10 @@ namespace Solvaro
 
             // If the saved port is not present, IndexOf gives -1 and nothing is selected.
             cbComPort.SelectedIndex = cbComPort.Items.IndexOf(Product.arc.COM);
-            btnConn.Text = comProtocol.ConnState == 0 ? "打开" : "关闭";
+            btnConn.Text = product.ConnState == 0 ? "打开" : "关闭";
             // The port list is locked only in state 1; after a read error (state 2) it stays
             // editable.
-            cbComPort.Enabled = comProtocol.ConnState != 1;
+            cbComPort.Enabled = product.ConnState != 1;
         }
 
         private void ConnFm_FormClosing(object sender, FormClosingEventArgs e)
@@ -49,11 +49,11 @@ namespace Solvaro
         {
             lbStatus.Text = "";
 
-            if (comProtocol.ConnState == 0)
+            if (product.ConnState == 0)
             {
                 // Connect returns 0 on failure, with the reason in ConnInfo.
-                int state = comProtocol.Connect(cbComPort.Text);
-                if (state == 0) lbStatus.Text = comProtocol.ConnInfo;
+                int state = product.Connect(cbComPort.Text);
+                if (state == 0) lbStatus.Text = product.ConnInfo;
                 else
                 {
                     btnConn.Text = "关闭";
@@ -62,7 +62,7 @@ namespace Solvaro
             }
             else
             {
-                comProtocol.Disconnect();
+                product.Disconnect();
                 btnConn.Text = "打开";
                 cbComPort.Enabled = true;
             }
