@@ -65,7 +65,7 @@ namespace Solvaro
         /// 返回采样器对象
         /// </summary>
         /// <returns></returns>
-        protected Sampler RetSampler1()
+        protected Sampler RetSampler()
         {
             // Returns null when no host is attached or no Sampler is registered; callers must
             // check for null.

@@ -24,7 +24,7 @@ namespace Solvaro
         /// </summary>
         private void StartSample()
         {
-            Sampler sampler = RetSampler1();
+            Sampler sampler = RetSampler();
             if ( sampler != null )
             {
                 if ( sampler.CheckInstruReady() )
