@@ -11,13 +11,13 @@ namespace Solvaro
         /// Scratch copy of the edited values, compared with the sampler's method to decide whether
         /// Adopt is enabled.
         /// </summary>
-        private SamplerData d = new SamplerData();
+        private SamplerData edited = new SamplerData();
 
         public SamplerUC( Sampler sampler )
         {
             InitializeComponent();
             this.sampler = sampler;
-            this.d.New();
+            this.edited.New();
 
         }
         /// <summary>
@@ -33,7 +33,7 @@ namespace Solvaro
                 this.tbTitleFmt.Text = data.TitleFormat;
                 this.tbCounter.Text = data.Counter.ToString();
                 this.cbPrint.Checked = data.Print;
-                this.d.From( data );
+                this.edited.From( data );
 
                 btnAdopt.Enabled = false;
             }
@@ -56,12 +56,12 @@ namespace Solvaro
             }
 
         }
-        static private char[] ifc = Path.GetInvalidFileNameChars();
+        static private char[] invalidFileNameChars = Path.GetInvalidFileNameChars();
         static private string InvalidNameChars( string name )
         {
             // Stays null when nothing is invalid, which the caller tests with IsNullOrEmpty.
             string chrs = null;
-            foreach ( char chr in ifc )
+            foreach ( char chr in invalidFileNameChars )
                 if ( name.Contains( chr.ToString() ) ) 
                     chrs += chr;
             return chrs;
@@ -71,7 +71,7 @@ namespace Solvaro
         private void tmr_Tick( object sender, EventArgs e )
         {
             // Refreshed every second because the title contains the current time.
-            this.lbTitle.Text = d.Title;
+            this.lbTitle.Text = edited.Title;
         }
 
         private void tbVolumn_KeyUp( object sender, KeyEventArgs e )
@@ -80,8 +80,8 @@ namespace Solvaro
             {
                 // Parses the panel into the scratch copy only; if parsing fails, Adopt stays
                 // enabled so the error surfaces on click.
-                Refresh( false, d );
-                btnAdopt.Enabled = !d.Identify( this.sampler.Method as SamplerData );
+                Refresh( false, edited );
+                btnAdopt.Enabled = !edited.Identify( this.sampler.Method as SamplerData );
             }
             catch
             {
