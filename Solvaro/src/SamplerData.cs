@@ -55,7 +55,7 @@ namespace Solvaro
         public void Write( BinaryWriter bw )
         {
             // Leading format tag 0; Read dispatches on it.
-            bw.Write( (int)0);
+            bw.Write( 0 );
             bw.Write( this.Volumn );
             bw.Write( EndTime );
             bw.Write( TitleFormat );
