@@ -41,7 +41,7 @@ namespace Solvaro
             this.Print = data.Print;
         }
 
-        public bool Identify( SamplerData data )
+        public bool SameAs( SamplerData data )
         {
             if ( this.Volumn != data.Volumn ) return false;
             // Exact float comparison; values come from the same parse, so equal text gives equal
@@ -55,7 +55,7 @@ namespace Solvaro
         public void Write( BinaryWriter bw )
         {
             // Leading format tag 0; Read dispatches on it.
-            bw.Write( (int)0);
+            bw.Write( 0 );
             bw.Write( this.Volumn );
             bw.Write( EndTime );
             bw.Write( TitleFormat );
