@@ -155,7 +155,7 @@ namespace BranoLin
 		}
 
 		//扩展函数
-		protected Sampler RetSampler1()
+		protected Sampler RetSampler()
 		{
 			// Returns null when nothing is subscribed or no Sampler is listed. Otherwise it
 			// returns the first match.

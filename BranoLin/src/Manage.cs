@@ -457,7 +457,7 @@ namespace BranoLin
         /// </summary>
         private void StartSample()
         {
-            Sampler sampler = RetSampler1();
+            Sampler sampler = RetSampler();
             if (sampler != null)
             {
                 if (sampler.CheckInstruReady())
