@@ -43,7 +43,7 @@ namespace SzNetCard {
         /// Returns the first Sampler among the controls the host reports, or null when no handler
         /// is attached or none matches.
         /// </summary>
-        protected Sampler RetSampler1() {
+        protected Sampler RetSampler() {
             if (OnRetInstruCtrls == null) return null;
             List<ICtrl> ctrls = OnRetInstruCtrls();
             foreach (ICtrl ctrl in ctrls) {
@@ -53,7 +53,7 @@ namespace SzNetCard {
         }
 
         /// <summary>
-        /// Same lookup as RetSampler1 but for Manage; the first match wins if several are listed.
+        /// Same lookup as RetSampler but for Manage; the first match wins if several are listed.
         /// </summary>
         protected Manage RetInstruManage() {
             if (OnRetInstruCtrls == null) return null;

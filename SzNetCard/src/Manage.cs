@@ -182,7 +182,7 @@ namespace SzNetCard
         /// </summary>
         private void StartSample()
         {
-            Sampler sampler = RetSampler1();
+            Sampler sampler = RetSampler();
             if (sampler != null)
             {
                 if (sampler.CheckInstruReady())
