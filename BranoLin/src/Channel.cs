@@ -11,7 +11,7 @@ namespace BranoLin
     {
         private int no;
 
-        public Channel(Product comProtocol, string name, int no)
+        public Channel(Product product, string name, int no)
         {
             this.Name = name;
             this.no = no;

@@ -16,28 +16,28 @@ namespace BranoLin
         private Label lbStatus;
         private Button btnConn;
         private ComboBox cbComPort;
-        private Product comProtocol;
+        private Product product;
         private Timer timer1;
         private int lastTick;
         private Panel panel1;
         private Label label2;
 
-        public ConnFm(Product comProtocol)
+        public ConnFm(Product product)
         {
             this.InitializeComponent();
-            this.comProtocol = comProtocol;
+            this.product = product;
         }
 
         private void btnConn_Click(object sender, EventArgs e)
         {
             this.lbStatus.Text = "";
-            if (this.comProtocol.ConnState == 0)
+            if (this.product.ConnState == 0)
             {
                 // Connect returns 0 on failure. The button and combo stay unchanged and the error
                 // is shown.
-                if (0 == this.comProtocol.Connect(this.cbComPort.Text))
+                if (0 == this.product.Connect(this.cbComPort.Text))
                 {
-                    this.lbStatus.Text = this.comProtocol.ConnInfo;
+                    this.lbStatus.Text = this.product.ConnInfo;
                     return;
                 }
                 this.btnConn.Text = "关闭";
@@ -45,7 +45,7 @@ namespace BranoLin
             }
             else
             {
-                this.comProtocol.Disconnect();
+                this.product.Disconnect();
                 this.btnConn.Text = "打开";
                 this.cbComPort.Enabled = true;
             }
@@ -163,10 +163,10 @@ namespace BranoLin
             // IndexOf gives -1 when the saved port is no longer listed, which leaves nothing
             // selected.
             this.cbComPort.SelectedIndex = this.cbComPort.Items.IndexOf(Product.arc.COM);
-            this.btnConn.Text = (this.comProtocol.ConnState == 0) ? "打开" : "关闭";
+            this.btnConn.Text = (this.product.ConnState == 0) ? "打开" : "关闭";
             // The combo is locked only in state 1. A read error (state 2) leaves it enabled while
             // the button reads close.
-            this.cbComPort.Enabled = this.comProtocol.ConnState != 1;
+            this.cbComPort.Enabled = this.product.ConnState != 1;
         }
 
         private void timer1_Tick(object sender, EventArgs e)
