@@ -23,7 +23,7 @@ namespace SzNetCard
         /// <summary>
         /// Scratch copy of the panel, compared with the method to enable Adopt.
         /// </summary>
-        private DescriptData d = new DescriptData();
+        private DescriptData edited = new DescriptData();
         private bool reading;
 
         private ComboBox cbInsStyle;
@@ -142,8 +142,8 @@ namespace SzNetCard
         {
             if (this.reading) return;
             if (sender == this.cbInsStyle) this.ShowBlock();
-            this.Refresh(false, this.d);
-            this.btnAdopt.Enabled = !this.d.Identify(this.descript.Method as DescriptData);
+            this.Refresh(false, this.edited);
+            this.btnAdopt.Enabled = !this.edited.Identify(this.descript.Method as DescriptData);
         }
 
         private void btnAdopt_Click(object sender, EventArgs e)

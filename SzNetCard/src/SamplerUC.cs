@@ -11,13 +11,13 @@ namespace SzNetCard
         /// Scratch copy of the edited values, compared with the sampler's method to decide whether
         /// Adopt is enabled.
         /// </summary>
-        private SamplerData d = new SamplerData();
+        private SamplerData edited = new SamplerData();
 
         public SamplerUC( Sampler sampler )
         {
             InitializeComponent();
             this.sampler = sampler;
-            this.d.New();
+            this.edited.New();
 
         }
         /// <summary>
@@ -33,7 +33,7 @@ namespace SzNetCard
                 this.tbTitleFmt.Text = data.TitleFormat;
                 this.tbCounter.Text = data.Counter.ToString();
                 this.cbPrint.Checked = data.Print;
-                this.d.From( data );
+                this.edited.From( data );
 
                 btnAdopt.Enabled = false;
             }
@@ -71,7 +71,7 @@ namespace SzNetCard
         private void tmr_Tick( object sender, EventArgs e )
         {
             // Refreshed every second because the title contains the current time.
-            this.lbTitle.Text = d.Title;
+            this.lbTitle.Text = edited.Title;
         }
 
         private void tbVolumn_KeyUp( object sender, KeyEventArgs e )
@@ -80,8 +80,8 @@ namespace SzNetCard
             {
                 // Parses the panel into the scratch copy only; if parsing fails, Adopt stays
                 // enabled so the error surfaces on click.
-                Refresh( false, d );
-                btnAdopt.Enabled = !d.Identify( this.sampler.Method as SamplerData );
+                Refresh( false, edited );
+                btnAdopt.Enabled = !edited.Identify( this.sampler.Method as SamplerData );
             }
             catch
             {
