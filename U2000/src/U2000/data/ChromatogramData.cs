@@ -346,17 +346,17 @@ namespace U2000.data
                 }
                 string title = "峰序     保留时间[min]       峰高      峰面积";
                 writer.WriteLine(title);
-                string str3 = CnFinger(true, float.NaN, 12);
+                string sep = Column(true, float.NaN, 12);
                 for (int j = 0; j < RltPeaks.Count; j++)
                 {
                     peak result = RltPeaks[j];
-                    title = CnFinger(false, j + 1, 12) + str3 + CnFinger(false, result.PeakPoint.X, 12) + str3 + CnFinger(false, result.height, 12) + str3 + CnFinger(false, result.area, 0);
+                    title = Column(false, j + 1, 12) + sep + Column(false, result.PeakPoint.X, 12) + sep + Column(false, result.height, 12) + sep + Column(false, result.area, 0);
                     writer.WriteLine(title);
                 }
             }
         }
 
-        private string CnFinger(bool tab, float value, int w)
+        private string Column(bool tab, float value, int w)
         {
             string str = tab ? "\t" : "";
             string str2 = " ";
@@ -404,18 +404,18 @@ namespace U2000.data
                 Window window = analyse.window;
                 if (window == null)
                     return "";
-                string Noise = txts.U2000.Noise + ": ";
+                string text = txts.U2000.Noise + ": ";
                 this.Noise = window.Noise;
-                Noise += analyse.sigvalue(this.Noise, detector_unit);
-                Noise += ",  " + txts.U2000.Drift + ": ";
+                text += analyse.sigvalue(this.Noise, detector_unit);
+                text += ",  " + txts.U2000.Drift + ": ";
                 if (window.BaseDot == null)
-                    return Noise;
+                    return text;
                 Drift = window.BaseDot.value - window.BaseDot0.value;
                 // Drift per hour: the point difference over Freq60 gives minutes, and dividing by
                 // 60 gives hours. Example: 1200 points at Freq60 1200 is 1/60 hr.
                 Drift /= (window.BaseDot.n - window.BaseDot0.n) / analyse.Freq60 / 60;
-                Noise += analyse.sigvalue(Drift, detector_unit) + "/hr";
-                return Noise;
+                text += analyse.sigvalue(Drift, detector_unit) + "/hr";
+                return text;
             }
             catch
             {
