@@ -180,7 +180,7 @@ public class AnalysisTests
         Assert.True(a.Execute(c, "mV"));
         peak p = At(a.mpeaks, 8);
         Assert.True(p.Positive && p.area > 0);
-        Assert.Contains(p, a.parallelENs);
+        Assert.Contains(p, a.addedPeaks);
         Assert.EndsWith(" mV", c.result);
         Assert.True(a.Execute(Cmd(ManualStyle.Negative, 8.8f, 9.2f), "mV"));
         p = At(a.mpeaks, 9);
@@ -208,7 +208,7 @@ public class AnalysisTests
         Assert.True(a.Execute(Cmd(ManualStyle.Delete, 1.5f, 2.5f), "mV"));
         Assert.Null(At(a.mpeaks, 2));
         Assert.NotNull(At(a.jpeaks, 2));
-        Assert.Single(a.parallelEDs);
+        Assert.Single(a.removedPeaks);
     }
 
     [Fact]

@@ -22,9 +22,9 @@ namespace U2000.analysis
         public List<peak> mpeaks = new List<peak>();
         public List<Group> groups = new List<Group>();
         /// <summary>Peaks that manual commands added (Add, Negative, Split).</summary>
-        public List<peak> parallelENs = new List<peak>();
+        public List<peak> addedPeaks = new List<peak>();
         /// <summary>Peaks that manual commands took away (Delete, or replaced by Add/Negative).</summary>
-        public List<peak> parallelEDs = new List<peak>();
+        public List<peak> removedPeaks = new List<peak>();
 
         public float Freq60 { get { return argu.freq * 60; } }
         /// <summary>Length of the signal analysed so far, in minutes.</summary>
@@ -42,8 +42,8 @@ namespace U2000.analysis
             jpeaks.Clear();
             mpeaks.Clear();
             groups.Clear();
-            parallelENs.Clear();
-            parallelEDs.Clear();
+            addedPeaks.Clear();
+            removedPeaks.Clear();
             window = new Window();
             cluster = new List<peak>();
             next = state = sg = run = runSg = runStart = ext = down = valley = cross = levelN = lastEnd = 0;
@@ -330,7 +330,7 @@ namespace U2000.analysis
                     foreach (peak p in mpeaks)
                         if (p.LeftFoot < b && a < p.RightFoot && !ps.Contains(p)) return false;
                     foreach (peak p in ps) mpeaks.Remove(p);
-                    parallelEDs.AddRange(ps);
+                    removedPeaks.AddRange(ps);
                     made = NewPeak(cmd.style == ManualStyle.Add);
                     made.LeftBase = made.LeftFoot = made.LeftEdge = a;
                     made.RightBase = made.RightFoot = made.RightEdge = b;
@@ -357,7 +357,7 @@ namespace U2000.analysis
                 case ManualStyle.Delete:
                     if (ps.Count == 0) return false;
                     foreach (peak p in ps) mpeaks.Remove(p);
-                    parallelEDs.AddRange(ps);
+                    removedPeaks.AddRange(ps);
                     break;
                 case ManualStyle.ForwHorz:
                 case ManualStyle.BackHorz:
@@ -383,7 +383,7 @@ namespace U2000.analysis
                     break;
             }
             if (!Reprocess()) return false;
-            if (made != null) parallelENs.Add(made);
+            if (made != null) addedPeaks.Add(made);
             cmd.result = made != null ? sigvalue(made.height, detector_unit) : ps.Count.ToString();
             return true;
         }

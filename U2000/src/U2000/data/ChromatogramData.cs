@@ -103,8 +103,8 @@ namespace U2000.data
             {
                 analyse.mpeaks_from_jpeaks();
                 analyse.groups.Clear();
-                analyse.parallelENs.Clear();
-                analyse.parallelEDs.Clear();
+                analyse.addedPeaks.Clear();
+                analyse.removedPeaks.Clear();
                 List<ManuCommand> manuCommands = analyse.Integral.ManuCommands;
                 if (manuCommands.Count == 0)
                 {
