@@ -139,15 +139,15 @@ namespace U2000.data
 
         protected virtual bool read(byte[] name, DataArr data)
         {
-            string baname = gbl.Str(name);
+            string fieldName = gbl.Str(name);
 
             try
             {
-                FieldInfo field = GetType().GetField(baname);
+                FieldInfo field = GetType().GetField(fieldName);
                 // Names starting with "N2000+" may also bind to non-public fields; all other names
                 // bind to public fields only.
-                if (field == null && baname.StartsWith("N2000+"))
-                    field = GetType().GetField(baname, BindingFlags.NonPublic | BindingFlags.Instance);
+                if (field == null && fieldName.StartsWith("N2000+"))
+                    field = GetType().GetField(fieldName, BindingFlags.NonPublic | BindingFlags.Instance);
                 // Unknown names and empty data both return false without a message.
                 if (field == null || data.ElemsNum == 0)
                 {
@@ -156,7 +156,7 @@ namespace U2000.data
 
                 int i;
                 // ordinate_values is a list: it is emptied first, so loading again replaces the signal.
-                if (baname == "ordinate_values")
+                if (fieldName == "ordinate_values")
                 {
                     ordinate_values.Clear();
                     for (i = 0; i < data.floats.Length; i++)
@@ -258,12 +258,12 @@ namespace U2000.data
                 }
 
                 // Reached only for field types with no branch above, such as int or uint scalars.
-                gbl.MsgE("CDF", txts.U2000.ParseFail + baname);
+                gbl.MsgE("CDF", txts.U2000.ParseFail + fieldName);
                 return false;
             }
             catch(Exception ex)
             {
-                gbl.MsgE("CDF", txts.U2000.ParseFail + baname + "\n" + ex.Message);
+                gbl.MsgE("CDF", txts.U2000.ParseFail + fieldName + "\n" + ex.Message);
                 return false;
             }
         }
