@@ -118,7 +118,7 @@ namespace U2000.analysis
         }
         private float dot(int index)
         {
-            return (float)this.analyse.smooth[index];
+            return this.analyse.smooth[index];
         }
         /// <summary>
         /// Indices returned by general_width and tangent_width are relative to LeftFoot, so
@@ -368,14 +368,14 @@ namespace U2000.analysis
             this.amount = float.NaN;
             // Throws if cmpd is null, because only IsOtherISTD guards against that.
             if (!cmpd.func.ok) return;
-            float amt = GetRespV(respStyle);
+            float resp = GetRespV(respStyle);
 
             Compound istd = cmpd.istd;
 
 
             if (istd == null)
             {
-                float[] vs = cmpd.func.Calcu_amountF(amt);
+                float[] vs = cmpd.func.Calcu_amountF(resp);
                 if (vs.Length == 1) this.amount = vs[0];
             }
             else
@@ -410,7 +410,7 @@ namespace U2000.analysis
                     // The response ratio is calibrated, then scaled by the standard's amount. For
                     // example, a ratio of 2.0 that calibrates to 0.8, with a standard amount of 5,
                     // gives 4.0.
-                    float r = amt / istd_resp;
+                    float r = resp / istd_resp;
                     float[] vs = cmpd.func.Calcu_amountF(r);
                     if (vs.Length == 1) this.amount = amtStyle == AmtStyle.Origin ? istd_amt * vs[0] : istd_amt + vs[0];
                 }
@@ -742,7 +742,6 @@ namespace U2000.analysis
                 List<peak> ps = auto ? analyse.jpeaks : analyse.mpeaks;
                 int index = ps.IndexOf(this);
                 if (index < 0) return;
-                int Max = -1;
                 for (int i = index - 1; i >= 0 && i < ps.Count; i--)
                 {
                     using (peak pk = ps[i])
@@ -757,13 +756,11 @@ namespace U2000.analysis
                             // Requires the shoulder to lie within this peak's feet, or the index
                             // runs out of range.
                             for (int j = pk.LeftFoot; j <= pk.RightFoot; j++) this.PeakValues[j - LeftFoot] = pk.ret_base(j);
-                            if (Max == -1) Max = pk.RightEdge;
                         }
                         else
                             break;
                     }
                 }
-                int Min = -1;
                 for (int i = index + 1; i < ps.Count; i++)
                 {
                     using (peak pk = ps[i])
@@ -773,7 +770,6 @@ namespace U2000.analysis
                             if (pk.Extend)
                                 throw new Exception("Extend.Shoulder   pkN:" + pk.PeakNumber);
                             for (int j = pk.LeftFoot; j <= pk.RightFoot; j++) this.PeakValues[j - LeftFoot] = pk.ret_base(j);
-                            if (Min == -1) Min = pk.LeftEdge;
                         }
                         else
                             break;
@@ -943,20 +939,20 @@ namespace U2000.analysis
             PointF l, r;
             this.HalfW = this.general_width(0.5f, out l, out r);
 
-            float baseLine = this.analyse.window.Noise;
+            float noise = this.analyse.window.Noise;
 
             // S/N = 2·height / noise, and NaN when the noise is zero.
-            this.S_N = baseLine == 0 ? float.NaN : 2 * this.height / baseLine;
+            this.S_N = noise == 0 ? float.NaN : 2 * this.height / noise;
             this.Capacity = (this.PeakPoint.X - clmUT) / clmUT;
 
             // The 5%-height width and the front half measured from the apex give the tailing
             // factor W0.05/(2·f). For example, a 12 s width with a 4 s front gives 1.5.
-            float leftT = general_width(0.05f, out l, out r);
+            float width5 = general_width(0.05f, out l, out r);
             float leftPk = (LeftFoot + l.X) / this.argu.freq;
 
             this.pkRT_sec = this.PeakPoint.X * 60;
             float RtLeftT = this.pkRT_sec - leftPk;
-            this.SymmTail = leftT / (RtLeftT + RtLeftT);
+            this.SymmTail = width5 / (RtLeftT + RtLeftT);
 
             switch (efficiency)
             {
