@@ -1040,47 +1040,47 @@ namespace U2000.analysis
                     string m0 = m.Substring(L + 1);
                     R = m0.IndexOf(')');
                     string f0 = m0.Substring(0, R);
-                    m = m.Substring(0, L) + "#" + this.account(f0).ToString("F") + m.Substring(L + R + 2);
+                    m = m.Substring(0, L) + "#" + this.Evaluate(f0).ToString("F") + m.Substring(L + R + 2);
                 }
             }
-            return this.account(m);
+            return this.Evaluate(m);
         }
         /// <summary>
         /// Splits at the last operator of the lowest precedence, which keeps left-to-right
         /// evaluation. A '-' preceded by '#' belongs to a substituted negative value and is not
         /// split on. '√' applies to everything after it.
         /// </summary>
-        private float account(string formula)
+        private float Evaluate(string formula)
         {
             formula = formula.Trim();
             int i = 0;
             i = formula.LastIndexOf("+");
             if (i != -1)
             {
-                return this.account(formula.Substring(0, i)) + this.account(formula.Substring(i + 1));
+                return this.Evaluate(formula.Substring(0, i)) + this.Evaluate(formula.Substring(i + 1));
             }
             for (i = formula.Length - 1; i > 0; i--)//不从0开始找了，因为这不是负号。
             {
                 i = formula.LastIndexOf('-', i - 1);
                 if (i == -1) break;
-                if (i == 0) return -this.account(formula.Substring(1));//'-'在0的位置。加个负号。
+                if (i == 0) return -this.Evaluate(formula.Substring(1));//'-'在0的位置。加个负号。
                 if (formula.Substring(i - 1, 1) != "#")
-                    return this.account(formula.Substring(0, i)) - this.account(formula.Substring(i + 1));
+                    return this.Evaluate(formula.Substring(0, i)) - this.Evaluate(formula.Substring(i + 1));
             }
             i = formula.LastIndexOf('*');
             if (i != -1)
             {
-                return this.account(formula.Substring(0, i)) * this.account(formula.Substring(i + 1));
+                return this.Evaluate(formula.Substring(0, i)) * this.Evaluate(formula.Substring(i + 1));
             }
             i = formula.LastIndexOf('/');
             if (i != -1)
             {
-                return this.account(formula.Substring(0, i)) / this.account(formula.Substring(i + 1));
+                return this.Evaluate(formula.Substring(0, i)) / this.Evaluate(formula.Substring(i + 1));
             }
             i = formula.LastIndexOf('√');
             if (i != -1)
             {
-                return (float)Math.Sqrt(this.account(formula.Substring(i + 1)));
+                return (float)Math.Sqrt(this.Evaluate(formula.Substring(i + 1)));
             }
 
             // '#' marks a value already computed from parentheses.
@@ -1088,7 +1088,7 @@ namespace U2000.analysis
             if (formula.StartsWith("-#")) return -Convert.ToSingle(formula.Substring(2));
 
             float v;
-            if (value(formula, out v))
+            if (FieldValue(formula, out v))
                 return v;
 
             return Convert.ToSingle(formula);
@@ -1097,7 +1097,7 @@ namespace U2000.analysis
         /// Resolves "name.field" against the manual peak with that name, or a bare field code
         /// against this peak. Returns false when the code is not recognised.
         /// </summary>
-        private bool value(string txt, out float v)
+        private bool FieldValue(string txt, out float v)
         {
             v = 0;
             if (txt.Contains("."))
@@ -1109,7 +1109,7 @@ namespace U2000.analysis
                     using (peak p = this.analyse.mpeaks[i])
                     {
                         if (p.name == ts[0])
-                            return p.value(ts[1], out v);
+                            return p.FieldValue(ts[1], out v);
                     }
                 }
                 return false;
