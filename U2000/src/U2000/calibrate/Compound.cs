@@ -13,11 +13,11 @@ public class Compound: IComparable, IDisposable {
 	CompoundList calib;
 	public int No {
 		get {
-			int No = calib.List.IndexOf(this);
+			int index = calib.List.IndexOf(this);
 			// Thrown when the compound has been removed from its list but is still referenced, for
 			// example as another compound's internal standard.
-			if( No==-1 ) throw new Exception("Compound No?");
-			return No;
+			if( index==-1 ) throw new Exception("Compound No?");
+			return index;
 		}
 	}
 	public List<float> peakRts = new List<float>();
@@ -98,8 +98,7 @@ public class Compound: IComparable, IDisposable {
 				// valid point; FuncPtsNum is first set to the level count as an upper bound for
 				// the buffer.
 				if( level.used && level.SecsNum!=0 && level.FuncPt.IsValid ) {
-					ref FuncPt fl = ref func.funcPts[k++];
-					fl = level.FuncPt;
+					func.funcPts[k++] = level.FuncPt;
 				}
 			}
 		func.FuncPtsNum = k;
@@ -174,8 +173,8 @@ public class Compound: IComparable, IDisposable {
 
 	public int CompareTo(object obj) {
 		if(obj is Compound) {
-			Compound Compound = obj as Compound;
-			return this.PeakRT.CompareTo( Compound.PeakRT );
+			Compound other = obj as Compound;
+			return this.PeakRT.CompareTo( other.PeakRT );
 		} else return 0;
 	}
 	public void Dispose() {}
