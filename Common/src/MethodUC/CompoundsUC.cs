@@ -213,13 +213,13 @@ namespace Common.MethodUC
             row.Tag = lv;
             DataGridViewCellCollection cs = row.Cells;
             float area = 0, height = 0;
-            foreach (OriDot d in lv.dots) { area += d.area / lv.SecsNum; height += d.height / lv.SecsNum; }
+            foreach (OriDot d in lv.dots) { area += d.area / lv.RecsNum; height += d.height / lv.RecsNum; }
             cs["clmAmount"].Value = lv.amount;
             cs["clmUsed"].Value = lv.used;
             cs["clmUnit"].Value = lv.unit;
             cs["clmArea"].Value = area;
             cs["clmHeight"].Value = height;
-            cs["clmRecords"].Value = lv.SecsNum;
+            cs["clmRecords"].Value = lv.RecsNum;
             cs["clmCalcuV"].Value = lv.CalcuV;
             cs["clmDepart"].Value = lv.Depart;
         }
@@ -272,7 +272,7 @@ namespace Common.MethodUC
             if (f.DisCurve.Length > 1)
                 e.Graphics.DrawLines(Pens.Blue, Array.ConvertAll(f.DisCurve, p => at(p.X, p.Y)));
             foreach (Level lv in levelsOf.levels)
-                if (lv.FuncPt.IsValid && lv.SecsNum > 0)
+                if (lv.FuncPt.IsValid && lv.RecsNum > 0)
                 {
                     PointF p = at(lv.FuncPt.amountF, lv.FuncPt.responseF);
                     e.Graphics.FillRectangle(lv.used ? Brushes.Red : Brushes.Gray, p.X - 3, p.Y - 3, 6, 6);

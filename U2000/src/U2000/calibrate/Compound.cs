@@ -97,7 +97,7 @@ public class Compound: IComparable, IDisposable {
 				// A level supplies a point only when it is used, has at least one injection and a
 				// valid point; FuncPtsNum is first set to the level count as an upper bound for
 				// the buffer.
-				if( level.used && level.SecsNum!=0 && level.FuncPt.IsValid ) {
+				if( level.used && level.RecsNum!=0 && level.FuncPt.IsValid ) {
 					func.funcPts[k++] = level.FuncPt;
 				}
 			}
@@ -247,7 +247,7 @@ public class Level: System.IDisposable {
 	public float amount;
 	public float Response {get;private set;}
 	public float Amount {get;private set;}
-	public int SecsNum { get {
+	public int RecsNum { get {
 		return dots.Count;
 	}}
 
@@ -269,15 +269,15 @@ public class Level: System.IDisposable {
 		float ave_area = 0;
 		float ave_height = 0;
 		// With no injections, Response and Amount keep their previous values.
-		if(this.SecsNum==0)	return;
-		for(int i=0; i<this.SecsNum; i++) {
+		if(this.RecsNum==0)	return;
+		for(int i=0; i<this.RecsNum; i++) {
 			// Absolute values are used so negative integrations still average as magnitudes; for
 			// example, areas 100 and -120 average to 110.
 			ave_area += Math.Abs(dots[i].area);
 			ave_height += Math.Abs(dots[i].height);
 		}
-		ave_area/=this.SecsNum;
-		ave_height/=this.SecsNum;
+		ave_area/=this.RecsNum;
+		ave_height/=this.RecsNum;
 		switch( respStyle ) {
 			case RespStyle.Area:
 				this.Response	= ave_area;
@@ -329,7 +329,7 @@ public class Level: System.IDisposable {
 		used = level.used;
 		unit = level.unit;
 		dots.Clear();
-		for(int i=0; i<level.SecsNum; i++) {
+		for(int i=0; i<level.RecsNum; i++) {
 			OriDot dot = new OriDot();
 			dot.From(level.dots[i]);
 			dots.Add(dot);
@@ -361,8 +361,8 @@ public class Level: System.IDisposable {
 		bw.Write(manu);
 		bw.Write(used);
 		bw.Write(unit);
-		bw.Write(this.SecsNum);
-		for(int j=0; j<this.SecsNum; j++)
+		bw.Write(this.RecsNum);
+		for(int j=0; j<this.RecsNum; j++)
 			dots[j].Write(bw);
 	}
 }
