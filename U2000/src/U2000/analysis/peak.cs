@@ -128,11 +128,11 @@ namespace U2000.analysis
         {
             if (this.WidthStyle == 0)
             {
-                float width = Math.Max(5, Width0);
-                width = Math.Min(width, 80);
-                float width0 = width / 100;
+                float percent = Math.Max(5, Width0);
+                percent = Math.Min(percent, 80);
+                float fraction = percent / 100;
                 PointF l, r;
-                this.width = general_width(width0, out l, out r);
+                this.width = general_width(fraction, out l, out r);
                 WidthLeftBase.X = WidthLeft.X = (this.LeftFoot + l.X) / analyse.Freq60;
                 WidthLeft.Y = l.Y;
                 WidthLeftBase.Y = interpolation(this.BaselineValues, l.X);
@@ -150,19 +150,19 @@ namespace U2000.analysis
             }
             if (this.WidthStyle == 1)
             {
-                float width = Math.Max(5, Width1);
-                width = Math.Min(width, 80);
-                float width0 = width / 100;
+                float percent = Math.Max(5, Width1);
+                percent = Math.Min(percent, 80);
+                float fraction = percent / 100;
                 // Both width points are set through out parameters as array-relative indices and
                 // converted to time just below.
-                this.general_width(width0, out WidthLeft, out WidthRight);
+                this.general_width(fraction, out WidthLeft, out WidthRight);
 
                 WidthLeft.X = (this.LeftFoot + WidthLeft.X) / analyse.Freq60;
                 WidthRight.X = (this.LeftFoot + WidthRight.X) / analyse.Freq60;
 
                 // tangent_width also fills the four inner tangent points used for the outer lines
                 // that follow.
-                this.width = tangent_width(width0, out WidthLeftBase, out WidthRightBase);
+                this.width = tangent_width(fraction, out WidthLeftBase, out WidthRightBase);
 
                 // This box spans the peak from foot to foot and covers the apex, tangent points
                 // and baseline ends. It is grown by 3% horizontally and 5% vertically so the drawn
@@ -823,14 +823,14 @@ namespace U2000.analysis
         /// </summary>
         private float tangent_width(float height_percent, out PointF l, out PointF r)
         {
-            float width = Math.Max(0.05f, height_percent);
-            width = Math.Min(0.95f, width);
-            float width0 = width - 0.05f;
-            float width1 = width + 0.05f;
+            float fraction = Math.Max(0.05f, height_percent);
+            fraction = Math.Min(0.95f, fraction);
+            float lower = fraction - 0.05f;
+            float upper = fraction + 0.05f;
 
             float al = 0f, ar = 0f;
-            PointF a = this.ret_xn(true, width0);
-            PointF b = this.ret_xn(true, width1);
+            PointF a = this.ret_xn(true, lower);
+            PointF b = this.ret_xn(true, upper);
             if (a.X == b.X)
                 al = a.X;
             else
@@ -847,8 +847,8 @@ namespace U2000.analysis
             this.WidthLeftInnerTop.X = (this.LeftFoot + b.X) / this.analyse.Freq60;
             this.WidthLeftInnerTop.Y = b.Y;
 
-            PointF c = this.ret_xn(false, width0);
-            PointF e = this.ret_xn(false, width1);
+            PointF c = this.ret_xn(false, lower);
+            PointF e = this.ret_xn(false, upper);
             if (c.X == e.X)
                 ar = c.X;
             else
