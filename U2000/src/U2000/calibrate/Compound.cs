@@ -122,13 +122,13 @@ public class Compound: IComparable, IDisposable {
 			}
 	}
 	public void CalcuDisLg() {
-		func.DisLg0();
+		func.DisReset();
 		for(int i=0;i<levels.Count;i++){
 			FuncPt fp = levels[i].FuncPt;
-			if(fp.IsValid)	func.DisLg1(fp.amountF, fp.responseF);
+			if(fp.IsValid)	func.DisInclude(fp.amountF, fp.responseF);
 		}
-		func.DisLg2();
-		func.DisLg3();
+		func.DisAddMargin();
+		func.DisMakeCurve();
 	}
 	public bool Identical(Compound compound) {
 		if( name!=compound.name ) return false;

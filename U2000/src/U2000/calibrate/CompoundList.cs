@@ -218,15 +218,15 @@ namespace U2000.calibrate
         }
 
         /// <summary>Starts the display range at the origin.</summary>
-        public void DisLg0() { DisX0 = DisX1 = DisY0 = DisY1 = 0; }
+        public void DisReset() { DisX0 = DisX1 = DisY0 = DisY1 = 0; }
         /// <summary>Widens the display range to hold a level's point.</summary>
-        public void DisLg1(float amount, float response)
+        public void DisInclude(float amount, float response)
         {
             DisX0 = Math.Min(DisX0, amount); DisX1 = Math.Max(DisX1, amount);
             DisY0 = Math.Min(DisY0, response); DisY1 = Math.Max(DisY1, response);
         }
         /// <summary>Adds a tenth of the range as margin (a unit when it is empty).</summary>
-        public void DisLg2()
+        public void DisAddMargin()
         {
             float dx = DisX1 - DisX0, dy = DisY1 - DisY0;
             if (dx == 0) dx = 10;
@@ -235,7 +235,7 @@ namespace U2000.calibrate
             DisY0 -= DisY0 < 0 ? dy / 10 : 0; DisY1 += dy / 10;
         }
         /// <summary>The curve's points across the display range (none without a fit).</summary>
-        public void DisLg3()
+        public void DisMakeCurve()
         {
             DisCurve = new PointF[ok ? 101 : 0];
             for (int i = 0; i < DisCurve.Length; i++)
