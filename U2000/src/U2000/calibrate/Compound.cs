@@ -46,7 +46,6 @@ public class Compound: IComparable, IDisposable {
 	public string cusFactors = "";
 	public Func func = new Func();
 	public List<Level> levels = new List<Level>();
-	public Level level;
 	public Compound(CompoundList calib) {
 		this.calib = calib;
 	}
@@ -201,7 +200,7 @@ public class Compound: IComparable, IDisposable {
 				levels.Clear();
 				cnt = br.ReadInt32();
 				for(int k=0; k<cnt; k++) {
-					level = new Level();
+					Level level = new Level();
 					level.Read(br);
 					levels.Add(level);
 				}
@@ -209,7 +208,6 @@ public class Compound: IComparable, IDisposable {
 				break;
 			}
 		}
-		level = null;
 	}
 	public void Write(BinaryWriter bw) {
 		bw.Write(0);
