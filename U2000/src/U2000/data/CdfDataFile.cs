@@ -75,7 +75,7 @@ namespace U2000.data
 
             DimArr.Dim[] dims = gDimArr.dims;
             foreach (DimArr.Dim dim in dims)
-                ReadDimision(dim);
+                ReadDimension(dim);
 
             if (!ReadAttributes())
             {
@@ -86,7 +86,7 @@ namespace U2000.data
             return true;
         }
 
-        protected virtual void ReadDimision(DimArr.Dim dim)
+        protected virtual void ReadDimension(DimArr.Dim dim)
         {
             string name = gbl.Str(dim.name);
 
@@ -273,13 +273,13 @@ namespace U2000.data
         /// </summary>
         public override bool Save(ref string file)
         {
-            WriteDimisions();
+            WriteDimensions();
             WriteVariables();
             WriteAttributes();
             return base.Save(ref file);
         }
 
-        protected virtual void  WriteDimisions()
+        protected virtual void  WriteDimensions()
         {
             point_number = (uint)ordinate_values.Count;
             peak_number = (uint)peak_retention_time.Length;
