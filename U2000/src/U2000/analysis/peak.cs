@@ -118,7 +118,7 @@ namespace U2000.analysis
         }
         private float dot(int index)
         {
-            return (float)this.analyse.smooth[index];
+            return this.analyse.smooth[index];
         }
         /// <summary>
         /// Indices returned by general_width and tangent_width are relative to LeftFoot, so
@@ -128,11 +128,11 @@ namespace U2000.analysis
         {
             if (this.WidthStyle == 0)
             {
-                float width = Math.Max(5, Width0);
-                width = Math.Min(width, 80);
-                float width0 = width / 100;
+                float percent = Math.Max(5, Width0);
+                percent = Math.Min(percent, 80);
+                float fraction = percent / 100;
                 PointF l, r;
-                this.width = general_width(width0, out l, out r);
+                this.width = general_width(fraction, out l, out r);
                 WidthLeftBase.X = WidthLeft.X = (this.LeftFoot + l.X) / analyse.Freq60;
                 WidthLeft.Y = l.Y;
                 WidthLeftBase.Y = interpolation(this.BaselineValues, l.X);
@@ -150,19 +150,19 @@ namespace U2000.analysis
             }
             if (this.WidthStyle == 1)
             {
-                float width = Math.Max(5, Width1);
-                width = Math.Min(width, 80);
-                float width0 = width / 100;
+                float percent = Math.Max(5, Width1);
+                percent = Math.Min(percent, 80);
+                float fraction = percent / 100;
                 // Both width points are set through out parameters as array-relative indices and
                 // converted to time just below.
-                this.general_width(width0, out WidthLeft, out WidthRight);
+                this.general_width(fraction, out WidthLeft, out WidthRight);
 
                 WidthLeft.X = (this.LeftFoot + WidthLeft.X) / analyse.Freq60;
                 WidthRight.X = (this.LeftFoot + WidthRight.X) / analyse.Freq60;
 
                 // tangent_width also fills the four inner tangent points used for the outer lines
                 // that follow.
-                this.width = tangent_width(width0, out WidthLeftBase, out WidthRightBase);
+                this.width = tangent_width(fraction, out WidthLeftBase, out WidthRightBase);
 
                 // This box spans the peak from foot to foot and covers the apex, tangent points
                 // and baseline ends. It is grown by 3% horizontally and 5% vertically so the drawn
@@ -368,14 +368,14 @@ namespace U2000.analysis
             this.amount = float.NaN;
             // Throws if cmpd is null, because only IsOtherISTD guards against that.
             if (!cmpd.func.ok) return;
-            float amt = GetRespV(respStyle);
+            float resp = GetRespV(respStyle);
 
             Compound istd = cmpd.istd;
 
 
             if (istd == null)
             {
-                float[] vs = cmpd.func.Calcu_amountF(amt);
+                float[] vs = cmpd.func.Calcu_amountF(resp);
                 if (vs.Length == 1) this.amount = vs[0];
             }
             else
@@ -410,7 +410,7 @@ namespace U2000.analysis
                     // The response ratio is calibrated, then scaled by the standard's amount. For
                     // example, a ratio of 2.0 that calibrates to 0.8, with a standard amount of 5,
                     // gives 4.0.
-                    float r = amt / istd_resp;
+                    float r = resp / istd_resp;
                     float[] vs = cmpd.func.Calcu_amountF(r);
                     if (vs.Length == 1) this.amount = amtStyle == AmtStyle.Origin ? istd_amt * vs[0] : istd_amt + vs[0];
                 }
@@ -742,7 +742,6 @@ namespace U2000.analysis
                 List<peak> ps = auto ? analyse.jpeaks : analyse.mpeaks;
                 int index = ps.IndexOf(this);
                 if (index < 0) return;
-                int Max = -1;
                 for (int i = index - 1; i >= 0 && i < ps.Count; i--)
                 {
                     using (peak pk = ps[i])
@@ -757,13 +756,11 @@ namespace U2000.analysis
                             // Requires the shoulder to lie within this peak's feet, or the index
                             // runs out of range.
                             for (int j = pk.LeftFoot; j <= pk.RightFoot; j++) this.PeakValues[j - LeftFoot] = pk.ret_base(j);
-                            if (Max == -1) Max = pk.RightEdge;
                         }
                         else
                             break;
                     }
                 }
-                int Min = -1;
                 for (int i = index + 1; i < ps.Count; i++)
                 {
                     using (peak pk = ps[i])
@@ -773,7 +770,6 @@ namespace U2000.analysis
                             if (pk.Extend)
                                 throw new Exception("Extend.Shoulder   pkN:" + pk.PeakNumber);
                             for (int j = pk.LeftFoot; j <= pk.RightFoot; j++) this.PeakValues[j - LeftFoot] = pk.ret_base(j);
-                            if (Min == -1) Min = pk.LeftEdge;
                         }
                         else
                             break;
@@ -827,14 +823,14 @@ namespace U2000.analysis
         /// </summary>
         private float tangent_width(float height_percent, out PointF l, out PointF r)
         {
-            float width = Math.Max(0.05f, height_percent);
-            width = Math.Min(0.95f, width);
-            float width0 = width - 0.05f;
-            float width1 = width + 0.05f;
+            float fraction = Math.Max(0.05f, height_percent);
+            fraction = Math.Min(0.95f, fraction);
+            float lower = fraction - 0.05f;
+            float upper = fraction + 0.05f;
 
             float al = 0f, ar = 0f;
-            PointF a = this.ret_xn(true, width0);
-            PointF b = this.ret_xn(true, width1);
+            PointF a = this.ret_xn(true, lower);
+            PointF b = this.ret_xn(true, upper);
             if (a.X == b.X)
                 al = a.X;
             else
@@ -851,8 +847,8 @@ namespace U2000.analysis
             this.WidthLeftInnerTop.X = (this.LeftFoot + b.X) / this.analyse.Freq60;
             this.WidthLeftInnerTop.Y = b.Y;
 
-            PointF c = this.ret_xn(false, width0);
-            PointF e = this.ret_xn(false, width1);
+            PointF c = this.ret_xn(false, lower);
+            PointF e = this.ret_xn(false, upper);
             if (c.X == e.X)
                 ar = c.X;
             else
@@ -943,20 +939,20 @@ namespace U2000.analysis
             PointF l, r;
             this.HalfW = this.general_width(0.5f, out l, out r);
 
-            float baseLine = this.analyse.window.Noise;
+            float noise = this.analyse.window.Noise;
 
             // S/N = 2·height / noise, and NaN when the noise is zero.
-            this.S_N = baseLine == 0 ? float.NaN : 2 * this.height / baseLine;
+            this.S_N = noise == 0 ? float.NaN : 2 * this.height / noise;
             this.Capacity = (this.PeakPoint.X - clmUT) / clmUT;
 
             // The 5%-height width and the front half measured from the apex give the tailing
             // factor W0.05/(2·f). For example, a 12 s width with a 4 s front gives 1.5.
-            float leftT = general_width(0.05f, out l, out r);
+            float width5 = general_width(0.05f, out l, out r);
             float leftPk = (LeftFoot + l.X) / this.argu.freq;
 
             this.pkRT_sec = this.PeakPoint.X * 60;
             float RtLeftT = this.pkRT_sec - leftPk;
-            this.SymmTail = leftT / (RtLeftT + RtLeftT);
+            this.SymmTail = width5 / (RtLeftT + RtLeftT);
 
             switch (efficiency)
             {
@@ -1044,47 +1040,47 @@ namespace U2000.analysis
                     string m0 = m.Substring(L + 1);
                     R = m0.IndexOf(')');
                     string f0 = m0.Substring(0, R);
-                    m = m.Substring(0, L) + "#" + this.account(f0).ToString("F") + m.Substring(L + R + 2);
+                    m = m.Substring(0, L) + "#" + this.Evaluate(f0).ToString("F") + m.Substring(L + R + 2);
                 }
             }
-            return this.account(m);
+            return this.Evaluate(m);
         }
         /// <summary>
         /// Splits at the last operator of the lowest precedence, which keeps left-to-right
         /// evaluation. A '-' preceded by '#' belongs to a substituted negative value and is not
         /// split on. '√' applies to everything after it.
         /// </summary>
-        private float account(string formula)
+        private float Evaluate(string formula)
         {
             formula = formula.Trim();
             int i = 0;
             i = formula.LastIndexOf("+");
             if (i != -1)
             {
-                return this.account(formula.Substring(0, i)) + this.account(formula.Substring(i + 1));
+                return this.Evaluate(formula.Substring(0, i)) + this.Evaluate(formula.Substring(i + 1));
             }
             for (i = formula.Length - 1; i > 0; i--)//不从0开始找了，因为这不是负号。
             {
                 i = formula.LastIndexOf('-', i - 1);
                 if (i == -1) break;
-                if (i == 0) return -this.account(formula.Substring(1));//'-'在0的位置。加个负号。
+                if (i == 0) return -this.Evaluate(formula.Substring(1));//'-'在0的位置。加个负号。
                 if (formula.Substring(i - 1, 1) != "#")
-                    return this.account(formula.Substring(0, i)) - this.account(formula.Substring(i + 1));
+                    return this.Evaluate(formula.Substring(0, i)) - this.Evaluate(formula.Substring(i + 1));
             }
             i = formula.LastIndexOf('*');
             if (i != -1)
             {
-                return this.account(formula.Substring(0, i)) * this.account(formula.Substring(i + 1));
+                return this.Evaluate(formula.Substring(0, i)) * this.Evaluate(formula.Substring(i + 1));
             }
             i = formula.LastIndexOf('/');
             if (i != -1)
             {
-                return this.account(formula.Substring(0, i)) / this.account(formula.Substring(i + 1));
+                return this.Evaluate(formula.Substring(0, i)) / this.Evaluate(formula.Substring(i + 1));
             }
             i = formula.LastIndexOf('√');
             if (i != -1)
             {
-                return (float)Math.Sqrt(this.account(formula.Substring(i + 1)));
+                return (float)Math.Sqrt(this.Evaluate(formula.Substring(i + 1)));
             }
 
             // '#' marks a value already computed from parentheses.
@@ -1092,7 +1088,7 @@ namespace U2000.analysis
             if (formula.StartsWith("-#")) return -Convert.ToSingle(formula.Substring(2));
 
             float v;
-            if (value(formula, out v))
+            if (FieldValue(formula, out v))
                 return v;
 
             return Convert.ToSingle(formula);
@@ -1101,7 +1097,7 @@ namespace U2000.analysis
         /// Resolves "name.field" against the manual peak with that name, or a bare field code
         /// against this peak. Returns false when the code is not recognised.
         /// </summary>
-        private bool value(string txt, out float v)
+        private bool FieldValue(string txt, out float v)
         {
             v = 0;
             if (txt.Contains("."))
@@ -1113,7 +1109,7 @@ namespace U2000.analysis
                     using (peak p = this.analyse.mpeaks[i])
                     {
                         if (p.name == ts[0])
-                            return p.value(ts[1], out v);
+                            return p.FieldValue(ts[1], out v);
                     }
                 }
                 return false;

@@ -13,11 +13,11 @@ public class Compound: IComparable, IDisposable {
 	CompoundList calib;
 	public int No {
 		get {
-			int No = calib.List.IndexOf(this);
+			int index = calib.List.IndexOf(this);
 			// Thrown when the compound has been removed from its list but is still referenced, for
 			// example as another compound's internal standard.
-			if( No==-1 ) throw new Exception("Compound No?");
-			return No;
+			if( index==-1 ) throw new Exception("Compound No?");
+			return index;
 		}
 	}
 	public List<float> peakRts = new List<float>();
@@ -46,7 +46,6 @@ public class Compound: IComparable, IDisposable {
 	public string cusFactors = "";
 	public Func func = new Func();
 	public List<Level> levels = new List<Level>();
-	public Level level;
 	public Compound(CompoundList calib) {
 		this.calib = calib;
 	}
@@ -97,9 +96,8 @@ public class Compound: IComparable, IDisposable {
 				// A level supplies a point only when it is used, has at least one injection and a
 				// valid point; FuncPtsNum is first set to the level count as an upper bound for
 				// the buffer.
-				if( level.used && level.SecsNum!=0 && level.FuncPt.IsValid ) {
-					ref FuncPt fl = ref func.funcPts[k++];
-					fl = level.FuncPt;
+				if( level.used && level.RecsNum!=0 && level.FuncPt.IsValid ) {
+					func.funcPts[k++] = level.FuncPt;
 				}
 			}
 		func.FuncPtsNum = k;
@@ -123,13 +121,13 @@ public class Compound: IComparable, IDisposable {
 			}
 	}
 	public void CalcuDisLg() {
-		func.DisLg0();
+		func.DisReset();
 		for(int i=0;i<levels.Count;i++){
 			FuncPt fp = levels[i].FuncPt;
-			if(fp.IsValid)	func.DisLg1(fp.amountF, fp.responseF);
+			if(fp.IsValid)	func.DisInclude(fp.amountF, fp.responseF);
 		}
-		func.DisLg2();
-		func.DisLg3();
+		func.DisAddMargin();
+		func.DisMakeCurve();
 	}
 	public bool Identical(Compound compound) {
 		if( name!=compound.name ) return false;
@@ -174,8 +172,8 @@ public class Compound: IComparable, IDisposable {
 
 	public int CompareTo(object obj) {
 		if(obj is Compound) {
-			Compound Compound = obj as Compound;
-			return this.PeakRT.CompareTo( Compound.PeakRT );
+			Compound other = obj as Compound;
+			return this.PeakRT.CompareTo( other.PeakRT );
 		} else return 0;
 	}
 	public void Dispose() {}
@@ -202,7 +200,7 @@ public class Compound: IComparable, IDisposable {
 				levels.Clear();
 				cnt = br.ReadInt32();
 				for(int k=0; k<cnt; k++) {
-					level = new Level();
+					Level level = new Level();
 					level.Read(br);
 					levels.Add(level);
 				}
@@ -210,7 +208,6 @@ public class Compound: IComparable, IDisposable {
 				break;
 			}
 		}
-		level = null;
 	}
 	public void Write(BinaryWriter bw) {
 		bw.Write(0);
@@ -248,7 +245,7 @@ public class Level: System.IDisposable {
 	public float amount;
 	public float Response {get;private set;}
 	public float Amount {get;private set;}
-	public int SecsNum { get {
+	public int RecsNum { get {
 		return dots.Count;
 	}}
 
@@ -270,15 +267,15 @@ public class Level: System.IDisposable {
 		float ave_area = 0;
 		float ave_height = 0;
 		// With no injections, Response and Amount keep their previous values.
-		if(this.SecsNum==0)	return;
-		for(int i=0; i<this.SecsNum; i++) {
+		if(this.RecsNum==0)	return;
+		for(int i=0; i<this.RecsNum; i++) {
 			// Absolute values are used so negative integrations still average as magnitudes; for
 			// example, areas 100 and -120 average to 110.
 			ave_area += Math.Abs(dots[i].area);
 			ave_height += Math.Abs(dots[i].height);
 		}
-		ave_area/=this.SecsNum;
-		ave_height/=this.SecsNum;
+		ave_area/=this.RecsNum;
+		ave_height/=this.RecsNum;
 		switch( respStyle ) {
 			case RespStyle.Area:
 				this.Response	= ave_area;
@@ -330,7 +327,7 @@ public class Level: System.IDisposable {
 		used = level.used;
 		unit = level.unit;
 		dots.Clear();
-		for(int i=0; i<level.SecsNum; i++) {
+		for(int i=0; i<level.RecsNum; i++) {
 			OriDot dot = new OriDot();
 			dot.From(level.dots[i]);
 			dots.Add(dot);
@@ -362,8 +359,8 @@ public class Level: System.IDisposable {
 		bw.Write(manu);
 		bw.Write(used);
 		bw.Write(unit);
-		bw.Write(this.SecsNum);
-		for(int j=0; j<this.SecsNum; j++)
+		bw.Write(this.RecsNum);
+		for(int j=0; j<this.RecsNum; j++)
 			dots[j].Write(bw);
 	}
 }
