@@ -21,11 +21,11 @@ namespace Quavivan
         static void Main(string[] args)
         {
             // A named mutex allows one running copy. WaitOne(0) tests it without waiting.
-            var number = new Mutex(false, "Quavivan");
-            if (!number.WaitOne(0, false))
+            var mutex = new Mutex(false, "Quavivan");
+            if (!mutex.WaitOne(0, false))
             {
-                number.Close();
-                number = null;
+                mutex.Close();
+                mutex = null;
                 var cur = Process.GetCurrentProcess();
                 var fn = cur.MainModule.FileName;
                 var ps = Process.GetProcessesByName(cur.ProcessName);
@@ -89,7 +89,7 @@ namespace Quavivan
             Application.Run(main);
             // Keeps the mutex reachable until the main form closes, so the single-copy lock lasts
             // the whole run.
-            GC.KeepAlive(number);
+            GC.KeepAlive(mutex);
         }
     }
 }
