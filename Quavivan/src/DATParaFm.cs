@@ -89,7 +89,7 @@ namespace Quavivan
     /// </summary>
     class TxtFm : Form
     {        
-        TextBox tbFreq = new TextBox();
+        TextBox tbFormat = new TextBox();
         TabControl tcFormat = new TabControl();
 
         public TxtFm()
@@ -102,22 +102,22 @@ namespace Quavivan
             Text = Txts.OffMain.TXT + Txts.OffMain.Format;
             Font = new Font("Tahoma", 9);
             // label format
-            Label lbFreq = new Label();
-            lbFreq.Text = Txts.OffMain.Format + ":";
-            Controls.Add(lbFreq);
-            lbFreq.Location = new Point(20, 10);
+            Label lbFormat = new Label();
+            lbFormat.Text = Txts.OffMain.Format + ":";
+            Controls.Add(lbFormat);
+            lbFormat.Location = new Point(20, 10);
 
             Controls.Add(tcFormat);
             tcFormat.Location = new Point(15, 40);
             tcFormat.Size = new Size(260, 140);
             tcFormat.TabPages.Add(Txts.OffMain.Format + "1");
-            tcFormat.TabPages[0].Controls.Add(tbFreq);
-            tbFreq.Multiline = true;
-            tbFreq.Dock = DockStyle.Fill;
-            tbFreq.ReadOnly = true;
-            tbFreq.ScrollBars = ScrollBars.Vertical;
+            tcFormat.TabPages[0].Controls.Add(tbFormat);
+            tbFormat.Multiline = true;
+            tbFormat.Dock = DockStyle.Fill;
+            tbFormat.ReadOnly = true;
+            tbFormat.ScrollBars = ScrollBars.Vertical;
             // The sample spacing of about 0.00083 min is 0.05 s, which is 20 samples per second.
-            tbFreq.Text = "Time[min]\tSignal[mV]\r\n" +
+            tbFormat.Text = "Time[min]\tSignal[mV]\r\n" +
                           "    0.0000\t  -0.045\r\n" +
                           "    0.0008\t  -0.046\r\n" +
                           "    0.0017\t  -0.047\r\n" +
