@@ -67,13 +67,12 @@ namespace Quavivan {
 		}
 
 		void miCmpds_Click(Object sender, EventArgs e) {
-			var sc = sender;
-			if(sc==miNew) {
+			if(sender==miNew) {
 				SstFile="";
 				sstCmpds.Cmpds.Clear();
 				lbSST.Text=CmnTxt.File+": ";
 			}
-			if(sc==miOpen) {
+			if(sender==miOpen) {
 				if(ofdSST==null) {
 					ofdSST=new OpenFileDialog();
 					ofdSST.Title=CmnTxt.Open+MyTxt.Evaluate+CmnTxt.File;
@@ -89,7 +88,7 @@ namespace Quavivan {
 				lbSST.Text=CmnTxt.File+": "+(SstFile=ofdSST.FileName);
 				sstCmpds=sc0;
 			}
-			if(sc==miSave) {
+			if(sender==miSave) {
 				// With no file yet, Save falls through to Save As.
 				if(String.IsNullOrEmpty(SstFile)) miCmpds_Click(miSaveas, null);
 				else {
@@ -102,7 +101,7 @@ namespace Quavivan {
 					gbl.Save(sstCmpds.Write, SstFile);
 				}
 			}
-			else if(sc==miSaveas) {
+			else if(sender==miSaveas) {
 				if(sfdSST==null) {
 					sfdSST=new SaveFileDialog();
 					sfdSST.Title=CmnTxt.Save+MyTxt.Evaluate+CmnTxt.File;
@@ -121,7 +120,7 @@ namespace Quavivan {
 				lbSST.Text=CmnTxt.File+": "+SstFile;
 			}
 			else {
-				if(sc==miUpdateCmpds) {
+				if(sender==miUpdateCmpds) {
 					String[] names = { };
 					// Without a handler, names stays empty and Update clears every compound.
 					if(OnUpdateCmpds!=null) names=(String[])OnUpdateCmpds();
@@ -138,18 +137,17 @@ namespace Quavivan {
 		}
 
 		void miCmpd_Click(Object sender, EventArgs e) {
-			var sc = sender;
-			if(sc==miColumnSet) {
+			if(sender==miColumnSet) {
 				if(dlgColumns==null) dlgColumns=new GvColumnsFm();
 				if(dlgColumns.ShowDialog(sstCmpds.ResultCIs, LinkCombView)!=DialogResult.OK) return;
 			}
-			if(sc==miDefaultClms) {
+			if(sender==miDefaultClms) {
 				sstCmpds.ResultCIs.Clear();
 				for(int i=0; i<DefaultRltCIs.Count; i++) {
 					sstCmpds.ResultCIs.Add(DefaultRltCIs[i].Clone());
 				}
 			}
-			if(sc==miClearParas) {
+			if(sender==miClearParas) {
 				// Clearing needs a single selected compound; otherwise nothing changes and no
 				// refresh is raised.
 				if(sstCmpd==null) return;
@@ -191,7 +189,7 @@ namespace Quavivan {
 				DataGridViewRow dgvr=gvCmpd.Rows[6+i];
 				DataGridViewCell cell=dgvr.Cells[clmFileName.Name];
 				dgvr.HeaderCell.Value=(i+1).ToString();
-				cell.Value=u20.PrefixName+((Common.Data.U20)u20).name;
+				cell.Value=u20.PrefixName+u20.name;
 				cell.Style.Alignment=DataGridViewContentAlignment.MiddleLeft;
 				dgvr.ReadOnly=true;
 			}
@@ -238,17 +236,16 @@ namespace Quavivan {
 					gvCmpd.Rows[1].Cells[j].Value=vfloat(sr.lowerL);
 					gvCmpd.Rows[2].Cells[j].Value=vfloat(sr.rsdperL);
 					DataGridViewCell cell=gvCmpd.Rows[3].Cells[j];
-					Color color;
 					cell.Value=vfloat(sr.mean);
 					cell.Style.SelectionForeColor 
 					= cell.Style.ForeColor
-					= color = sr.UpLowColor;
+					= sr.UpLowColor;
 
 					cell=gvCmpd.Rows[4].Cells[j];
 					cell.Value=vfloat(sr.rsdper);
 					cell.Style.SelectionForeColor 
 					= cell.Style.ForeColor
-					= color = sr.RsdPerColor;
+					= sr.RsdPerColor;
 
 					gvCmpd.Rows[5].Cells[j].Value=sr.vr;
 					gvCmpd.Rows[5].Cells[j].Style.Alignment=DataGridViewContentAlignment.MiddleCenter;
@@ -268,15 +265,14 @@ namespace Quavivan {
 			// only limit columns (index 2 and up), so the two fixed columns never affect it.
 			for (int i=0, count=gvCmpd.RowCount-6; i<count; i++) { DataGridViewRow dgvr=gvCmpd.Rows[6+i];
 				bool pass=true;
-				bool isnull=false;
+				bool hasValue=false;
 				for(int j=2; j<gvCmpd.ColumnCount; j++) {
 					DataGridViewCell cell=dgvr.Cells[j];
 					Object v=cell.Value;
 					if(v==null) continue;
 
-					// Despite its name, isnull becomes true once a row has any value; a row with
-					// no values gets no mark at all.
-					isnull=true;
+					// A row with no values gets no mark at all.
+					hasValue=true;
 					// Pass/fail reads back the red colour set above, so this must stay after the
 					// colouring loop and use the same Color.Red.
 					if(cell.Style.ForeColor==Color.Red) {
@@ -284,7 +280,7 @@ namespace Quavivan {
 						break;
 					}
 				}
-				if(isnull) dgvr.Cells[0].Value=pass?"√":"×";
+				if(hasValue) dgvr.Cells[0].Value=pass?"√":"×";
 			}
 		}
 
