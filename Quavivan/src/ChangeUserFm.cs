@@ -18,7 +18,7 @@ namespace Quavivan
         Label lbSampleUserV;
 
         User LogUser;
-        User FileLocal;
+        User FileHolder;
         // The chosen node's user, kept as it is selected: Mono clears tv.SelectedNode when the dialog closes.
         User selUser;
 
@@ -148,7 +148,7 @@ namespace Quavivan
             tv.ExpandAll();
             // The file's current holder is matched by name and rank; a holder with no node in the
             // tree (rank 0, or a missing owner) gets no mark.
-            tv.SelectedNode = FindNode(tv.Nodes, FileLocal);
+            tv.SelectedNode = FindNode(tv.Nodes, FileHolder);
             if (tv.SelectedNode == null) return;
             // Images 4 to 7 are the second set of icons, so adding 4 marks the current holder with
             // the alternate icon of the same kind.
@@ -177,7 +177,7 @@ namespace Quavivan
 
         public DialogResult ShowDialog(Common.Data.U20 u20, User login)
         {
-            FileLocal = u20.Current;
+            FileHolder = u20.Current;
             // Only negative ranks (administrators and assistants) may hand a file over. Refusals
             // return None without showing the form.
             if (login.rank >= 0)
@@ -192,7 +192,7 @@ namespace Quavivan
             }
             LogUser = login;
             // The title shows the file's name.
-            this.Text = Txts.OffMain.ChangeUser + ": " + ((Common.Data.U20)u20).name;
+            this.Text = Txts.OffMain.ChangeUser + ": " + u20.name;
             lbSampleUserV.Text = u20.U2000_sample + "";
             var r = ShowDialog();
             if (r == DialogResult.OK)
@@ -263,7 +263,7 @@ namespace Quavivan
             // an administrator.
             btnOK.Enabled = false;
             var user = selUser = e.Node.Tag as User;
-            if (user.name == FileLocal.name && user.rank == FileLocal.rank) return;
+            if (user.name == FileHolder.name && user.rank == FileHolder.rank) return;
 
             if (LogUser.rank == -2 && user.rank == -1) return;
             btnOK.Enabled = true;
