@@ -36,7 +36,7 @@ namespace Quavivan
                 rbSpecSingle.Visible = rbSpecComb.Visible = tbSpecCombTitle.Visible = rbSST.Visible = tbSstTitle.Visible = false;
                 rbChromCur.Top += 3; rbChromAll.Location = new System.Drawing.Point(rbChromCur.Left, 48);
                 int v = 17; rbCombRlt.Top -= v; tbCombRltTitle.Top -= v;
-                v = EDGE; rbSummary.Top -= v; tbSummaryTitle.Top -= v;
+                v = 10; rbSummary.Top -= v; tbSummaryTitle.Top -= v;
                 v = 3; rbSST.Top -= v; tbSstTitle.Top -= v;
             }
             lbSpecGraph.Left = cbChmImage.Left;
@@ -90,11 +90,11 @@ namespace Quavivan
             // click.
             rb.Checked = true;
             sReportStyle = rb.Text;
-            bool gbLevel = rbChromCur.Checked || rbChromAll.Checked;
+            bool chrom = rbChromCur.Checked || rbChromAll.Checked;
             // The page and image settings are hidden for both chromatogram report types.
-            pnlPageSet.Visible = !gbLevel;
-            bool single = rbSpecSingle.Checked || rbSpecComb.Checked;
-            lbSpecGraph.Visible = single; cbChmImage.Visible = !single;
+            pnlPageSet.Visible = !chrom;
+            bool spec = rbSpecSingle.Checked || rbSpecComb.Checked;
+            lbSpecGraph.Visible = spec; cbChmImage.Visible = !spec;
             if (rbSpecSingle.Checked) lbSpecGraph.Text = Txts.ViewPrint.SpecGraph + "(" + Txts.ReportEdit.DisLg1st + ")";
             if (rbSpecComb.Checked) lbSpecGraph.Text = Txts.ViewPrint.SpecGraph + Txts.ReportEdit.DislgCur;
             // Each radio button must already carry its ReportStyle tag, so the tags in the
@@ -130,10 +130,10 @@ namespace Quavivan
                 vp.SstTitle = tbSstTitle.Text;
                 vp.ShowGraph = cbChmImage.Checked;
                 // Text that is empty or not a whole number falls back to 80 for the width.
-                try { vp.GraphSize.Width = (float)int.Parse(tbImageWidth.Text.Trim()); }
+                try { vp.GraphSize.Width = int.Parse(tbImageWidth.Text.Trim()); }
                 catch { vp.GraphSize.Width = 80; }
                 // Text that cannot be parsed falls back to 20 for the height.
-                try { vp.GraphSize.Height = (float)int.Parse(tbImageHeight.Text.Trim()); }
+                try { vp.GraphSize.Height = int.Parse(tbImageHeight.Text.Trim()); }
                 catch { vp.GraphSize.Height = 20; }
             }
             return true;
