@@ -217,32 +217,32 @@ namespace Quavivan
                 row.Selected = peak.selected;
                 DataGridViewCellCollection cc = row.Cells;
 
-                get_value(cc, clmFileName, peak);
-                get_value(cc, clmRptTitle, peak);
-                get_value(cc, clmCmpdName, peak);
-                get_value(cc, clmPeakStyle, peak);
-                get_value(cc, clmPeakStart, peak);
-                get_value(cc, clmPeakEnd, peak);
-                get_value(cc, clmRetainTime, peak);
-                get_value(cc, clmWidth, peak);
-                get_value(cc, clmHalfW, peak);
-                get_value(cc, clmArea, peak);
-                get_value(cc, clmAreaPer, peak);
-                get_value(cc, clmHeight, peak);
-                get_value(cc, clmHeightPer, peak);
-                get_value(cc, clmS_N, peak);
-                get_value(cc, clmAmount, peak);
-                get_value(cc, clmAmountPer, peak);
-                get_value(cc, clmTailF, peak);
-                get_value(cc, clmCapacity, peak);
-                get_value(cc, clmEffciency, peak);
-                get_value(cc, clmEffColL, peak);
-                get_value(cc, clmHETP, peak);
-                get_value(cc, clmResolution, peak);
-                get_value(cc, clmCustom1, peak);
-                get_value(cc, clmCustom2, peak);
-                get_value(cc, clmCustom3, peak);
-                get_value(cc, clmCustom4, peak);
+                set_value(cc, clmFileName, peak);
+                set_value(cc, clmRptTitle, peak);
+                set_value(cc, clmCmpdName, peak);
+                set_value(cc, clmPeakStyle, peak);
+                set_value(cc, clmPeakStart, peak);
+                set_value(cc, clmPeakEnd, peak);
+                set_value(cc, clmRetainTime, peak);
+                set_value(cc, clmWidth, peak);
+                set_value(cc, clmHalfW, peak);
+                set_value(cc, clmArea, peak);
+                set_value(cc, clmAreaPer, peak);
+                set_value(cc, clmHeight, peak);
+                set_value(cc, clmHeightPer, peak);
+                set_value(cc, clmS_N, peak);
+                set_value(cc, clmAmount, peak);
+                set_value(cc, clmAmountPer, peak);
+                set_value(cc, clmTailF, peak);
+                set_value(cc, clmCapacity, peak);
+                set_value(cc, clmEffciency, peak);
+                set_value(cc, clmEffColL, peak);
+                set_value(cc, clmHETP, peak);
+                set_value(cc, clmResolution, peak);
+                set_value(cc, clmCustom1, peak);
+                set_value(cc, clmCustom2, peak);
+                set_value(cc, clmCustom3, peak);
+                set_value(cc, clmCustom4, peak);
             }
             peak[] rltPks = peaks.ToArray();
             for (int gno = 0; gno < groups.Count; gno++)
@@ -258,29 +258,29 @@ namespace Quavivan
                 // from a previous peak row out of the columns a group does not fill.
                 for (int i = 0; i < gv.ColumnCount; i++) cc[i].Value = null;
 
-                get_value(cc, clmFileName, group, rltPks);
-                get_value(cc, clmRptTitle, group, rltPks);
-                get_value(cc, clmCmpdName, group, rltPks);
-                get_value(cc, clmHeight, group, rltPks);
-                get_value(cc, clmHeightPer, group, rltPks);
-                get_value(cc, clmArea, group, rltPks);
-                get_value(cc, clmAreaPer, group, rltPks);
-                get_value(cc, clmAmount, group, rltPks);
-                get_value(cc, clmAmountPer, group, rltPks);
+                set_value(cc, clmFileName, group, rltPks);
+                set_value(cc, clmRptTitle, group, rltPks);
+                set_value(cc, clmCmpdName, group, rltPks);
+                set_value(cc, clmHeight, group, rltPks);
+                set_value(cc, clmHeightPer, group, rltPks);
+                set_value(cc, clmArea, group, rltPks);
+                set_value(cc, clmAreaPer, group, rltPks);
+                set_value(cc, clmAmount, group, rltPks);
+                set_value(cc, clmAmountPer, group, rltPks);
             }
 
             //总结行
-            DataGridViewRow row1 = gv.Rows[peaks.Count + groups.Count];
-            row1.Tag = null;
-            row1.Selected = false;
-            row1.HeaderCell.Value = ItgResult.Total;
-            DataGridViewCellCollection cc1 = row1.Cells;
+            DataGridViewRow totalRow = gv.Rows[peaks.Count + groups.Count];
+            totalRow.Tag = null;
+            totalRow.Selected = false;
+            totalRow.HeaderCell.Value = ItgResult.Total;
+            DataGridViewCellCollection totalCells = totalRow.Cells;
             // Clearing matters here for the same reason, since this row may have held a peak or
             // group in an earlier call.
-            for (int i = 0; i < gv.ColumnCount; i++) cc1[i].Value = null;
-            DataGridViewCell c1 = cc1[clmCmpdName.Name];
-            c1.Style.Alignment = DataGridViewContentAlignment.MiddleRight;
-            c1.Style.BackColor = Color.White;
+            for (int i = 0; i < gv.ColumnCount; i++) totalCells[i].Value = null;
+            DataGridViewCell nameCell = totalCells[clmCmpdName.Name];
+            nameCell.Style.Alignment = DataGridViewContentAlignment.MiddleRight;
+            nameCell.Style.BackColor = Color.White;
             // Only columns that are visible at this moment get a total. After a column change,
             // ShowResults must run again for the totals to match.
             for (int i = 0; i < gv.ColumnCount; i++)
@@ -307,17 +307,17 @@ namespace Quavivan
                 // A zero total leaves the cell blank rather than showing 0.
                 if (total == 0) continue;
 
-                cc1[clm.Name].Value = total;
+                totalCells[clm.Name].Value = total;
             }
         }
-        void get_value(DataGridViewCellCollection cc, DataGridViewColumn clm, peak peak)
+        void set_value(DataGridViewCellCollection cc, DataGridViewColumn clm, peak peak)
         {
             string clmName = clm.Name;
             DataGridViewCell c = cc[clmName];
             c.Value = ItgResultUC.pk_result(peak, true, clm.Name, clm.HeaderText);
             if (clmName == "clmCmpdName") c.Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
         }
-        public static void get_value(DataGridViewCellCollection cc, DataGridViewColumn clm, Group group, peak[] rltpks)
+        public static void set_value(DataGridViewCellCollection cc, DataGridViewColumn clm, Group group, peak[] rltpks)
         {
             string clmName = clm.Name;
             DataGridViewCell c = cc[clmName];
