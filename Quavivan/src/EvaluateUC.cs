@@ -175,7 +175,7 @@ namespace Quavivan {
 			for(int i=0; i<sstCmpds.Cmpds.Count; i++) {
 				DataGridViewCellCollection cells = gvCmpds.Rows[i].Cells;
 				SstCmpd c=sstCmpds.Cmpds[i];
-				cells[clmCmpdRlt.Name].Value=c.vr;
+				cells[clmCmpdRlt.Name].Value=c.Mark;
 				cells[clmCmpdName.Name].Value=c.Name;
 				gvCmpds.Rows[i].Tag=c;
 			}
@@ -247,7 +247,7 @@ namespace Quavivan {
 					= cell.Style.ForeColor
 					= sr.RsdPerColor;
 
-					gvCmpd.Rows[5].Cells[j].Value=sr.vr;
+					gvCmpd.Rows[5].Cells[j].Value=sr.Mark;
 					gvCmpd.Rows[5].Cells[j].Style.Alignment=DataGridViewContentAlignment.MiddleCenter;
 
 					for(int k=0; k<sr.values.Count; k++) {
@@ -335,7 +335,7 @@ namespace Quavivan {
 			for(int i=0; i<gvCmpds.RowCount; i++) {
 				if(gvCmpds.Rows[i].Tag==sstCmpd) {
 					DataGridViewCellCollection cells=gvCmpds.Rows[i].Cells;
-					cells[clmCmpdRlt.Name].Value=sstCmpd.vr;
+					cells[clmCmpdRlt.Name].Value=sstCmpd.Mark;
 				}
 			}
 			show_sstCmpd();

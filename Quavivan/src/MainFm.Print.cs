@@ -48,7 +48,7 @@ namespace Quavivan
                         case 2: v = sr.rsdperL; break;
                         case 3: v = sr.mean; color = sr.UpLowColor; break;
                         case 4: v = sr.rsdper; color = sr.RsdPerColor; break;
-                        case 5: cells[j + 1] = sr.vr as string; continue;
+                        case 5: cells[j + 1] = sr.Mark as string; continue;
                         default:
                             if (r - 6 < sr.values.Count) v = sr.values[r - 6];
                             if (v < sr.lowerL || sr.upperL < v) color = Color.Red;

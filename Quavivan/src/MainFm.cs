@@ -2002,7 +2002,7 @@ namespace Quavivan
                                 switch (cmpdi)
                                 {
                                     case 0:
-                                        if (!Common.Data.MyPrinter.String(g, rptPage, margin, ref y, Common.Txts.Calculate.Compound + "[" + cmpd.Name + "]", Common.Txts.OffMain.CmpdRlt + ": " + cmpd.vr)) return false;
+                                        if (!Common.Data.MyPrinter.String(g, rptPage, margin, ref y, Common.Txts.Calculate.Compound + "[" + cmpd.Name + "]", Common.Txts.OffMain.CmpdRlt + ": " + cmpd.Mark)) return false;
                                         break;
                                     case 1:
                                         // ppi and ri are shared by all compounds and are not reset

@@ -108,7 +108,7 @@ namespace Quavivan
         /// 建立的结果
         /// </summary>
         public List<SstResult> results = new List<SstResult>();
-        public object vr
+        public object Mark
         {
             get
             {
@@ -208,7 +208,7 @@ namespace Quavivan
         /// 每组计算后的值
         /// </summary>
         public int result=0;
-        public object vr
+        public object Mark
         {
             get
             {
@@ -252,16 +252,16 @@ namespace Quavivan
                 float v = float.NaN;
                 if (pk != null)
                 {
-                    string fr = null;
+                    string header = null;
                     if (ClmName.StartsWith("clmCustom"))
                     {
                         List<U2000.analysis.CusCalcu> cusCalcus = cur.method.Calculate.D.CusCalcus;
                         // The last character of the column name is taken as a 1-based index into
                         // CusCalcus, e.g. "clmCustom2" picks entry 1. Only one digit is read.
                         string s = ClmName.Substring(ClmName.Length - 1);
-                        fr = cusCalcus[int.Parse(s) - 1].header;
+                        header = cusCalcus[int.Parse(s) - 1].header;
                     }
-                    object vv = ItgResultUC.pk_result(pk, false, ClmName, fr);
+                    object vv = ItgResultUC.pk_result(pk, false, ClmName, header);
                     // Non-float results and runs without the peak stay NaN. This keeps one entry
                     // per run, in the same order as u20s.
                     if (vv is float) v = (float)vv;
