@@ -9,7 +9,7 @@ namespace Quavivan
     public partial class MainFm
     {
         /// <summary>The printable table parts of a result grid (combined results, summary) on the report's margin.</summary>
-        private List<PrintPart> get_pps1(Graphics g, Font font, DataGridView gv)
+        private List<PrintPart> get_ppsGrid(Graphics g, Font font, DataGridView gv)
         {
             return MyPrinter.get_pps(g, font, gv, margin);
         }

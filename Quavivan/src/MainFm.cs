@@ -1250,7 +1250,7 @@ namespace Quavivan
                 // Export and Apply All are refused while the visible method tab still has changes
                 // that have not been adopted. In that case the Adopt button is enabled and the tab
                 // is named in the message.
-                if (!method_could()) return;
+                if (!MethodAdopted()) return;
 
                 if (sfdMTD == null)
                 {
@@ -1270,7 +1270,7 @@ namespace Quavivan
             #region ApplyAll
             if (sender == miMtdApplyAll || sender == btnMtdApplyAll)
             {
-                if (!method_could()) return;
+                if (!MethodAdopted()) return;
 
                 List<Common.Data.U20> u20s = new List<Common.Data.U20>();
                 for (int i = 0; i < display.ListCount; i++)
@@ -1290,7 +1290,7 @@ namespace Quavivan
             #endregion
         }
 
-        private bool method_could()
+        private bool MethodAdopted()
         {
             string msg = "";
             if (tcMain.SelectedTab == tpCurChrom)
@@ -1321,9 +1321,9 @@ namespace Quavivan
         /// </summary>
         private void miReport_Click(object sender, EventArgs e)
         {
-            bool b1 = sender == miRptPreview || sender == btnRptPreview;     //预览
-            bool b2 = sender == miRptPrint || sender == btnRptPrint;       //打印
-            if (b1 || b2)
+            bool preview = sender == miRptPreview || sender == btnRptPreview;     //预览
+            bool print = sender == miRptPrint || sender == btnRptPrint;       //打印
+            if (preview || print)
             {
                 if (tcMain.SelectedTab == tpViewPrint)
                 {
@@ -1338,13 +1338,13 @@ namespace Quavivan
                 }
             }
 
-            if (b1)
+            if (preview)
             {
                 tcMain.SelectedTab = tpViewPrint;
                 ssRunAsync(Common.Txts.Common.Process, CreatePreview, FinishPreview);
             }
 
-            if (b2)
+            if (print)
             {
                 string file = "";
                 dpContent = null;
@@ -1713,7 +1713,7 @@ namespace Quavivan
         /// </summary>
         private List<Bitmap> Preview(RptContent rptContent, Common.UserMgr.User login)
         {
-            Rectangle pageTurn = Common.Data.MyPrinter.GetPageRect(mpVP.Page, ref margin);
+            Rectangle pageRect = Common.Data.MyPrinter.GetPageRect(mpVP.Page, ref margin);
             // Preview and printing share the cursor fields, so they have to be zeroed here as
             // well. A preview left half finished by an exception would otherwise carry its
             // position into the next run.
@@ -1723,7 +1723,7 @@ namespace Quavivan
             bool more;
             do
             {
-                Bitmap bmp = new Bitmap(pageTurn.Width, pageTurn.Height);
+                Bitmap bmp = new Bitmap(pageRect.Width, pageRect.Height);
                 Graphics g = Graphics.FromImage(bmp);
                 more = false;
                 if (rptContent != null)
@@ -1855,7 +1855,7 @@ namespace Quavivan
                 // The table parts are built once, on page 0, using the page Graphics for text
                 // measurement. ri starts at -1, which is the value the Table routine is given
                 // before its first row.
-                ppsCombRlt = get_pps1(g, rptPage.ValueFont, combRlt.gv);
+                ppsCombRlt = get_ppsGrid(g, rptPage.ValueFont, combRlt.gv);
                 ppi = 0;
                 ri = -1;
             }
@@ -1906,7 +1906,7 @@ namespace Quavivan
                 if (string.IsNullOrEmpty(title)) title = Common.Txts.OffMain.Summary;
                 Common.Data.MyPrinter.Title(g, rptPage, margin, title, ref y);
 
-                ppsSummary = get_pps1(g, rptPage.ValueFont, summary.gv);
+                ppsSummary = get_ppsGrid(g, rptPage.ValueFont, summary.gv);
                 ppi = 0;
                 ri = -1;
             }
