@@ -78,12 +78,6 @@ namespace Quavivan
             this.login = login;
             this.u20 = u20;
             // save file
-            string path = u20.path;
-            // An empty path gets no separator, so the file name is then taken relative to the
-            // working directory.
-            bool endsWithSlash = string.IsNullOrEmpty(path) || path.EndsWith("\\");
-            if (!endsWithSlash) path += "\\";
-            string filename = path + u20.name + ".NCH";
             // A source that is not already an .NCH file has to be saved under a new name first; if
             // the user cancels here, nothing is written and false is returned.
             if (u20.ext.ToUpper() != ".NCH")
@@ -143,7 +137,7 @@ namespace Quavivan
                 {
                     row = rows.Add( ais[i].item, "", "", "");
                     DataGridViewCellCollection dgvcc = rows[row].Cells;
-                    DataGridViewCell dgvcOldV = dgvcc[1], dgvcNewV = dgvcc[2], dgvcItem = dgvcc[0];
+                    DataGridViewCell dgvcOldV = dgvcc[1], dgvcNewV = dgvcc[2];
                     // Item, old and new values are fixed; only the reason column stays editable,
                     // and read-only rows cannot be deleted.
                     dgvcc[ 2].ReadOnly = dgvcc[1].ReadOnly = dgvcc[0].ReadOnly = true;
@@ -164,7 +158,6 @@ namespace Quavivan
                 {
                     row = rows.Add(ais[i].item, ais[i].oldv, ais[i].newv, "");
                     DataGridViewCellCollection dgvcc = rows[row].Cells;
-                    DataGridViewCell dgvcOldV = dgvcc[1], dgvcNewV = dgvcc[2], dgvcItem = dgvcc[0];
                     dgvcc[ 2].ReadOnly = dgvcc[1].ReadOnly = dgvcc[0].ReadOnly = true;
                 }
             return rows.Count;
