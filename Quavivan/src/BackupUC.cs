@@ -291,9 +291,9 @@ namespace Quavivan
             lbbkDeleteV.Text = u20.BackupDelete;
             // A value outside the bar's range would make ProgressBar.Value throw, so it is skipped
             // and the bar keeps its last position.
-            int dif = (int)u20.BackupGetV;
-            if (!(dif < pbbkGet.Minimum || dif > pbbkGet.Maximum))
-                pbbkGet.Value = dif;
+            int progress = (int)u20.BackupGetV;
+            if (!(progress < pbbkGet.Minimum || progress > pbbkGet.Maximum))
+                pbbkGet.Value = progress;
             lbbkInfo.Text = u20.BackupInfo;
         }
         #endregion

@@ -788,19 +788,19 @@ namespace Quavivan {
             btnQuery.Text = Common.Txts.Backup.Query;
             lbStatus.Text = e.Result as string;
         }
-        void cbref(ComboBox chkbox) {
-            string text = chkbox.Text;
+        void cbref(ComboBox cb) {
+            string text = cb.Text;
 
-            while (chkbox.Items.Contains(chkbox.Text)) {
-                chkbox.Items.Remove(chkbox.Text);
+            while (cb.Items.Contains(cb.Text)) {
+                cb.Items.Remove(cb.Text);
             }
             if (string.IsNullOrEmpty(text)) return;
 
-            chkbox.Items.Insert(0, text);
-            chkbox.SelectedIndex = 0;
+            cb.Items.Insert(0, text);
+            cb.SelectedIndex = 0;
 
-            while (chkbox.Items.Count > 10) {
-                chkbox.Items.RemoveAt(10);
+            while (cb.Items.Count > 10) {
+                cb.Items.RemoveAt(10);
             }
         }
         private void btnDownFolder_Click(object sender, EventArgs e) {
