@@ -275,10 +275,10 @@ namespace Quavivan
             {
                 string s1 = rec.ToString();
                 string s2 = rec.time.ToLongDateString() + " " + rec.time.ToLongTimeString();
-                ListViewItem v = new ListViewItem(new string[] { s1, s2});
+                ListViewItem item = new ListViewItem(new string[] { s1, s2});
                 // Inserting at position 0 reverses the stored order, so the newest entry appears
                 // at the top when records are stored oldest first.
-                lvSignRecs.Items.Insert(0, v);
+                lvSignRecs.Items.Insert(0, item);
             }
         }
         /// <summary> 切换用户 </summary>
@@ -306,8 +306,8 @@ namespace Quavivan
                 // each column; other entries are skipped silently.
                 if (recs.Length != 3) continue;
                 //
-                ListViewItem i = new ListViewItem(recs);
-                lvChgUserRecs.Items.Insert(0, i);
+                ListViewItem item = new ListViewItem(recs);
+                lvChgUserRecs.Items.Insert(0, item);
             }
             //
             gbCurrentUser.Text = Common.Txts.OffMain.CurrentUser + ": " + CurU20.Current.Text;

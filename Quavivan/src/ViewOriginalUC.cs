@@ -886,14 +886,14 @@ namespace Quavivan {
 
         bool Pick1() {
             if (null != Current) return false;
-            if (null != (Current = has_more())) {
+            if (null != (Current = next_download())) {
                 System.Windows.Forms.DataGridViewCellStyle style = Current.DefaultCellStyle;
                 style.ForeColor = style.SelectionForeColor = System.Drawing.Color.Red;
             }
             return (null != Current);
         }
 
-        DataGridViewRow has_more() {
+        DataGridViewRow next_download() {
             for (int i = 0; i < gvFiles.RowCount; i++) {
                 DataGridViewCellCollection cells = gvFiles.Rows[i].Cells;
                 DataGridViewCell infoCell = cells[this.clmInfo.Index];
@@ -958,9 +958,9 @@ namespace Quavivan {
             }
             else if (sender == this.btnInvert) {
                 for (int i = 0; i < gvFiles.RowCount; i++) {
-                    DataGridViewCell Cell = gvFiles.Rows[i].Cells[clmDownload.Index];
-                    bool download = (Cell.Value != null) ? (bool)Cell.Value : false;
-                    Cell.Value = !download;
+                    DataGridViewCell cell = gvFiles.Rows[i].Cells[clmDownload.Index];
+                    bool download = (cell.Value != null) ? (bool)cell.Value : false;
+                    cell.Value = !download;
                 }
             }
         }
