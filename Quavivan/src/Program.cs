@@ -14,7 +14,7 @@ namespace Quavivan
     {
         [DllImport("User32.dll")] static extern bool ShowWindowAsync(IntPtr hWnd, int cmdShow);
         [DllImport("User32.dll")] static extern bool SetForegroundWindow(IntPtr hWnd);
-        const int WS_SHOWNORMAL = 1;
+        const int SW_SHOWNORMAL = 1;
         public static SplashFm fmSplash;
 
         [STAThread]
@@ -37,7 +37,7 @@ namespace Quavivan
                     if (p.Id != cur.Id)
                     {
                         // Restore and focus the running copy's window, then exit.
-                        ShowWindowAsync(p.MainWindowHandle, WS_SHOWNORMAL);     //This brings the current handle normally
+                        ShowWindowAsync(p.MainWindowHandle, SW_SHOWNORMAL);     //This brings the current handle normally
                         SetForegroundWindow(p.MainWindowHandle);                //Brought to the front            
                         return;
                     }
