@@ -1731,7 +1731,7 @@ namespace Quavivan
                 // When no content delegate is chosen (Summary or Evaluate with General off), a
                 // single page with the UpgradeLock message is drawn.
                 if (rptContent == null)
-                    Common.Data.MyPrinter.String(g, Common.Txts.ViewPrint.UpgradeLock, new Font("Throma", 20f), Color.Black, 50f, 50f);
+                    Common.Data.MyPrinter.String(g, Common.Txts.ViewPrint.UpgradeLock, new Font("Tahoma", 20f), Color.Black, 50f, 50f);
                 g.Dispose();
                 bmps.Add(bmp);
             } while (more);
