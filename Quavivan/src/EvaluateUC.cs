@@ -347,7 +347,7 @@ namespace Quavivan {
 			if(cmnCIs!=null) return cmnCIs;
 
 			cmnCIs=new List<gvColumnItem>();
-			gvColumnItem it=new gvColumnItem();
+			gvColumnItem it;
 
 			it=new gvColumnItem();
 			it.clm_name="no";

@@ -247,7 +247,7 @@ namespace Quavivan
             #region Chroms
 
             display.picbox.dis.Single = false;
-            (display.picbox.dis as Common.Display.ListDis).OnSelectionChanged += displaySelectChanged;
+            display.picbox.dis.OnSelectionChanged += displaySelectChanged;
             display.picbox.dis.OnClosingItem += displayOnClosingItem;
 
             combRlt.OnClmsChanged += _DoWinRefresh;
@@ -1186,7 +1186,7 @@ namespace Quavivan
                 if (i < u20s.Length) u20s[i].MultiColor = cs[i];
                 if (i < w20s.Length) w20s[i].MultiColor = cs[i];
             }
-            ((Common.Display.FrameDis)display.picbox.dis).Must = true;
+            display.picbox.dis.Must = true;
             return null;
         }
         #endregion
