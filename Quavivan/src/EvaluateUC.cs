@@ -81,12 +81,12 @@ namespace Quavivan {
 				}
 				if(ofdSST.ShowDialog()!=DialogResult.OK) return;
 				ofdSST.InitialDirectory=Path.GetDirectoryName(ofdSST.FileName);
-				SstCmpds sc0=new SstCmpds();
+				SstCmpds sc=new SstCmpds();
 				// A failed load returns early and keeps the current set and file name.
-				if(!gbl.Load(sc0.Read, ofdSST.FileName, ofdSST.Title)) return;
+				if(!gbl.Load(sc.Read, ofdSST.FileName, ofdSST.Title)) return;
 
 				lbSST.Text=CmnTxt.File+": "+(SstFile=ofdSST.FileName);
-				sstCmpds=sc0;
+				sstCmpds=sc;
 			}
 			if(sender==miSave) {
 				// With no file yet, Save falls through to Save As.

@@ -99,7 +99,7 @@ namespace Quavivan
             if (rbSpecComb.Checked) lbSpecGraph.Text = Txts.ViewPrint.SpecGraph + Txts.ReportEdit.DislgCur;
             // Each radio button must already carry its ReportStyle tag, so the tags in the
             // constructor are assigned before the first call.
-            this.ReportStyle = (ReportStyle)(sender as RadioButton).Tag;
+            this.ReportStyle = (ReportStyle)rb.Tag;
         }
         protected override bool Refresh(bool read)
         {
