@@ -9,7 +9,7 @@ namespace Quavivan
     public partial class MainFm
     {
         /// <summary>The printable table parts of a result grid (combined results, summary) on the report's margin.</summary>
-        private List<PrintPart> get_pps1(Graphics g, Font font, DataGridView gv)
+        private List<PrintPart> get_ppsGrid(Graphics g, Font font, DataGridView gv)
         {
             return MyPrinter.get_pps(g, font, gv, margin);
         }
@@ -48,7 +48,7 @@ namespace Quavivan
                         case 2: v = sr.rsdperL; break;
                         case 3: v = sr.mean; color = sr.UpLowColor; break;
                         case 4: v = sr.rsdper; color = sr.RsdPerColor; break;
-                        case 5: cells[j + 1] = sr.vr as string; continue;
+                        case 5: cells[j + 1] = sr.Mark as string; continue;
                         default:
                             if (r - 6 < sr.values.Count) v = sr.values[r - 6];
                             if (v < sr.lowerL || sr.upperL < v) color = Color.Red;

@@ -14,18 +14,18 @@ namespace Quavivan
     {
         [DllImport("User32.dll")] static extern bool ShowWindowAsync(IntPtr hWnd, int cmdShow);
         [DllImport("User32.dll")] static extern bool SetForegroundWindow(IntPtr hWnd);
-        const int WS_SHOWNORMAL = 1;
+        const int SW_SHOWNORMAL = 1;
         public static SplashFm fmSplash;
 
         [STAThread]
         static void Main(string[] args)
         {
             // A named mutex allows one running copy. WaitOne(0) tests it without waiting.
-            var number = new Mutex(false, "Quavivan");
-            if (!number.WaitOne(0, false))
+            var mutex = new Mutex(false, "Quavivan");
+            if (!mutex.WaitOne(0, false))
             {
-                number.Close();
-                number = null;
+                mutex.Close();
+                mutex = null;
                 var cur = Process.GetCurrentProcess();
                 var fn = cur.MainModule.FileName;
                 var ps = Process.GetProcessesByName(cur.ProcessName);
@@ -37,7 +37,7 @@ namespace Quavivan
                     if (p.Id != cur.Id)
                     {
                         // Restore and focus the running copy's window, then exit.
-                        ShowWindowAsync(p.MainWindowHandle, WS_SHOWNORMAL);     //This brings the current handle normally
+                        ShowWindowAsync(p.MainWindowHandle, SW_SHOWNORMAL);     //This brings the current handle normally
                         SetForegroundWindow(p.MainWindowHandle);                //Brought to the front            
                         return;
                     }
@@ -89,7 +89,7 @@ namespace Quavivan
             Application.Run(main);
             // Keeps the mutex reachable until the main form closes, so the single-copy lock lasts
             // the whole run.
-            GC.KeepAlive(number);
+            GC.KeepAlive(mutex);
         }
     }
 }

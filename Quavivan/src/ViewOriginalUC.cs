@@ -788,19 +788,19 @@ namespace Quavivan {
             btnQuery.Text = Common.Txts.Backup.Query;
             lbStatus.Text = e.Result as string;
         }
-        void cbref(ComboBox chkbox) {
-            string text = chkbox.Text;
+        void cbref(ComboBox cb) {
+            string text = cb.Text;
 
-            while (chkbox.Items.Contains(chkbox.Text)) {
-                chkbox.Items.Remove(chkbox.Text);
+            while (cb.Items.Contains(cb.Text)) {
+                cb.Items.Remove(cb.Text);
             }
             if (string.IsNullOrEmpty(text)) return;
 
-            chkbox.Items.Insert(0, text);
-            chkbox.SelectedIndex = 0;
+            cb.Items.Insert(0, text);
+            cb.SelectedIndex = 0;
 
-            while (chkbox.Items.Count > 10) {
-                chkbox.Items.RemoveAt(10);
+            while (cb.Items.Count > 10) {
+                cb.Items.RemoveAt(10);
             }
         }
         private void btnDownFolder_Click(object sender, EventArgs e) {
@@ -886,14 +886,14 @@ namespace Quavivan {
 
         bool Pick1() {
             if (null != Current) return false;
-            if (null != (Current = has_more())) {
+            if (null != (Current = next_download())) {
                 System.Windows.Forms.DataGridViewCellStyle style = Current.DefaultCellStyle;
                 style.ForeColor = style.SelectionForeColor = System.Drawing.Color.Red;
             }
             return (null != Current);
         }
 
-        DataGridViewRow has_more() {
+        DataGridViewRow next_download() {
             for (int i = 0; i < gvFiles.RowCount; i++) {
                 DataGridViewCellCollection cells = gvFiles.Rows[i].Cells;
                 DataGridViewCell infoCell = cells[this.clmInfo.Index];
@@ -958,9 +958,9 @@ namespace Quavivan {
             }
             else if (sender == this.btnInvert) {
                 for (int i = 0; i < gvFiles.RowCount; i++) {
-                    DataGridViewCell Cell = gvFiles.Rows[i].Cells[clmDownload.Index];
-                    bool download = (Cell.Value != null) ? (bool)Cell.Value : false;
-                    Cell.Value = !download;
+                    DataGridViewCell cell = gvFiles.Rows[i].Cells[clmDownload.Index];
+                    bool download = (cell.Value != null) ? (bool)cell.Value : false;
+                    cell.Value = !download;
                 }
             }
         }
