@@ -148,20 +148,20 @@ namespace U2000.data
                     for (int i = 0; i < analyse.mpeaks.Count; i++)
                     {
                         peak peak = analyse.mpeaks[i];
-                        string str = "";
+                        string groupName = "";
                         // Builds a "{a,b}" label from every group containing the peak; peaks in no
                         // group get an empty string.
                         for (int n = 0; n < analyse.groups.Count; n++)
                         {
                             Group group = analyse.groups[n];
                             if (group.peaks.IndexOf(peak) >= 0)
-                                str += group.name + ",";
+                                groupName += group.name + ",";
                         }
-                        if (str.EndsWith(","))
-                            str = str.Remove(str.Length - 1);
-                        if (!string.IsNullOrEmpty(str))
-                            str = '{' + str + '}';
-                        peak.GroupName = str;
+                        if (groupName.EndsWith(","))
+                            groupName = groupName.Remove(groupName.Length - 1);
+                        if (!string.IsNullOrEmpty(groupName))
+                            groupName = '{' + groupName + '}';
+                        peak.GroupName = groupName;
                     }
                 }
                 break;
@@ -279,10 +279,10 @@ namespace U2000.data
         public virtual void Make(bool with_neg)
         {
             // Custom calculations stop at the first peak whose CalcuCus returns false.
-            bool flag = true;
+            bool cusGoesOn = true;
             for (int k = 0; k < RltPeaks.Count; k++)
-                if (flag)
-                    flag = RltPeaks[k].CalcuCus(calcu.CusCalcus);
+                if (cusGoesOn)
+                    cusGoesOn = RltPeaks[k].CalcuCus(calcu.CusCalcus);
 
             float heightSum = 0, areaSum = 0, amountSum = 0;
 
@@ -358,20 +358,20 @@ namespace U2000.data
 
         private string Column(bool tab, float value, int w)
         {
-            string str = tab ? "\t" : "";
-            string str2 = " ";
+            string prefix = tab ? "\t" : "";
+            string digits = " ";
             if (!float.IsNaN(value))
-                str2 = value.ToString();
+                digits = value.ToString();
             // The sign goes in its own column so digits line up whether the value is negative or
             // not.
-            string str3 = str2.StartsWith("-") ? "-" : " ";
-            if (str2.StartsWith("-"))
-                str2 = str2.Remove(0, 1);
+            string sign = digits.StartsWith("-") ? "-" : " ";
+            if (digits.StartsWith("-"))
+                digits = digits.Remove(0, 1);
             if (w > 0)
             {
-                str2 = str2.PadRight(w, ' ');
+                digits = digits.PadRight(w, ' ');
             }
-            return str + str3 + str2 + " ";
+            return prefix + sign + digits + " ";
         }
 
         string _sNoiseDrift;
