@@ -600,9 +600,9 @@ namespace U2000.analysis
 
                     float bL0 = dot(BaseLeft), bR0 = dot(BaseRight);
                     float sp = (bR0 - bL0) / (BaseRight - BaseLeft);
-                    int L0 = Math.Max(LeftFoot, BaseLeft + 1);
-                    int R0 = Math.Min(RightFoot, BaseRight - 1);
-                    for (int i = L0; i <= R0; i++)
+                    int first = Math.Max(LeftFoot, BaseLeft + 1);
+                    int last = Math.Min(RightFoot, BaseRight - 1);
+                    for (int i = first; i <= last; i++)
                         BaselineValues[i - LeftFoot] = bL0 + sp * (i - BaseLeft);
 
                     break;
@@ -617,10 +617,10 @@ namespace U2000.analysis
                     {
                         y0 = dot(i);
 
-                        bool bl = false;
-                        if (Positive && y0 < level) bl = true;
-                        if (!Positive && y0 > level) bl = true;
-                        if (bl)
+                        bool beyond = false;
+                        if (Positive && y0 < level) beyond = true;
+                        if (!Positive && y0 > level) beyond = true;
+                        if (beyond)
                         {
                             level = y0;
                             BaseLeft = i;
@@ -676,10 +676,10 @@ namespace U2000.analysis
                     {
                         y0 = dot(i);
 
-                        bool bl = false;
-                        if (Positive && y0 < level) bl = true;
-                        if (!Positive && y0 > level) bl = true;
-                        if (bl)
+                        bool beyond = false;
+                        if (Positive && y0 < level) beyond = true;
+                        if (!Positive && y0 > level) beyond = true;
+                        if (beyond)
                         {
                             level = y0;
                             BaseRight = i;
@@ -779,25 +779,25 @@ namespace U2000.analysis
             Array.Resize(ref this.HeightDiffs, this.BaselineValues.Length);
             for (int i = 0; i < this.HeightDiffs.Length; i++) this.HeightDiffs[i] = this.PeakValues[i] - this.BaselineValues[i];
 
-            float sum = 0, ki;
-            int ni = -1;
+            float sum = 0, diff;
+            int apex = -1;
             this.height = this.Positive ? float.MinValue : float.MaxValue;
             for (int i = this.LeftFoot; i <= this.RightFoot; i++)
             {
-                ki = this.PeakValues[i - LeftFoot] - this.BaselineValues[i - LeftFoot];
-                if ((this.Positive && ki > this.height) || (!this.Positive && ki < this.height))
+                diff = this.PeakValues[i - LeftFoot] - this.BaselineValues[i - LeftFoot];
+                if ((this.Positive && diff > this.height) || (!this.Positive && diff < this.height))
                 {
-                    this.height = ki;
-                    ni = i;
+                    this.height = diff;
+                    apex = i;
                 }
-                sum += ki;
+                sum += diff;
             }
             this.area = 1000 * sum / this.argu.freq;
 
             // The apex moves to the sample of greatest height above the baseline, but only for an
             // isolated peak. Shoulders and overlapped peaks keep their detected apex.
             if (this.Single)
-                this.PeakPoint = this.analyse.RetDot(this.PeakNumber = ni);
+                this.PeakPoint = this.analyse.RetDot(this.PeakNumber = apex);
 
             this.CalcuWidth();
 
@@ -913,9 +913,9 @@ namespace U2000.analysis
                     || (!this.Positive && left && this.HeightDiffs[i] > height && height > HeightDiffs[j = i + 1])
                     || (!this.Positive && !left && HeightDiffs[j = i - 1] < height && height < HeightDiffs[i]))
                 {
-                    int Small = Math.Min(i, j);
-                    int Big = Math.Max(i, j);
-                    th.X = Small + (height - HeightDiffs[Small]) / (HeightDiffs[Big] - HeightDiffs[Small]);
+                    int low = Math.Min(i, j);
+                    int high = Math.Max(i, j);
+                    th.X = low + (height - HeightDiffs[low]) / (HeightDiffs[high] - HeightDiffs[low]);
                     th.Y = this.interpolation(this.PeakValues, th.X);
                     return th;
                 }
@@ -951,8 +951,8 @@ namespace U2000.analysis
             float leftPk = (LeftFoot + l.X) / this.argu.freq;
 
             this.pkRT_sec = this.PeakPoint.X * 60;
-            float RtLeftT = this.pkRT_sec - leftPk;
-            this.SymmTail = width5 / (RtLeftT + RtLeftT);
+            float front = this.pkRT_sec - leftPk;
+            this.SymmTail = width5 / (front + front);
 
             switch (efficiency)
             {
@@ -1031,16 +1031,16 @@ namespace U2000.analysis
             if (string.IsNullOrEmpty(formula)) return float.NaN;
 
             string m = formula;
-            int L = 0, R = 0;
-            while (L != -1)
+            int open = 0, close = 0;
+            while (open != -1)
             {
-                L = m.LastIndexOf('(');
-                if (L != -1)//仍然有 ( )
+                open = m.LastIndexOf('(');
+                if (open != -1)//仍然有 ( )
                 {
-                    string m0 = m.Substring(L + 1);
-                    R = m0.IndexOf(')');
-                    string f0 = m0.Substring(0, R);
-                    m = m.Substring(0, L) + "#" + this.Evaluate(f0).ToString("F") + m.Substring(L + R + 2);
+                    string m0 = m.Substring(open + 1);
+                    close = m0.IndexOf(')');
+                    string f0 = m0.Substring(0, close);
+                    m = m.Substring(0, open) + "#" + this.Evaluate(f0).ToString("F") + m.Substring(open + close + 2);
                 }
             }
             return this.Evaluate(m);
@@ -1053,8 +1053,7 @@ namespace U2000.analysis
         private float Evaluate(string formula)
         {
             formula = formula.Trim();
-            int i = 0;
-            i = formula.LastIndexOf("+");
+            int i = formula.LastIndexOf("+");
             if (i != -1)
             {
                 return this.Evaluate(formula.Substring(0, i)) + this.Evaluate(formula.Substring(i + 1));
