@@ -125,13 +125,13 @@ namespace U2000.analysis
                 float noise = Math.Max(window.Noise, pp.MinHeight / 100);
                 float k = (Math.Abs(pp.Drift) / 60 + argu.slope) / Freq60;
                 float d = (smooth[n] - smooth[n - m]) / m - window.Slope;
-                float T = noise / m + k;
+                float threshold = noise / m + k;
                 float amp = Math.Max(noise, pp.MinHeight / 2);
                 bool flat = Math.Abs(smooth[n] - smooth[n - h] - window.Slope * h) <= noise + k * h;
                 switch (state)
                 {
                     case 0:
-                        int s = d > T ? 1 : d < -T ? -1 : 0;
+                        int s = d > threshold ? 1 : d < -threshold ? -1 : 0;
                         if (s != 0 && s == runSg) run++;
                         else { runSg = s; run = s != 0 ? 1 : 0; runStart = n; }
                         if (window.Count < Argument.MinWinNum || t < Integral.LockTime || pp.Lock || run < c) break;
@@ -151,7 +151,7 @@ namespace U2000.analysis
                         break;
                     case 1:
                         if (sg * smooth[n] > sg * smooth[ext]) ext = n;
-                        run = sg * d < -T ? run + 1 : 0;
+                        run = sg * d < -threshold ? run + 1 : 0;
                         if (run >= c && sg * (smooth[ext] - smooth[n]) >= amp)
                         {
                             state = 2; valley = cross = down = n; run = 0;
@@ -173,7 +173,7 @@ namespace U2000.analysis
                             sg = -sg; state = 1; ext = n;
                             break;
                         }
-                        run = sg * d > T ? run + 1 : 0;
+                        run = sg * d > threshold ? run + 1 : 0;
                         if (run >= c && sg * (smooth[n] - smooth[valley]) >= amp)
                         {
                             // Rising again before the baseline: the next peak of the cluster
@@ -253,7 +253,7 @@ namespace U2000.analysis
         /// <summary>Returns the index of the first peak that cannot be measured or fails its limits, or -1.</summary>
         private int Measure(List<peak> cl, bool skim)
         {
-            int L = cl[0].LeftEdge, R = cl[cl.Count - 1].RightEdge;
+            int clusterLeft = cl[0].LeftEdge, clusterRight = cl[cl.Count - 1].RightEdge;
             for (int i = 0; i < cl.Count; i++)
             {
                 peak p = cl[i];
@@ -262,8 +262,8 @@ namespace U2000.analysis
                 p.PeakNumber = -1;
                 p.LeftFoot = p.LeftEdge;
                 p.RightFoot = p.RightEdge;
-                p.LeftBase = shoulder ? p.LeftEdge : L;
-                p.RightBase = shoulder ? p.RightEdge : R;
+                p.LeftBase = shoulder ? p.LeftEdge : clusterLeft;
+                p.RightBase = shoulder ? p.RightEdge : clusterRight;
                 // An apex on an edge is a slope, not a peak.
                 int apex = -1;
                 RetTB(p.Positive, p.LeftEdge, p.RightEdge, ref apex);
