@@ -18,7 +18,7 @@ public class Calcu {
 	public float UnretainT = 1;
 	public float ColumnL = 250;
 	public bool HideInternal = false;
-	public ResultStyle ResultStyle = 0;
+	public ResultStyle ResultStyle = ResultStyle.GroupRep;
 
 	public System.Collections.Generic.List<U2000.analysis.CusCalcu> CusCalcus = new System.Collections.Generic.List<U2000.analysis.CusCalcu>();
 
