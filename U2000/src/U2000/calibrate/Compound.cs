@@ -77,11 +77,11 @@ public class Compound: IComparable, IDisposable {
 		float[] factors = new float[0];
 		// Invalid entries are dropped silently; for example "1, x, 2.5" gives 1 and 2.5, then
 		// reversed to 2.5, 1.
-		string[] strArray = cusFactors.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-		float res;
-		for(int i=0; i<strArray.Length; i++)
-			if( float.TryParse(strArray[i].Trim(), out res) )
-				gbl.Append(ref factors, res);
+		string[] entries = cusFactors.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+		float factor;
+		for(int i=0; i<entries.Length; i++)
+			if( float.TryParse(entries[i].Trim(), out factor) )
+				gbl.Append(ref factors, factor);
 		Array.Reverse(factors);
 		func.cusFactors = factors;
 		// Clears earlier fit statistics so stale values are not shown before a new fit.

@@ -246,9 +246,9 @@ namespace U2000.data
                             case NC_Type.NC_CHAR:
                                 // A float stored as text becomes NaN when it cannot be parsed,
                                 // rather than failing the read.
-                                string str = Encoding.ASCII.GetString(data.bytes).Replace("\0", "").Trim();
+                                string text = Encoding.ASCII.GetString(data.bytes).Replace("\0", "").Trim();
                                 float value;
-                                if (!float.TryParse(str, out value))
+                                if (!float.TryParse(text, out value))
                                     value = float.NaN;
                                 field.SetValue(this, value);
                                 break;
