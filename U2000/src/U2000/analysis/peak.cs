@@ -598,12 +598,12 @@ namespace U2000.analysis
                     for (int i = this.LeftFoot; i <= this.BaseLeft; i++) this.BaselineValues[i - this.LeftFoot] = this.dot(i);
                     for (int i = this.BaseRight; i <= this.RightFoot; i++) this.BaselineValues[i - this.LeftFoot] = this.dot(i);
 
-                    float bL0 = dot(BaseLeft), bR0 = dot(BaseRight);
-                    float sp = (bR0 - bL0) / (BaseRight - BaseLeft);
+                    float leftY = dot(BaseLeft), rightY = dot(BaseRight);
+                    float chordSlope = (rightY - leftY) / (BaseRight - BaseLeft);
                     int first = Math.Max(LeftFoot, BaseLeft + 1);
                     int last = Math.Min(RightFoot, BaseRight - 1);
                     for (int i = first; i <= last; i++)
-                        BaselineValues[i - LeftFoot] = bL0 + sp * (i - BaseLeft);
+                        BaselineValues[i - LeftFoot] = leftY + chordSlope * (i - BaseLeft);
 
                     break;
                 case BsStyle.ForwHorz://水平前基线：降
@@ -1037,10 +1037,10 @@ namespace U2000.analysis
                 open = m.LastIndexOf('(');
                 if (open != -1)//仍然有 ( )
                 {
-                    string m0 = m.Substring(open + 1);
-                    close = m0.IndexOf(')');
-                    string f0 = m0.Substring(0, close);
-                    m = m.Substring(0, open) + "#" + this.Evaluate(f0).ToString("F") + m.Substring(open + close + 2);
+                    string after = m.Substring(open + 1);
+                    close = after.IndexOf(')');
+                    string inner = after.Substring(0, close);
+                    m = m.Substring(0, open) + "#" + this.Evaluate(inner).ToString("F") + m.Substring(open + close + 2);
                 }
             }
             return this.Evaluate(m);
