@@ -20,7 +20,7 @@ namespace U2000.analysis
         public bool Hold = false;
         /// <summary>
         /// Half-open window: a time equal to TimeB falls outside. With the default TimeA = TimeB =
-        /// -1, no time is contained. Assumes TimeA &lt;= TimeB (see RearrangTime).
+        /// -1, no time is contained. Assumes TimeA &lt;= TimeB (see RearrangeTime).
         /// </summary>
         public bool Contain(float time)
         {
@@ -47,13 +47,13 @@ namespace U2000.analysis
         /// Swaps the ends so that TimeA &lt;= TimeB, e.g. 5..2 becomes 2..5. Contain and the
         /// TimeA-based sort both need this.
         /// </summary>
-        public void RearrangTime()
+        public void RearrangeTime()
         {
             if (TimeA <= TimeB) return;
             float f = TimeA;
             TimeA = TimeB;
             TimeB = f;
-        }//RearrangTime
+        }//RearrangeTime
         /// <summary>
         /// Orders by start time only. TimeB and the tuning values do not affect the order, so two
         /// windows starting at the same time compare as equal.
@@ -183,11 +183,11 @@ namespace U2000.analysis
         /// Each window is normalised before sorting because the sort keys on TimeA, which must be
         /// the start.
         /// </summary>
-        public void RearrangTime()
+        public void RearrangeTime()
         {
-            for (int i = 0; i < ProgParas.Count; i++) ProgParas[i].RearrangTime();
+            for (int i = 0; i < ProgParas.Count; i++) ProgParas[i].RearrangeTime();
             ProgParas.Sort();
-        }//RearrangTime
+        }//RearrangeTime
         public bool Identical(Integral integral)
         {
             if (MinWidth != integral.MinWidth) return false;

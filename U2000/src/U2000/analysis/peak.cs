@@ -452,7 +452,7 @@ namespace U2000.analysis
         /// Collapses base and foot onto the edges so that the baseline is fitted only within the
         /// peak's own edges.
         /// </summary>
-        public bool Simplize(bool auto)
+        public bool Simplify(bool auto)
         {
             this.LeftBase = this.LeftFoot = this.LeftEdge;
             this.RightBase = this.RightFoot = this.RightEdge;

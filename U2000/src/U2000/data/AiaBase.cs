@@ -176,7 +176,7 @@ namespace U2000.data{
             }
         }
         public string Text { get { return gbl.Str(bytes); } }
-        public object Value1 { get {
+        public object FirstValue { get {
             switch (nc_type) {
             case NC_Type.NC_BYTE:
             // An empty array throws IndexOutOfRangeException here.
