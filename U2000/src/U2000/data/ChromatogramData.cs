@@ -340,18 +340,18 @@ namespace U2000.data
                 for (int i=0; i<ordinate_values.Count; i++)
                 {
                     // Time in minutes is the point index divided by Freq60, the points per minute.
-                    string s1 = (i/analyse.Freq60).ToString("0.0000").PadLeft(9);
-                    string s2 = ordinate_values[i].ToString("0.0000").PadLeft(9);
-                    writer.WriteLine(s1 + "         " + s2);
+                    string time = (i/analyse.Freq60).ToString("0.0000").PadLeft(9);
+                    string intensity = ordinate_values[i].ToString("0.0000").PadLeft(9);
+                    writer.WriteLine(time + "         " + intensity);
                 }
-                string title = "峰序     保留时间[min]       峰高      峰面积";
-                writer.WriteLine(title);
+                string line = "峰序     保留时间[min]       峰高      峰面积";
+                writer.WriteLine(line);
                 string sep = Column(true, float.NaN, 12);
                 for (int j = 0; j < RltPeaks.Count; j++)
                 {
                     peak result = RltPeaks[j];
-                    title = Column(false, j + 1, 12) + sep + Column(false, result.PeakPoint.X, 12) + sep + Column(false, result.height, 12) + sep + Column(false, result.area, 0);
-                    writer.WriteLine(title);
+                    line = Column(false, j + 1, 12) + sep + Column(false, result.PeakPoint.X, 12) + sep + Column(false, result.height, 12) + sep + Column(false, result.area, 0);
+                    writer.WriteLine(line);
                 }
             }
         }
