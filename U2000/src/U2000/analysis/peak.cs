@@ -948,10 +948,10 @@ namespace U2000.analysis
             // The 5%-height width and the front half measured from the apex give the tailing
             // factor W0.05/(2·f). For example, a 12 s width with a 4 s front gives 1.5.
             float width5 = general_width(0.05f, out l, out r);
-            float leftPk = (LeftFoot + l.X) / this.argu.freq;
+            float leftTime = (LeftFoot + l.X) / this.argu.freq;
 
             this.pkRT_sec = this.PeakPoint.X * 60;
-            float front = this.pkRT_sec - leftPk;
+            float front = this.pkRT_sec - leftTime;
             this.SymmTail = width5 / (front + front);
 
             switch (efficiency)

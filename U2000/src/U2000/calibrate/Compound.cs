@@ -53,12 +53,12 @@ public class Compound: IComparable, IDisposable {
 	public float PeakRT {
 		get {
 			float[] rts = peakRetentionTimes.ToArray();
-			float ave = 0;
+			float sum = 0;
 			for(int i=0;i<rts.Length;i++)
-				ave += rts[i];
+				sum += rts[i];
 			// With no retention times this divides 0 by 0 and gives NaN, so Contains and CompareTo
 			// then treat the compound as never matching.
-			return ave / rts.Length;
+			return sum / rts.Length;
 		}
 	}
 	public bool Contains(float pkRT) {
