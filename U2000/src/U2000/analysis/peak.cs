@@ -452,7 +452,7 @@ namespace U2000.analysis
         /// Collapses base and foot onto the edges so that the baseline is fitted only within the
         /// peak's own edges.
         /// </summary>
-        public bool Simplize(bool auto)
+        public bool Simplify(bool auto)
         {
             this.LeftBase = this.LeftFoot = this.LeftEdge;
             this.RightBase = this.RightFoot = this.RightEdge;
@@ -598,12 +598,12 @@ namespace U2000.analysis
                     for (int i = this.LeftFoot; i <= this.BaseLeft; i++) this.BaselineValues[i - this.LeftFoot] = this.dot(i);
                     for (int i = this.BaseRight; i <= this.RightFoot; i++) this.BaselineValues[i - this.LeftFoot] = this.dot(i);
 
-                    float bL0 = dot(BaseLeft), bR0 = dot(BaseRight);
-                    float sp = (bR0 - bL0) / (BaseRight - BaseLeft);
-                    int L0 = Math.Max(LeftFoot, BaseLeft + 1);
-                    int R0 = Math.Min(RightFoot, BaseRight - 1);
-                    for (int i = L0; i <= R0; i++)
-                        BaselineValues[i - LeftFoot] = bL0 + sp * (i - BaseLeft);
+                    float leftY = dot(BaseLeft), rightY = dot(BaseRight);
+                    float chordSlope = (rightY - leftY) / (BaseRight - BaseLeft);
+                    int first = Math.Max(LeftFoot, BaseLeft + 1);
+                    int last = Math.Min(RightFoot, BaseRight - 1);
+                    for (int i = first; i <= last; i++)
+                        BaselineValues[i - LeftFoot] = leftY + chordSlope * (i - BaseLeft);
 
                     break;
                 case BsStyle.ForwHorz://水平前基线：降
@@ -617,10 +617,10 @@ namespace U2000.analysis
                     {
                         y0 = dot(i);
 
-                        bool bl = false;
-                        if (Positive && y0 < level) bl = true;
-                        if (!Positive && y0 > level) bl = true;
-                        if (bl)
+                        bool beyond = false;
+                        if (Positive && y0 < level) beyond = true;
+                        if (!Positive && y0 > level) beyond = true;
+                        if (beyond)
                         {
                             level = y0;
                             BaseLeft = i;
@@ -676,10 +676,10 @@ namespace U2000.analysis
                     {
                         y0 = dot(i);
 
-                        bool bl = false;
-                        if (Positive && y0 < level) bl = true;
-                        if (!Positive && y0 > level) bl = true;
-                        if (bl)
+                        bool beyond = false;
+                        if (Positive && y0 < level) beyond = true;
+                        if (!Positive && y0 > level) beyond = true;
+                        if (beyond)
                         {
                             level = y0;
                             BaseRight = i;
@@ -779,25 +779,25 @@ namespace U2000.analysis
             Array.Resize(ref this.HeightDiffs, this.BaselineValues.Length);
             for (int i = 0; i < this.HeightDiffs.Length; i++) this.HeightDiffs[i] = this.PeakValues[i] - this.BaselineValues[i];
 
-            float sum = 0, ki;
-            int ni = -1;
+            float sum = 0, diff;
+            int apex = -1;
             this.height = this.Positive ? float.MinValue : float.MaxValue;
             for (int i = this.LeftFoot; i <= this.RightFoot; i++)
             {
-                ki = this.PeakValues[i - LeftFoot] - this.BaselineValues[i - LeftFoot];
-                if ((this.Positive && ki > this.height) || (!this.Positive && ki < this.height))
+                diff = this.PeakValues[i - LeftFoot] - this.BaselineValues[i - LeftFoot];
+                if ((this.Positive && diff > this.height) || (!this.Positive && diff < this.height))
                 {
-                    this.height = ki;
-                    ni = i;
+                    this.height = diff;
+                    apex = i;
                 }
-                sum += ki;
+                sum += diff;
             }
             this.area = 1000 * sum / this.argu.freq;
 
             // The apex moves to the sample of greatest height above the baseline, but only for an
             // isolated peak. Shoulders and overlapped peaks keep their detected apex.
             if (this.Single)
-                this.PeakPoint = this.analyse.RetDot(this.PeakNumber = ni);
+                this.PeakPoint = this.analyse.RetDot(this.PeakNumber = apex);
 
             this.CalcuWidth();
 
@@ -913,9 +913,9 @@ namespace U2000.analysis
                     || (!this.Positive && left && this.HeightDiffs[i] > height && height > HeightDiffs[j = i + 1])
                     || (!this.Positive && !left && HeightDiffs[j = i - 1] < height && height < HeightDiffs[i]))
                 {
-                    int Small = Math.Min(i, j);
-                    int Big = Math.Max(i, j);
-                    th.X = Small + (height - HeightDiffs[Small]) / (HeightDiffs[Big] - HeightDiffs[Small]);
+                    int low = Math.Min(i, j);
+                    int high = Math.Max(i, j);
+                    th.X = low + (height - HeightDiffs[low]) / (HeightDiffs[high] - HeightDiffs[low]);
                     th.Y = this.interpolation(this.PeakValues, th.X);
                     return th;
                 }
@@ -948,11 +948,11 @@ namespace U2000.analysis
             // The 5%-height width and the front half measured from the apex give the tailing
             // factor W0.05/(2·f). For example, a 12 s width with a 4 s front gives 1.5.
             float width5 = general_width(0.05f, out l, out r);
-            float leftPk = (LeftFoot + l.X) / this.argu.freq;
+            float leftTime = (LeftFoot + l.X) / this.argu.freq;
 
             this.pkRT_sec = this.PeakPoint.X * 60;
-            float RtLeftT = this.pkRT_sec - leftPk;
-            this.SymmTail = width5 / (RtLeftT + RtLeftT);
+            float front = this.pkRT_sec - leftTime;
+            this.SymmTail = width5 / (front + front);
 
             switch (efficiency)
             {
@@ -1031,16 +1031,16 @@ namespace U2000.analysis
             if (string.IsNullOrEmpty(formula)) return float.NaN;
 
             string m = formula;
-            int L = 0, R = 0;
-            while (L != -1)
+            int open = 0, close = 0;
+            while (open != -1)
             {
-                L = m.LastIndexOf('(');
-                if (L != -1)//仍然有 ( )
+                open = m.LastIndexOf('(');
+                if (open != -1)//仍然有 ( )
                 {
-                    string m0 = m.Substring(L + 1);
-                    R = m0.IndexOf(')');
-                    string f0 = m0.Substring(0, R);
-                    m = m.Substring(0, L) + "#" + this.Evaluate(f0).ToString("F") + m.Substring(L + R + 2);
+                    string after = m.Substring(open + 1);
+                    close = after.IndexOf(')');
+                    string inner = after.Substring(0, close);
+                    m = m.Substring(0, open) + "#" + this.Evaluate(inner).ToString("F") + m.Substring(open + close + 2);
                 }
             }
             return this.Evaluate(m);
@@ -1053,8 +1053,7 @@ namespace U2000.analysis
         private float Evaluate(string formula)
         {
             formula = formula.Trim();
-            int i = 0;
-            i = formula.LastIndexOf("+");
+            int i = formula.LastIndexOf("+");
             if (i != -1)
             {
                 return this.Evaluate(formula.Substring(0, i)) + this.Evaluate(formula.Substring(i + 1));
