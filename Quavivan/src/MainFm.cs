@@ -973,7 +973,6 @@ namespace Quavivan
             // Method commands only work on the current-chromatogram tab.
             miMtdDefault.Enabled = miMtdImport.Enabled = miMtdExport.Enabled = miMtdApplyAll.Enabled =
                 btnMtdDefault.Enabled = btnMtdImport.Enabled = btnMtdExport.Enabled = btnMtdApplyAll.Enabled =
-                btnMtdApplyAll.Enabled = btnMtdExport.Enabled = btnMtdImport.Enabled = btnMtdDefault.Enabled =
                 tcMain.SelectedTab == tpCurChrom;
 
             toolStripSeparator8.Visible = btnOpenSpec.Visible = tcMain.SelectedTab == tpSpectrum;
@@ -1594,8 +1593,7 @@ namespace Quavivan
                 maxProgress += perProgress;
                 bgw.ReportProgress((int)maxProgress);
 
-                bool b = u20.Analysis(true, true);
-                if (!b)
+                if (!u20.Analysis(true, true))
                 {
                     maxProgress += subProgress;
                     bgw.ReportProgress((int)maxProgress);
