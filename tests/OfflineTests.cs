@@ -466,7 +466,7 @@ public class OfflineTests : IDisposable
     public void TxtFormatDialog_OkClosesIt()
     {
         Form dlg = null;
-        Run(Admin, Click("miChmTXT1"), S(fm =>
+        Run(Admin, Click("miChmTXT"), S(fm =>
         {
             dlg = Shown().FirstOrDefault(x => x.GetType().Name == "TxtFm");
             if (dlg == null) return false;

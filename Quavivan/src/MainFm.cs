@@ -157,7 +157,7 @@ namespace Quavivan
             btnChmSaveAll.ToolTipText = Common.Txts.OffMain.SaveAllChm;
             btnChmCloseAll.ToolTipText = Common.Txts.OffMain.CloseAllChm;
             miChmDATPara.Text = Common.Txts.OffMain.DATPara;
-            miChmTXT1.Text = Common.Txts.OffMain.TXT + Common.Txts.OffMain.Format;
+            miChmTXT.Text = Common.Txts.OffMain.TXT + Common.Txts.OffMain.Format;
             miChmExport.Text = Common.Txts.OffMain.Export;
 
             miMethod.Text = Common.Txts.Common.Method;
@@ -1118,8 +1118,8 @@ namespace Quavivan
             }
             #endregion
 
-            #region TXT1
-            if (sender == miChmTXT1)
+            #region TXT
+            if (sender == miChmTXT)
             {
                 if (dlgTxt == null) dlgTxt = new TxtFm();
                 dlgTxt.ShowDialog(Cursor.Position);
@@ -2096,7 +2096,7 @@ namespace Quavivan
             miChmCloseAll = new ToolStripMenuItem();
             toolStripSeparator11 = new ToolStripSeparator();
             miChmDATPara = new ToolStripMenuItem();
-            miChmTXT1 = new ToolStripMenuItem();
+            miChmTXT = new ToolStripMenuItem();
             toolStripSeparator3 = new ToolStripSeparator();
             miChmExport = new ToolStripMenuItem();
             miEptCDF = new ToolStripMenuItem();
@@ -2488,7 +2488,7 @@ namespace Quavivan
                 miChmCloseAll,
                 toolStripSeparator11,
                 miChmDATPara,
-                miChmTXT1,
+                miChmTXT,
                 toolStripSeparator3,
                 miChmExport});
             miChrom.Name = "miChrom";
@@ -2554,12 +2554,12 @@ namespace Quavivan
             miChmDATPara.Text = "DATPara";
             miChmDATPara.Click += new EventHandler(miChrom_Click);
             // 
-            // miChmTXT1
+            // miChmTXT
             // 
-            miChmTXT1.Name = "miChmTXT1";
-            miChmTXT1.Size = new Size(152, 22);
-            miChmTXT1.Text = "TXT1";
-            miChmTXT1.Click += new EventHandler(miChrom_Click);
+            miChmTXT.Name = "miChmTXT";
+            miChmTXT.Size = new Size(152, 22);
+            miChmTXT.Text = "TXT1";
+            miChmTXT.Click += new EventHandler(miChrom_Click);
             // 
             // toolStripSeparator3
             // 
@@ -3240,7 +3240,7 @@ namespace Quavivan
         private ToolStripStatusLabel ssInfo;
         private ToolStripStatusLabel lbCompany;
         private ToolStripMenuItem miChmDATPara;
-        private ToolStripMenuItem miChmTXT1;
+        private ToolStripMenuItem miChmTXT;
         private ToolStripSeparator toolStripSeparator3;
         private ToolStripButton btnChmOverlap;
         private ToolStripSeparator toolStripSeparator7;
