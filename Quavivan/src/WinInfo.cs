@@ -77,9 +77,9 @@ namespace Quavivan
                 GraphOpt.Read(br);
                 ViewPrint.Read(br);
                 // The scale style is stored by name, not by number, so reordering the enum keeps
-                // old files valid; an unknown name falls back to the fifth member.
+                // old files valid; an unknown name falls back to s100.
                 int idx = Array.IndexOf(Enum.GetNames(typeof(ScaleStyle)), br.ReadString());
-                ScaleStyle = (ScaleStyle)(idx >= 0 ? idx : 4);
+                ScaleStyle = idx >= 0 ? (ScaleStyle)idx : ScaleStyle.s100;
                 Target = br.ReadString();
                 Folder = br.ReadString();
                 Filter = br.ReadString();
