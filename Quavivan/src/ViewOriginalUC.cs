@@ -847,12 +847,12 @@ namespace Quavivan {
         }
 
         private void bgwDownload_DoWork(object sender, DoWorkEventArgs e) {
-            // Pick1 claims the next checked file, which is written as its name in the download folder; the
+            // PickNext claims the next checked file, which is written as its name in the download folder; the
             // progress hands the row back with that name (or the failure) in Info.
             int files = 0;
             while (!bgwDownload.CancellationPending) {
-                if (!Pick1()) {
-                    // Pick1 also answers false while the last row is not handed back yet.
+                if (!PickNext()) {
+                    // PickNext also answers false while the last row is not handed back yet.
                     if (null == Current) break;
                     System.Threading.Thread.Sleep(50);
                     continue;
@@ -884,7 +884,7 @@ namespace Quavivan {
             this.lbStatus.Text = e.Result as string;
         }
 
-        bool Pick1() {
+        bool PickNext() {
             if (null != Current) return false;
             if (null != (Current = next_download())) {
                 System.Windows.Forms.DataGridViewCellStyle style = Current.DefaultCellStyle;
