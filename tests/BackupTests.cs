@@ -170,7 +170,7 @@ public class BackupTests : IDisposable
         Assert.Equal(Common.Txts.Backup.FileModified, u.BackupInfo);
         Assert.Equal(Common.Txts.Help.Success, run("btnbkDownload_Click", () => u.BackupGetFile));
         Assert.Equal(File.ReadAllBytes(copy), File.ReadAllBytes(s1));
-        uc.showBackupInfo(u);
+        uc.ShowBackupStatus(u);
         Assert.Equal(100, Get<ProgressBar>(uc, "pbbkGet").Value);
         Assert.Equal(s1, Get<Label>(uc, "lbbkInfo").Text.Replace('\\', '/'));
         Assert.Equal(Common.Txts.Help.Success, run("btnbkVerify_Click", () => u.BackupVerify));

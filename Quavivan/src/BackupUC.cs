@@ -277,14 +277,14 @@ namespace Quavivan
                 tbbkTarget.Text = u20.BackupTarget;
                 tbbkFolder.Text = u20.BackupFolder;
                 tbbkName.Text = u20.BackupName;
-                showBackupInfo(u20);
+                ShowBackupStatus(u20);
             }
         }
         /// <summary>
         /// This only refreshes the status fields and leaves the text boxes alone, so it can be
         /// called repeatedly without overwriting what the user typed.
         /// </summary>
-        public void showBackupInfo(U20 u20)
+        public void ShowBackupStatus(U20 u20)
         {
             lbbkVerifyV.Text = u20.BackupVerify;
             lbbkGetFileV.Text = u20.BackupGetFile;
@@ -309,7 +309,7 @@ namespace Quavivan
         private void btnbkDownload_Click(object sender, EventArgs e)
         {
             if (CurU20 == null) return;
-            // Mode 3 downloads the backup. The result appears through later showBackupInfo calls.
+            // Mode 3 downloads the backup. The result appears through later ShowBackupStatus calls.
             CurU20.CmdBackup(tbbkTarget.Text, tbbkFolder.Text, tbbkName.Text, 3);
         }
         private void btnbkDelete_Click(object sender, EventArgs e)

@@ -103,7 +103,7 @@ namespace Quavivan
 
             #region 给质检备份提供接口
 
-            sbiHandler = new Common.Data.ShowBackupInfoHandler(chmBackup.showBackupInfo);
+            sbiHandler = new Common.Data.ShowBackupInfoHandler(chmBackup.ShowBackupStatus);
 
             #endregion
 
