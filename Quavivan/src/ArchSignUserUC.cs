@@ -273,9 +273,9 @@ namespace Quavivan
             lvSignRecs.Items.Clear();
             foreach (Common.Data.UserLabelTime rec in CurU20.U2000_chargers)
             {
-                string s1 = rec.ToString();
-                string s2 = rec.time.ToLongDateString() + " " + rec.time.ToLongTimeString();
-                ListViewItem item = new ListViewItem(new string[] { s1, s2});
+                string charger = rec.ToString();
+                string date = rec.time.ToLongDateString() + " " + rec.time.ToLongTimeString();
+                ListViewItem item = new ListViewItem(new string[] { charger, date});
                 // Inserting at position 0 reverses the stored order, so the newest entry appears
                 // at the top when records are stored oldest first.
                 lvSignRecs.Items.Insert(0, item);
