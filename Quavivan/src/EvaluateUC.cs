@@ -203,8 +203,8 @@ namespace Quavivan {
 				gvColumnItem it=cis[i];
 				if(!it.visible) continue;
 				it.LinkColumn(LinkCombView);
-				String str=SummaryUC.AmtCusHeader(it, u20s, cur);
-				int index=gvCmpd.Columns.Add(it.clm_name, str);
+				String header=SummaryUC.AmtCusHeader(it, u20s, cur);
+				int index=gvCmpd.Columns.Add(it.clm_name, header);
 				DataGridViewColumn clm=gvCmpd.Columns[index];
 				clm.SortMode=DataGridViewColumnSortMode.NotSortable;
 				clm.Width=Convert.ToInt32(it.width);
@@ -314,14 +314,14 @@ namespace Quavivan {
 			}
 			// A blank or non-numeric limit cell is stored as NaN. Columns are typed as Single in
 			// SetColumns, so a parsed entry arrives here as Single.
-			Object o=gvCmpd.Rows[0].Cells[e.ColumnIndex].Value;
-			Object o2=gvCmpd.Rows[1].Cells[e.ColumnIndex].Value;
-			Object o3=gvCmpd.Rows[2].Cells[e.ColumnIndex].Value;
-			if(o is Single) sr.upperL=(Single)o;
+			Object upper=gvCmpd.Rows[0].Cells[e.ColumnIndex].Value;
+			Object lower=gvCmpd.Rows[1].Cells[e.ColumnIndex].Value;
+			Object rsdper=gvCmpd.Rows[2].Cells[e.ColumnIndex].Value;
+			if(upper is Single) sr.upperL=(Single)upper;
 			else sr.upperL=Single.NaN;
-			if(o2 is Single) sr.lowerL=(Single)o2;
+			if(lower is Single) sr.lowerL=(Single)lower;
 			else sr.lowerL=Single.NaN;
-			if(o3 is Single) sr.rsdperL=(Single)o3;
+			if(rsdper is Single) sr.rsdperL=(Single)rsdper;
 			else sr.rsdperL=Single.NaN;
 
 			// A result joins the compound only once it becomes valid and leaves once it stops
