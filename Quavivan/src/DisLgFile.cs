@@ -61,15 +61,15 @@ namespace Quavivan
                 if (DateTime.Now.Subtract(time).TotalDays > 30) return null;
                 string file = s[1].Trim();
                 if (!File.Exists(file)) return null;
-                string[] s2 = s[2].Split(',');
-                if (s2.Length != 4) return null;
+                string[] ranges = s[2].Split(',');
+                if (ranges.Length != 4) return null;
                 DisLg disLg = new DisLg(false);
                 // The floats are read and written in the invariant culture, so a comma decimal
                 // separator never splits the ranges into more than four parts.
-                disLg.xFrom = float.Parse(s2[0].Trim(), CultureInfo.InvariantCulture);
-                disLg.xTo = float.Parse(s2[1].Trim(), CultureInfo.InvariantCulture);
-                disLg.yFrom = float.Parse(s2[2].Trim(), CultureInfo.InvariantCulture);
-                disLg.yTo = float.Parse(s2[3].Trim(), CultureInfo.InvariantCulture);
+                disLg.xFrom = float.Parse(ranges[0].Trim(), CultureInfo.InvariantCulture);
+                disLg.xTo = float.Parse(ranges[1].Trim(), CultureInfo.InvariantCulture);
+                disLg.yFrom = float.Parse(ranges[2].Trim(), CultureInfo.InvariantCulture);
+                disLg.yTo = float.Parse(ranges[3].Trim(), CultureInfo.InvariantCulture);
                 DisLgItem item = new DisLgItem();
                 item.time = time;
                 item.file = file;
