@@ -84,11 +84,11 @@ namespace Quavivan {
     public void ShowSummary(U20[] u20s, U20 cur) {
       List<CmpdName> cmpds = new List<CmpdName>();
       for (int k = 0; k < u20s.Length; k++) {
-        U20 cdf = u20s[k];
-        for (int i = 0; i < cdf.RltPeaks.Count; i++) {
+        U20 u20 = u20s[k];
+        for (int i = 0; i < u20.RltPeaks.Count; i++) {
           // Disposing each peak is part of this loop's contract with the peak type. Only the name
           // and retention time are read before that.
-          using (U2000.analysis.peak pk = cdf.RltPeaks[i] as U2000.analysis.peak) {
+          using (U2000.analysis.peak pk = u20.RltPeaks[i] as U2000.analysis.peak) {
             if (!string.IsNullOrEmpty(pk.name)) {
               bool bExists = false;
               for (int j = 0; j < cmpds.Count; j++) {
@@ -119,10 +119,10 @@ namespace Quavivan {
       string unitAmt = null;
       string unitDrift = null;
       for (int k = 0; k < u20s.Length; k++) {
-        U20 cdf = u20s[k];
+        U20 u20 = u20s[k];
         // Detector units are compared ignoring case. Once two files disagree the unit becomes "?".
         // With no files, unit stays null and the header gets no unit line.
-        if (string.IsNullOrEmpty(unit)) unit = cdf.detector_unit; else if (cdf.detector_unit.ToLower() != unit.ToLower()) { unit = "?"; break; }
+        if (string.IsNullOrEmpty(unit)) unit = u20.detector_unit; else if (u20.detector_unit.ToLower() != unit.ToLower()) { unit = "?"; break; }
         }
       if (unit != null) unitAmt = "\n[" + unit + "]";
       this.clmNoise.HeaderText = Txts.ItgResult.Noise + unitAmt;
@@ -131,17 +131,17 @@ namespace Quavivan {
       this.gv.RowCount = u20s.Length+3;
       Gbl.gvSetRowNos(this.gv);
       for (int i = 0; i < u20s.Length; i++) {//数据行
-        U20 cdf = u20s[i];
+        U20 u20 = u20s[i];
         DataGridViewCellCollection cells = this.gv.Rows[i].Cells;
         DataGridViewCell cell = cells[this.clmFileName.Name];
         cell.Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
-        cell.Value = cdf.PrefixName + cdf.name;
+        cell.Value = u20.PrefixName + u20.name;
         cell = cells[this.clmRptTitle.Name];
         cell.Style.Alignment = DataGridViewContentAlignment.MiddleLeft;
-        cell.Value = cdf.experiment_title;
-        cells[this.clmInjVolumn.Name].Value = cdf.sample_injection_volume;
-        cells[this.clmNoise.Name].Value = cdf.Noise;
-        cells[this.clmDrift.Name].Value = cdf.Drift;
+        cell.Value = u20.experiment_title;
+        cells[this.clmInjVolumn.Name].Value = u20.sample_injection_volume;
+        cells[this.clmNoise.Name].Value = u20.Noise;
+        cells[this.clmDrift.Name].Value = u20.Drift;
         for (int j = this.ComCIsCount; j < this.gv.ColumnCount; j++) {
           DataGridViewColumn clm = this.gv.Columns[j];
           string clmName = clm.Name;
@@ -150,7 +150,7 @@ namespace Quavivan {
           // were built in SetColumns.
           string cmpdName = this.CmpdRlt ? ss[0] : ss[1];
           string clmCmpd = this.CmpdRlt ? ss[1] : ss[0];
-          peak pk = cdf.RetPeak(cmpdName);
+          peak pk = u20.RetPeak(cmpdName);
           if (pk == null) continue;
           cells[clmName].Value = ItgResultUC.pk_result(pk, false, clmCmpd, clm.HeaderText);
           }
@@ -212,7 +212,7 @@ namespace Quavivan {
         if (average != 0) cellsRSD[j].Value = 100 * sd / average;
         }
       }
-    void SetColumns(bool cmpd_result,List<CmpdName> cns, List<gvColumnItem> cis, U20[] cdfs, U20 cur) {
+    void SetColumns(bool cmpd_result,List<CmpdName> cns, List<gvColumnItem> cis, U20[] u20s, U20 cur) {
       this.gv.ColumnCount = this.ComCIsCount;
       if (cmpd_result) {
         for (int i = 0; i < cns.Count; i++) {
@@ -220,7 +220,7 @@ namespace Quavivan {
             gvColumnItem ci = cis[j];
             if (!ci.visible) continue;
             ci.LinkColumn(this.LinkCombView);
-            string clmHeader=AmtCusHeader(ci,cdfs,cur);
+            string clmHeader=AmtCusHeader(ci,u20s,cur);
             // The column name encodes the pair as "compound\0result". ShowSummary and
             // gv_CellPainting split it on '\0' and use the order to tell the two parts apart.
             int k = this.gv.Columns.Add(cns[i].name + "\0" + ci.clm_name, clmHeader);
@@ -242,7 +242,7 @@ namespace Quavivan {
             gvColumnItem ci = cis[i];
             if (!ci.visible) continue;
             ci.LinkColumn(this.LinkCombView);
-            string clmHeader=AmtCusHeader(ci,cdfs,cur);
+            string clmHeader=AmtCusHeader(ci,u20s,cur);
             // Here the order is reversed to "result\0compound", so that grouping in the painted
             // header follows the result column.
             int k = this.gv.Columns.Add(ci.clm_name + "\0" + cns[j].name, clmHeader);
@@ -262,10 +262,10 @@ namespace Quavivan {
       if (ci.clm_name == "clmAmount") {
         string unit = "";
         for (int i = 0; i < u20s.Length; i++) {
-          U20 cdf = u20s[i];
+          U20 u20 = u20s[i];
           // Amount units are compared case-sensitively, unlike detector units. A mix gives "?",
           // and none gives "-".
-          if (string.IsNullOrEmpty(unit)) unit = cdf.AmountUnit; else if (unit != cdf.AmountUnit) { unit = "?"; break; }
+          if (string.IsNullOrEmpty(unit)) unit = u20.AmountUnit; else if (unit != u20.AmountUnit) { unit = "?"; break; }
           }
         if (string.IsNullOrEmpty(unit)) unit = "-";
         return Txts.ItgResult.Amount + "\n[" + unit + "]";
