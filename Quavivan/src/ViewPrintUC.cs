@@ -669,26 +669,26 @@ namespace Quavivan
         private void pnlPreview_SizeChanged(object sender, EventArgs e)
         {
             // Fit height: the box height is the panel height less both edges and the horizontal
-            // scroll bar, and the width follows the page's aspect ratio. For a 600x800 page h is
+            // scroll bar, and the width follows the page's aspect ratio. For a 600x800 page ratio is
             // about 1.333, so a height of 521 gives a width of about 391, centred.
             if (miCurrent == miScaleMatchHeight)
             {
-                float h = RptSize.Height;
-                h /= RptSize.Width;
-                int v = pnlPreview.Height - EDGE - EDGE - SystemInformation.HorizontalScrollBarHeight;
-                int w = Convert.ToInt32(v / h);
-                pbPreview.Size = new Size(w, v);
-                pbPreview.Left = (pnlPreview.Width - w) / 2;
+                float ratio = RptSize.Height;
+                ratio /= RptSize.Width;
+                int height = pnlPreview.Height - EDGE - EDGE - SystemInformation.HorizontalScrollBarHeight;
+                int width = Convert.ToInt32(height / ratio);
+                pbPreview.Size = new Size(width, height);
+                pbPreview.Left = (pnlPreview.Width - width) / 2;
             }
             else if (miCurrent == miScaleMatchWidth)
             {
-                float h = RptSize.Height;
-                h /= RptSize.Width;
-                // Fit width: for a 408-wide panel with a 17-pixel scroll bar, w = 408 - 20 - 17 =
-                // 371. A 600x800 page then gives v = 495.
-                int w = pnlPreview.Width - EDGE - EDGE - SystemInformation.VerticalScrollBarWidth;
-                int v = Convert.ToInt32(w * h);
-                pbPreview.Size = new Size(w, v);
+                float ratio = RptSize.Height;
+                ratio /= RptSize.Width;
+                // Fit width: for a 408-wide panel with a 17-pixel scroll bar, width = 408 - 20 - 17 =
+                // 371. A 600x800 page then gives height = 495.
+                int width = pnlPreview.Width - EDGE - EDGE - SystemInformation.VerticalScrollBarWidth;
+                int height = Convert.ToInt32(width * ratio);
+                pbPreview.Size = new Size(width, height);
                 pbPreview.Left = EDGE;
             }
             else
@@ -696,9 +696,9 @@ namespace Quavivan
                 // Fixed zoom levels keep their size and are only centred, with at least EDGE
                 // pixels of margin. The visible scroll bar width is left out of the centring
                 // width.
-                int w = pnlPreview.Width;
-                if (pnlPreview.VerticalScroll.Visible) w -= SystemInformation.VerticalScrollBarWidth;
-                pbPreview.Left = Math.Max(EDGE, (w - pbPreview.Width) / 2);
+                int width = pnlPreview.Width;
+                if (pnlPreview.VerticalScroll.Visible) width -= SystemInformation.VerticalScrollBarWidth;
+                pbPreview.Left = Math.Max(EDGE, (width - pbPreview.Width) / 2);
             }
         }
 
