@@ -492,7 +492,7 @@ namespace Quavivan
         /// </summary>
         private object[] LoadChroms(System.ComponentModel.BackgroundWorker bgw, params object[] paras)
         {
-            float maxProgress = 0;
+            float progress = 0;
             // Each file gets an equal share of 100%, divided into six steps. For example, with 4
             // files each file is 25% and each step about 4.17%.
             float subProgress = 100f / paras.Length;
@@ -504,8 +504,8 @@ namespace Quavivan
                 Common.Data.U20 u20 = new Common.Data.U20();
                 u20.method = NewMethod();
 
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 // A fresh default method is attached before loading, so every chromatogram begins
                 // from the default result columns.
                 if (!u20.Load(login, paras[i] as string))
@@ -513,29 +513,29 @@ namespace Quavivan
                     // A file that fails to load still adds its whole share, so the bar moves on.
                     // Because earlier steps were already added, the total can go above 100;
                     // ProgressChanged caps the value at 100.
-                    maxProgress += subProgress;
-                    bgw.ReportProgress((int)maxProgress);
+                    progress += subProgress;
+                    bgw.ReportProgress((int)progress);
                     continue;
                 }
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 if (!u20.Analysis(true, true))
                 {
-                    maxProgress += subProgress;
-                    bgw.ReportProgress((int)maxProgress);
+                    progress += subProgress;
+                    bgw.ReportProgress((int)progress);
                     continue;
                 }
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Manual_Execute();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.PrepareRltPeaks();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Calculate();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Make(true);
                 u20.CreateEiIcImages();
                 u20s.Add(u20);
@@ -561,7 +561,7 @@ namespace Quavivan
         /// </summary>
         private object[] LoadSpecs(System.ComponentModel.BackgroundWorker bgw, params object[] paras)
         {
-            float maxProgress = 0;
+            float progress = 0;
             // Each spectrum file gets two steps: loading and building absorbances. With 5 files
             // that is 20% per file and 10% per step.
             float subProgress = 100f / paras.Length;
@@ -571,16 +571,16 @@ namespace Quavivan
             for (int i = 0; i < paras.Length; i++)
             {
                 Common.Data.W20 w20 = new Common.Data.W20();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 if (!w20.Load(paras[i] as string))
                 {
-                    maxProgress += subProgress;
-                    bgw.ReportProgress((int)maxProgress);
+                    progress += subProgress;
+                    bgw.ReportProgress((int)progress);
                     continue;
                 }
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 // Absorbances are built for the detector the spectrum view has selected at the
                 // time of loading.
                 w20.CreateAbsorbs(waveScan.Sensor);
@@ -1579,7 +1579,7 @@ namespace Quavivan
         /// </summary>
         private object[] ApplyMethod(System.ComponentModel.BackgroundWorker bgw, params object[] paras)
         {
-            float maxProgress = 0;
+            float progress = 0;
             // Five processing steps each add one sixth of a file's share, and the sixth part is
             // added before the images are rebuilt. A failed analysis adds the full share and skips
             // the rest.
@@ -1590,29 +1590,29 @@ namespace Quavivan
             {
                 Common.Data.U20 u20 = paras[i] as Common.Data.U20;
 
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
 
                 if (!u20.Analysis(true, true))
                 {
-                    maxProgress += subProgress;
-                    bgw.ReportProgress((int)maxProgress);
+                    progress += subProgress;
+                    bgw.ReportProgress((int)progress);
                     continue;
                 }
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Manual_Execute();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.PrepareRltPeaks();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Calculate();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Make(true);
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 // The instrument-configuration tables are cleared so CreateEiIcImages builds them
                 // again from the updated method.
                 u20.IcTables.Clear();
