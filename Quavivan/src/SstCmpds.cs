@@ -261,31 +261,31 @@ namespace Quavivan
                         string s = ClmName.Substring(ClmName.Length - 1);
                         header = cusCalcus[int.Parse(s) - 1].header;
                     }
-                    object vv = ItgResultUC.pk_result(pk, false, ClmName, header);
+                    object pkResult = ItgResultUC.pk_result(pk, false, ClmName, header);
                     // Non-float results and runs without the peak stay NaN. This keeps one entry
                     // per run, in the same order as u20s.
-                    if (vv is float) v = (float)vv;
+                    if (pkResult is float) v = (float)pkResult;
                 }
                 values.Add(v);
             }
-            double vs = 0; int cnt = 0;
+            double sum = 0; int cnt = 0;
             for (int i = 0; i < values.Count; i++)
                 if (!float.IsNaN(values[i]))
                 {
-                    vs += values[i]; cnt++;
+                    sum += values[i]; cnt++;
                 }
             // With no numeric value at all, mean and RSD% remain NaN and result remains 0.
             if (cnt == 0) return;
-            mean = Convert.ToSingle(  vs / cnt);
+            mean = Convert.ToSingle(  sum / cnt);
             if(cnt>1)
             {
                 //标准差
-                vs = 0;
+                sum = 0;
                 for(int i=0;i<values.Count ;i++)
-                    if (!float.IsNaN(values[i])) vs += Math.Pow( values[i]-mean,2);
+                    if (!float.IsNaN(values[i])) sum += Math.Pow( values[i]-mean,2);
                 // Sample standard deviation (n-1), counting only non-NaN values. Example: 10 and
                 // 12 give mean 11, sd √(2/1)=1.414, RSD% 12.86.
-                double sd = Math.Sqrt(vs / (cnt-1));
+                double sd = Math.Sqrt(sum / (cnt-1));
                 rsdper = 100f * Convert.ToSingle(sd / mean);
             }
             // A missing bound (NaN) always passes its side of the range check.
