@@ -142,8 +142,8 @@ namespace Quavivan
             // Gbl.users must list each owner before the users it owns.
             for (int i = 0; i < Gbl.users.Count; i++) initAddUser(Gbl.users[i]);
             // The guest goes last, as a top-level node with image 3.
-            var gt = tv.Nodes.Add("", Txts.OnMain.rkGuest, 3, 3);
-            gt.Tag = Gbl.guest;
+            var guest = tv.Nodes.Add("", Txts.OnMain.rkGuest, 3, 3);
+            guest.Tag = Gbl.guest;
 
             tv.ExpandAll();
             // The file's current holder is matched by name and rank; a holder with no node in the
