@@ -848,8 +848,7 @@ namespace Quavivan
             // defaults.
             if (!System.IO.File.Exists(wiFile)) return;
             WinInfo wi = new WinInfo();
-            bool b = U2000.gbl.Load(new U2000.ReadB(wi.Read), wiFile);
-            if (!b) return;
+            if (!U2000.gbl.Load(new U2000.ReadB(wi.Read), wiFile)) return;
             ApplyWinInfo(wi);
             lbEnvFile.Text = Common.Txts.OffMain.Environ + ":\n" + System.IO.Path.GetFileName(wiFile);
         }
@@ -1086,8 +1085,7 @@ namespace Quavivan
                 if (CurU20 == null) return;
                 string path = CurU20.path;
                 string name = CurU20.name;
-                bool b = ChromSave(CurU20);
-                if (!b)
+                if (!ChromSave(CurU20))
                 {
                     CurU20.path = path;
                     CurU20.name = name;
@@ -1228,8 +1226,7 @@ namespace Quavivan
                 ofdMTD.InitialDirectory = System.IO.Path.GetDirectoryName(ofdMTD.FileName);
 
                 Common.Data.Method mtd = new Common.Data.Method();
-                bool b = U2000.gbl.Load(new U2000.ReadB(mtd.MtdRead), ofdMTD.FileName, ofdMTD.Title);
-                if (!b) return;
+                if (!U2000.gbl.Load(new U2000.ReadB(mtd.MtdRead), ofdMTD.FileName, ofdMTD.Title)) return;
 
                 chmMethod = mtd;
                 if (CurU20 != null)
@@ -1427,8 +1424,7 @@ namespace Quavivan
                 ofdWI.InitialDirectory = System.IO.Path.GetDirectoryName(ofdWI.FileName);
 
                 WinInfo wi = new WinInfo();
-                bool b = U2000.gbl.Load(new U2000.ReadB(wi.Read), ofdWI.FileName, ofdWI.Title);
-                if (!b) return;
+                if (!U2000.gbl.Load(new U2000.ReadB(wi.Read), ofdWI.FileName, ofdWI.Title)) return;
 
                 wiFile = ofdWI.FileName;
 
@@ -1467,8 +1463,7 @@ namespace Quavivan
                 sfdWI.InitialDirectory = System.IO.Path.GetDirectoryName(sfdWI.FileName);
 
                 WinInfo wi = GetWinInfo();
-                bool b = U2000.gbl.Save(new U2000.WriteB(wi.Write), sfdWI.FileName);
-                if (!b) return;
+                if (!U2000.gbl.Save(new U2000.WriteB(wi.Write), sfdWI.FileName)) return;
 
                 wiFile = sfdWI.FileName;
                 lbEnvFile.Text = Common.Txts.OffMain.Environ + ":\n" + System.IO.Path.GetFileName(wiFile);//显示环境名称
