@@ -35,9 +35,9 @@ namespace Quavivan
             {
                 rbSpecSingle.Visible = rbSpecComb.Visible = tbSpecCombTitle.Visible = rbSST.Visible = tbSstTitle.Visible = false;
                 rbChromCur.Top += 3; rbChromAll.Location = new System.Drawing.Point(rbChromCur.Left, 48);
-                int v = 17; rbCombRlt.Top -= v; tbCombRltTitle.Top -= v;
-                v = 10; rbSummary.Top -= v; tbSummaryTitle.Top -= v;
-                v = 3; rbSST.Top -= v; tbSstTitle.Top -= v;
+                int shift = 17; rbCombRlt.Top -= shift; tbCombRltTitle.Top -= shift;
+                shift = 10; rbSummary.Top -= shift; tbSummaryTitle.Top -= shift;
+                shift = 3; rbSST.Top -= shift; tbSstTitle.Top -= shift;
             }
             lbSpecGraph.Left = cbChmImage.Left;
             // 不知何故，panel10上放的按钮在界面设计器中是隐藏的，只能在启动后处理一下。
