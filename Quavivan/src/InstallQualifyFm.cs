@@ -137,8 +137,8 @@ namespace Quavivan
 
             // The first 20 percent of progress stands for loading the certificate; the files in
             // the startup folder share the remaining 80.
-            float pg = 20;
-            bgw.ReportProgress((int)pg);
+            float progress = 20;
+            bgw.ReportProgress((int)progress);
 
             Md5 certificate = new Md5();
             if (!gbl.Load(certificate.Load, IqFile, Text))
@@ -166,7 +166,7 @@ namespace Quavivan
             FileInfo[] fis = dir.GetFiles();
             // With 40 files each file adds 2 percent, ending at 100. An empty folder divides by
             // zero and gives infinity, but the loop then never runs.
-            float per = (100 - pg) / fis.Length;
+            float per = (100 - progress) / fis.Length;
             bool good = true;
             for (int i = 0; i < fis.Length; ++i)
             {
@@ -174,8 +174,8 @@ namespace Quavivan
                 // row.
                 if (bgw.CancellationPending) return;
 
-                pg += per;
-                bgw.ReportProgress((int)pg);
+                progress += per;
+                bgw.ReportProgress((int)progress);
 
                 check(certificate, fis[i], ref good);
             }
