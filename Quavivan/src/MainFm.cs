@@ -103,7 +103,7 @@ namespace Quavivan
 
             #region 给质检备份提供接口
 
-            sbiHandler = new Common.Data.ShowBackupInfoHandler(chmBackup.showBackupInfo);
+            sbiHandler = new Common.Data.ShowBackupInfoHandler(chmBackup.ShowBackupStatus);
 
             #endregion
 
@@ -157,7 +157,7 @@ namespace Quavivan
             btnChmSaveAll.ToolTipText = Common.Txts.OffMain.SaveAllChm;
             btnChmCloseAll.ToolTipText = Common.Txts.OffMain.CloseAllChm;
             miChmDATPara.Text = Common.Txts.OffMain.DATPara;
-            miChmTXT1.Text = Common.Txts.OffMain.TXT + Common.Txts.OffMain.Format;
+            miChmTXT.Text = Common.Txts.OffMain.TXT + Common.Txts.OffMain.Format;
             miChmExport.Text = Common.Txts.OffMain.Export;
 
             miMethod.Text = Common.Txts.Common.Method;
@@ -492,7 +492,7 @@ namespace Quavivan
         /// </summary>
         private object[] LoadChroms(System.ComponentModel.BackgroundWorker bgw, params object[] paras)
         {
-            float maxProgress = 0;
+            float progress = 0;
             // Each file gets an equal share of 100%, divided into six steps. For example, with 4
             // files each file is 25% and each step about 4.17%.
             float subProgress = 100f / paras.Length;
@@ -504,8 +504,8 @@ namespace Quavivan
                 Common.Data.U20 u20 = new Common.Data.U20();
                 u20.method = NewMethod();
 
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 // A fresh default method is attached before loading, so every chromatogram begins
                 // from the default result columns.
                 if (!u20.Load(login, paras[i] as string))
@@ -513,29 +513,29 @@ namespace Quavivan
                     // A file that fails to load still adds its whole share, so the bar moves on.
                     // Because earlier steps were already added, the total can go above 100;
                     // ProgressChanged caps the value at 100.
-                    maxProgress += subProgress;
-                    bgw.ReportProgress((int)maxProgress);
+                    progress += subProgress;
+                    bgw.ReportProgress((int)progress);
                     continue;
                 }
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 if (!u20.Analysis(true, true))
                 {
-                    maxProgress += subProgress;
-                    bgw.ReportProgress((int)maxProgress);
+                    progress += subProgress;
+                    bgw.ReportProgress((int)progress);
                     continue;
                 }
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Manual_Execute();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.PrepareRltPeaks();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Calculate();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Make(true);
                 u20.CreateEiIcImages();
                 u20s.Add(u20);
@@ -561,7 +561,7 @@ namespace Quavivan
         /// </summary>
         private object[] LoadSpecs(System.ComponentModel.BackgroundWorker bgw, params object[] paras)
         {
-            float maxProgress = 0;
+            float progress = 0;
             // Each spectrum file gets two steps: loading and building absorbances. With 5 files
             // that is 20% per file and 10% per step.
             float subProgress = 100f / paras.Length;
@@ -571,16 +571,16 @@ namespace Quavivan
             for (int i = 0; i < paras.Length; i++)
             {
                 Common.Data.W20 w20 = new Common.Data.W20();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 if (!w20.Load(paras[i] as string))
                 {
-                    maxProgress += subProgress;
-                    bgw.ReportProgress((int)maxProgress);
+                    progress += subProgress;
+                    bgw.ReportProgress((int)progress);
                     continue;
                 }
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 // Absorbances are built for the detector the spectrum view has selected at the
                 // time of loading.
                 w20.CreateAbsorbs(waveScan.Sensor);
@@ -848,8 +848,7 @@ namespace Quavivan
             // defaults.
             if (!System.IO.File.Exists(wiFile)) return;
             WinInfo wi = new WinInfo();
-            bool b = U2000.gbl.Load(new U2000.ReadB(wi.Read), wiFile);
-            if (!b) return;
+            if (!U2000.gbl.Load(new U2000.ReadB(wi.Read), wiFile)) return;
             ApplyWinInfo(wi);
             lbEnvFile.Text = Common.Txts.OffMain.Environ + ":\n" + System.IO.Path.GetFileName(wiFile);
         }
@@ -973,7 +972,6 @@ namespace Quavivan
             // Method commands only work on the current-chromatogram tab.
             miMtdDefault.Enabled = miMtdImport.Enabled = miMtdExport.Enabled = miMtdApplyAll.Enabled =
                 btnMtdDefault.Enabled = btnMtdImport.Enabled = btnMtdExport.Enabled = btnMtdApplyAll.Enabled =
-                btnMtdApplyAll.Enabled = btnMtdExport.Enabled = btnMtdImport.Enabled = btnMtdDefault.Enabled =
                 tcMain.SelectedTab == tpCurChrom;
 
             toolStripSeparator8.Visible = btnOpenSpec.Visible = tcMain.SelectedTab == tpSpectrum;
@@ -1087,8 +1085,7 @@ namespace Quavivan
                 if (CurU20 == null) return;
                 string path = CurU20.path;
                 string name = CurU20.name;
-                bool b = ChromSave(CurU20);
-                if (!b)
+                if (!ChromSave(CurU20))
                 {
                     CurU20.path = path;
                     CurU20.name = name;
@@ -1119,8 +1116,8 @@ namespace Quavivan
             }
             #endregion
 
-            #region TXT1
-            if (sender == miChmTXT1)
+            #region TXT
+            if (sender == miChmTXT)
             {
                 if (dlgTxt == null) dlgTxt = new TxtFm();
                 dlgTxt.ShowDialog(Cursor.Position);
@@ -1229,8 +1226,7 @@ namespace Quavivan
                 ofdMTD.InitialDirectory = System.IO.Path.GetDirectoryName(ofdMTD.FileName);
 
                 Common.Data.Method mtd = new Common.Data.Method();
-                bool b = U2000.gbl.Load(new U2000.ReadB(mtd.MtdRead), ofdMTD.FileName, ofdMTD.Title);
-                if (!b) return;
+                if (!U2000.gbl.Load(new U2000.ReadB(mtd.MtdRead), ofdMTD.FileName, ofdMTD.Title)) return;
 
                 chmMethod = mtd;
                 if (CurU20 != null)
@@ -1428,8 +1424,7 @@ namespace Quavivan
                 ofdWI.InitialDirectory = System.IO.Path.GetDirectoryName(ofdWI.FileName);
 
                 WinInfo wi = new WinInfo();
-                bool b = U2000.gbl.Load(new U2000.ReadB(wi.Read), ofdWI.FileName, ofdWI.Title);
-                if (!b) return;
+                if (!U2000.gbl.Load(new U2000.ReadB(wi.Read), ofdWI.FileName, ofdWI.Title)) return;
 
                 wiFile = ofdWI.FileName;
 
@@ -1468,8 +1463,7 @@ namespace Quavivan
                 sfdWI.InitialDirectory = System.IO.Path.GetDirectoryName(sfdWI.FileName);
 
                 WinInfo wi = GetWinInfo();
-                bool b = U2000.gbl.Save(new U2000.WriteB(wi.Write), sfdWI.FileName);
-                if (!b) return;
+                if (!U2000.gbl.Save(new U2000.WriteB(wi.Write), sfdWI.FileName)) return;
 
                 wiFile = sfdWI.FileName;
                 lbEnvFile.Text = Common.Txts.OffMain.Environ + ":\n" + System.IO.Path.GetFileName(wiFile);//显示环境名称
@@ -1580,7 +1574,7 @@ namespace Quavivan
         /// </summary>
         private object[] ApplyMethod(System.ComponentModel.BackgroundWorker bgw, params object[] paras)
         {
-            float maxProgress = 0;
+            float progress = 0;
             // Five processing steps each add one sixth of a file's share, and the sixth part is
             // added before the images are rebuilt. A failed analysis adds the full share and skips
             // the rest.
@@ -1591,30 +1585,29 @@ namespace Quavivan
             {
                 Common.Data.U20 u20 = paras[i] as Common.Data.U20;
 
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
 
-                bool b = u20.Analysis(true, true);
-                if (!b)
+                if (!u20.Analysis(true, true))
                 {
-                    maxProgress += subProgress;
-                    bgw.ReportProgress((int)maxProgress);
+                    progress += subProgress;
+                    bgw.ReportProgress((int)progress);
                     continue;
                 }
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Manual_Execute();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.PrepareRltPeaks();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Calculate();
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 u20.Make(true);
-                maxProgress += perProgress;
-                bgw.ReportProgress((int)maxProgress);
+                progress += perProgress;
+                bgw.ReportProgress((int)progress);
                 // The instrument-configuration tables are cleared so CreateEiIcImages builds them
                 // again from the updated method.
                 u20.IcTables.Clear();
@@ -2098,7 +2091,7 @@ namespace Quavivan
             miChmCloseAll = new ToolStripMenuItem();
             toolStripSeparator11 = new ToolStripSeparator();
             miChmDATPara = new ToolStripMenuItem();
-            miChmTXT1 = new ToolStripMenuItem();
+            miChmTXT = new ToolStripMenuItem();
             toolStripSeparator3 = new ToolStripSeparator();
             miChmExport = new ToolStripMenuItem();
             miEptCDF = new ToolStripMenuItem();
@@ -2490,7 +2483,7 @@ namespace Quavivan
                 miChmCloseAll,
                 toolStripSeparator11,
                 miChmDATPara,
-                miChmTXT1,
+                miChmTXT,
                 toolStripSeparator3,
                 miChmExport});
             miChrom.Name = "miChrom";
@@ -2556,12 +2549,12 @@ namespace Quavivan
             miChmDATPara.Text = "DATPara";
             miChmDATPara.Click += new EventHandler(miChrom_Click);
             // 
-            // miChmTXT1
+            // miChmTXT
             // 
-            miChmTXT1.Name = "miChmTXT1";
-            miChmTXT1.Size = new Size(152, 22);
-            miChmTXT1.Text = "TXT1";
-            miChmTXT1.Click += new EventHandler(miChrom_Click);
+            miChmTXT.Name = "miChmTXT";
+            miChmTXT.Size = new Size(152, 22);
+            miChmTXT.Text = "TXT1";
+            miChmTXT.Click += new EventHandler(miChrom_Click);
             // 
             // toolStripSeparator3
             // 
@@ -3242,7 +3235,7 @@ namespace Quavivan
         private ToolStripStatusLabel ssInfo;
         private ToolStripStatusLabel lbCompany;
         private ToolStripMenuItem miChmDATPara;
-        private ToolStripMenuItem miChmTXT1;
+        private ToolStripMenuItem miChmTXT;
         private ToolStripSeparator toolStripSeparator3;
         private ToolStripButton btnChmOverlap;
         private ToolStripSeparator toolStripSeparator7;
