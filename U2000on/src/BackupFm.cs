@@ -113,8 +113,8 @@ namespace U2000on
             // cancelled, or at a failure, which leaves the file to the next start.
             while (!bgw.CancellationPending)
             {
-                string F = Pick1();
-                if (F == null)
+                string file = Pick1();
+                if (file == null)
                 {
                     // Pick1 also answers null while the last row is not handed back yet.
                     if (Current == null) break;
@@ -127,11 +127,11 @@ namespace U2000on
                 {
                     ((Common.Data.U20)Current.Tag).BackupUpload(URI, folder, tbKey.Text);
                     bgw.ReportProgress(2);
-                    bgw.ReportProgress(0, F + " " + Txts.Backup.FileBackuped);
+                    bgw.ReportProgress(0, file + " " + Txts.Backup.FileBackuped);
                 }
                 catch (Exception ex)
                 {
-                    bgw.ReportProgress(0, F + " " + Txts.Help.Failed + ": " + ex.Message);
+                    bgw.ReportProgress(0, file + " " + Txts.Help.Failed + ": " + ex.Message);
                     break;
                 }
             }
@@ -157,7 +157,7 @@ namespace U2000on
         }
         private void miClearInfo_Click(object sender, EventArgs e)
         {
-            for (int R = 0; R < gv.RowCount; R++) gv.Rows[R].Cells[clmInfo.Index].Value = null;
+            for (int r = 0; r < gv.RowCount; r++) gv.Rows[r].Cells[clmInfo.Index].Value = null;
         }
         private void btnTest_Click(object sender, EventArgs e)
         {
@@ -188,7 +188,7 @@ namespace U2000on
             {
                 tbTarget.Text = BackupARC.target;
                 tbFolder.Text = BackupARC.folder;
-                for (int F = 0; F < BackupARC.files.Count; F++) Append(BackupARC.files[F]);
+                for (int i = 0; i < BackupARC.files.Count; i++) Append(BackupARC.files[i]);
             }
             else lbStatus.Text = "";
         }
@@ -200,16 +200,16 @@ namespace U2000on
             for (int r = 0; r < gv.RowCount; r++)
             {
                 DataGridViewCell fileCell = gv.Rows[r].Cells[clmFile.Index];
-                string F = (string)fileCell.Tag;
+                string file = (string)fileCell.Tag;
                 // The directory goes in the Tag and the bare file name in the Value, and the two
                 // are joined here. A folder that already ends with a separator does not get a
                 // second one.
-                if (!F.EndsWith("\\")) F += "\\";
-                F += (string)fileCell.Value;
-                // F always holds at least a separator after the join, so this check never skips a
+                if (!file.EndsWith("\\")) file += "\\";
+                file += (string)fileCell.Value;
+                // file always holds at least a separator after the join, so this check never skips a
                 // row.
-                if (string.IsNullOrEmpty(F)) continue;
-                BackupARC.files.Add(F);
+                if (string.IsNullOrEmpty(file)) continue;
+                BackupARC.files.Add(file);
             }
             arc.Save();
             bgw.CancelAsync();
@@ -218,12 +218,12 @@ namespace U2000on
         {
             // Files that no longer exist are not listed, so stale saved entries drop out on load.
             if (!File.Exists(file)) return;
-            int R = gv.Rows.Add();
-            DataGridViewCellCollection Cs = gv.Rows[R].Cells;
+            int r = gv.Rows.Add();
+            DataGridViewCellCollection cells = gv.Rows[r].Cells;
             DateTime creTime = File.GetCreationTime(file);
-            Cs[clmFileDate.Index].Value = creTime.ToShortDateString() + " " + creTime.ToLongTimeString();
-            Cs[clmFile.Index].Tag = Path.GetDirectoryName(file);
-            Cs[clmFile.Index].Value = Path.GetFileName(file);
+            cells[clmFileDate.Index].Value = creTime.ToShortDateString() + " " + creTime.ToLongTimeString();
+            cells[clmFile.Index].Tag = Path.GetDirectoryName(file);
+            cells[clmFile.Index].Value = Path.GetFileName(file);
             // Appending a file restarts the worker if auto backup is on and the worker is idle.
             if (cbAutoBackup.Checked) if (!bgw.IsBusy) bgw.RunWorkerAsync();
         }
@@ -234,58 +234,58 @@ namespace U2000on
         private string Pick1()
         {
             if (Current != null) return null;
-            DataGridViewRow loadR;
-            string F;
-            Common.Data.U20 loadU;
+            DataGridViewRow candidate;
+            string file;
+            Common.Data.U20 u20;
             // Every rejected row gets a non-empty info text, so the next pass skips it. The loop
             // therefore always ends, either on a loadable row or with null.
             while (true)
             {
-                loadR = null;
-                for (int R = 0; R < gv.RowCount; R++)
+                candidate = null;
+                for (int r = 0; r < gv.RowCount; r++)
                 {
-                    DataGridViewRow gR = gv.Rows[R];
-                    object info = gR.Cells[clmInfo.Index].Value;
+                    DataGridViewRow row = gv.Rows[r];
+                    object info = row.Cells[clmInfo.Index].Value;
                     string s = info as string;
                     if (!string.IsNullOrEmpty(s)) continue;
-                    loadR = gR;
+                    candidate = row;
                     break;
                 }
-                if (loadR == null) return null;
-                DataGridViewCellCollection Cs = loadR.Cells;
-                DataGridViewCell fileCell = Cs[clmFile.Index];
-                F = (string)fileCell.Tag;
-                if (!F.EndsWith("\\")) F += "\\";
-                F += (string)fileCell.Value;
+                if (candidate == null) return null;
+                DataGridViewCellCollection cells = candidate.Cells;
+                DataGridViewCell fileCell = cells[clmFile.Index];
+                file = (string)fileCell.Tag;
+                if (!file.EndsWith("\\")) file += "\\";
+                file += (string)fileCell.Value;
 
-                DataGridViewCell infoCell = Cs[clmInfo.Index];
-                if (!File.Exists(F))
+                DataGridViewCell infoCell = cells[clmInfo.Index];
+                if (!File.Exists(file))
                     infoCell.Value = Txts.Backup.FileNoExists;
                 else
                 {
-                    loadU = new Common.Data.U20();
-                    if (!loadU.Load(Gbl.users[0], F))
+                    u20 = new Common.Data.U20();
+                    if (!u20.Load(Gbl.users[0], file))
                         infoCell.Value = Txts.Backup.FileLoadFailed;
-                    else if (!loadU.IsMy)
+                    else if (!u20.IsMy)
                         infoCell.Value = Txts.Backup.FileIsnotMy;
-                    else if (loadU.Modified)
+                    else if (u20.Modified)
                         infoCell.Value = Txts.Backup.FileModified;
                     else
                     {
                         // Only a file that is loaded, is its own, is unmodified and is not yet
-                        // backed up leaves the loop. loadR, F and loadU are all set on this path.
-                        if (!loadU.Backuped) break;
+                        // backed up leaves the loop. candidate, file and u20 are all set on this path.
+                        if (!u20.Backuped) break;
                         else infoCell.Value = Txts.Backup.FileBackuped;
                     }
                 }
             }
-            Current = loadR;
+            Current = candidate;
             // The loaded object rides on the row's Tag, so the sender can reach it without loading
             // the file again.
-            loadR.Tag = loadU;
+            candidate.Tag = u20;
             DataGridViewCellStyle dsStyle = Current.DefaultCellStyle;
             dsStyle.ForeColor = dsStyle.SelectionForeColor = Color.Red;
-            return F;
+            return file;
         }
         #endregion
     }
