@@ -1008,7 +1008,6 @@ namespace U2000on
                 for (int i = 2; File.Exists(file); name = w20.name + "(" + i++ + ")", file = path + name + ".w20") ;
                 w20.name = name;
                 w20.path = path;
-                w20.name = name;
                 if (w20.Save()) sampleData.DisInvalidate();
             } catch (Exception ex) { gbl.MsgE(Txts.OnMain.WaveScan + ": " + w20.name, ex.Message); }
             // Makes the next WaveScan tick process the saved scans at once.
