@@ -830,7 +830,7 @@ namespace U2000on
             TimeSpan ts = DateTime.Now.Subtract(dtStateChged);
             if (ts.TotalSeconds < insConfig.SecuritySeconds) return false;
             if (CurState != InstruState.Process0) return false;
-            return end(true);
+            return EndRun(true);
         }
         private bool SampleAbort() //用户中断
         {
@@ -838,12 +838,12 @@ namespace U2000on
             if (ts.TotalSeconds < insConfig.SecuritySeconds) return false;
             if (CurState != InstruState.Process0) return false;
             foreach (U20 u20 in sampleData.Samples) u20.state = 0;
-            return end(false);
+            return EndRun(false);
         }
         /// <summary>
         /// stop is true for a normal end and false for an abort.
         /// </summary>
-        bool end(bool stop)
+        bool EndRun(bool stop)
         {
             // Clearing state first stops OnGetData and OnGetAuxi from appending more points while
             // saving.
