@@ -185,7 +185,7 @@ namespace U2000on
             lvCtrls.Items.Clear();
             foreach (Common.MethodUC.Ctrl ctrl in MainFm.Ctrls)
             {
-                CtrlConfigItem ci = MainFm.CCIs.Find(X => X.name == ctrl.file_group_name);
+                CtrlConfigItem ci = MainFm.CCIs.Find(cci => cci.name == ctrl.file_group_name);
                 ListViewItem item = new ListViewItem(ctrl.file_group_name);
                 item.SubItems.Add(ci == null ? "" : (ci.instru + 1).ToString());
                 lvCtrls.Items.Add(item);
@@ -215,7 +215,7 @@ namespace U2000on
         {
             foreach (ListViewItem item in lvCtrls.Items)
             {
-                MainFm.CCIs.RemoveAll(X => X.name == item.Text);
+                MainFm.CCIs.RemoveAll(cci => cci.name == item.Text);
                 if (item.SubItems[1].Text != "")
                     MainFm.CCIs.Add(new CtrlConfigItem(item.Text, int.Parse(item.SubItems[1].Text) - 1));
             }

@@ -124,7 +124,7 @@ namespace U2000on
                     // match.
                     string fgn = cp.file + ":" + iProduct.Name + "." + ic.Name;
                     fgn = fgn.ToLower();
-                    bool b = false;
+                    bool sameName = false;
                     // Ctrls is static and spans every protocol. When two controls share a key, the
                     // first one loaded wins and the later one is reported and left out.
                     for (int i = 0; i < Ctrls.Count; i++)
@@ -132,9 +132,9 @@ namespace U2000on
                         {
                             U2000.gbl.MsgE(cp.file, Common.Txts.OnMain.CtrlSameName + "\n" +
                                 iProduct.Name + "." + ic.Name);
-                            b = true; break;
+                            sameName = true; break;
                         }
-                    if (b) continue;
+                    if (sameName) continue;
 
                     Common.MethodUC.Ctrl uc = null;
                     if (ic is Common.ICtrls.ISampler) uc = new CtrlSampler(ic);
@@ -151,7 +151,7 @@ namespace U2000on
                     // Once one control of this product is found in the config, the rest are not
                     // searched.
                     if (!isConfig)
-                        isConfig = CCIs.Exists(X => X.name == fgn);
+                        isConfig = CCIs.Exists(cci => cci.name == fgn);
                 }
                 iProduct.OnWriteLog += Common.Gbl.WriteLogInsConfig;
                 // A product's Main_Load runs only when at least one of its controls is bound to an
@@ -184,7 +184,7 @@ namespace U2000on
                 Common.ICtrls.IProduct iProduct = cp.iComProtocol;
                 // As at load, only a product with a bound control: an unused one would save its
                 // never-loaded settings over those kept on disk.
-                if (cp.Ctrls.Exists(c => CCIs.Exists(X => X.name == c.file_group_name)))
+                if (cp.Ctrls.Exists(c => CCIs.Exists(cci => cci.name == c.file_group_name)))
                     iProduct.Main_FormClosing();
             }
 
