@@ -389,7 +389,7 @@ namespace U2000on
 
         private void btnSetZero_Click(object sender, EventArgs e)
         {
-            foreach (CtrlChannel f in fmInstru.icChannels) f.iChannel.SetZero();
+            foreach (CtrlChannel channel in fmInstru.icChannels) channel.iChannel.SetZero();
         }
 
         private void btnWaveScan_Click(object sender, EventArgs e)
