@@ -18,7 +18,7 @@ namespace U2000on
         public User login;
         List<LogItem> items = new List<LogItem>();
         List<LogItemStyle> vStyles = new List<LogItemStyle>();
-        List<LogItem> lis = new List<LogItem>();
+        List<LogItem> shownItems = new List<LogItem>();
         DateTime dtFrom, dtTo;
         SaveFileDialog sfdU20;
 
@@ -160,23 +160,23 @@ namespace U2000on
         }
 
         /// <summary>
-        /// Copies the entries whose type is enabled into lis and fills the grid row by row. Each
+        /// Copies the entries whose type is enabled into shownItems and fills the grid row by row. Each
         /// row's Tag holds its LogItem for the context menu.
         /// </summary>
         private void ShowItems()
         {
-            lis.Clear();
+            shownItems.Clear();
             for (int i = 0; i < items.Count; i++)
                 if (vStyles.Contains(items[i].style))
-                    lis.Add(items[i]);
+                    shownItems.Add(items[i]);
 
             // The rows are rewritten in list order, so any old sort arrow would no longer match.
             if (gvLog.SortedColumn != null)
                 gvLog.SortedColumn.HeaderCell.SortGlyphDirection = SortOrder.None;
-            gvLog.RowCount = lis.Count;
-            for (int i = 0; i < lis.Count; i++)
+            gvLog.RowCount = shownItems.Count;
+            for (int i = 0; i < shownItems.Count; i++)
             {
-                LogItem li = lis[i];
+                LogItem li = shownItems[i];
                 DataGridViewRow row = gvLog.Rows[i];
                 row.Tag = li;
                 row.HeaderCell.Value = (i + 1).ToString();
@@ -194,10 +194,10 @@ namespace U2000on
 
         private void gvLog_Sorted(object sender, EventArgs e)
         {
-            for (int i = 0; i < lis.Count; i++)
+            for (int i = 0; i < shownItems.Count; i++)
             {
-                // After a sort, the header numbers run from lis.Count down to 1 in display order.
-                gvLog.Rows[i].HeaderCell.Value = (lis.Count-i).ToString();
+                // After a sort, the header numbers run from shownItems.Count down to 1 in display order.
+                gvLog.Rows[i].HeaderCell.Value = (shownItems.Count-i).ToString();
             }
         }
 
@@ -429,7 +429,7 @@ namespace U2000on
                 return;
 
             // For these entry types, the tag holds the stored bytes of the sample or report.
-            object o = (gvLog.SelectedRows[0].Tag as LogItem).tag;
+            object bytes = (gvLog.SelectedRows[0].Tag as LogItem).tag;
 
             if (sender == miSample)
             {
@@ -449,11 +449,11 @@ namespace U2000on
                 sfdU20.InitialDirectory = Path.GetDirectoryName(sfdU20.FileName);
 
                 // FileMode.Create overwrites an existing file of the same name.
-                FileStream fs = new FileStream(sfdU20.FileName, FileMode.Create); ;
+                FileStream fs = new FileStream(sfdU20.FileName, FileMode.Create);
                 BinaryWriter bw = new BinaryWriter(fs);
                 try
                 {
-                    bw.Write(o as byte[]);
+                    bw.Write(bytes as byte[]);
                 }
                 finally
                 {
@@ -468,7 +468,7 @@ namespace U2000on
             {
                 // The stored report is read back from its bytes and sent straight to the printer
                 // settings of the shared print dialog.
-                MemoryStream ms = new MemoryStream(o as byte[]);
+                MemoryStream ms = new MemoryStream(bytes as byte[]);
                 BinaryReader br = new BinaryReader(ms);
                 try
                 {
