@@ -355,34 +355,34 @@ namespace U2000on
             Common.Gbl.users.Clear();
             for (int i = 0; i < tv.Nodes.Count; i++)
             {
-                Common.UserMgr.User user = tv.Nodes[i].Tag as Common.UserMgr.User;
-                Common.Gbl.users.Add(user);
+                Common.UserMgr.User admin = tv.Nodes[i].Tag as Common.UserMgr.User;
+                Common.Gbl.users.Add(admin);
                 for (int j = 0; j < tv.Nodes[i].Nodes.Count; j++)
                 {
-                    Common.UserMgr.User user1 = tv.Nodes[i].Nodes[j].Tag as Common.UserMgr.User;
+                    Common.UserMgr.User assistant = tv.Nodes[i].Nodes[j].Tag as Common.UserMgr.User;
                     // Only assistants are taken here; the admin's direct numbered users are added
                     // by the second loop, after all assistants, so their owner index still points
                     // at the admin.
-                    if (user1.rank != -2) continue;
-                    Common.Gbl.users.Add(user1);
-                    user1.idxOwner = Common.Gbl.users.IndexOf(user);
+                    if (assistant.rank != -2) continue;
+                    Common.Gbl.users.Add(assistant);
+                    assistant.idxOwner = Common.Gbl.users.IndexOf(admin);
                     for (int k = 0; k < tv.Nodes[i].Nodes[j].Nodes.Count; k++)
                     {
-                        Common.UserMgr.User user2 = tv.Nodes[i].Nodes[j].Nodes[k].Tag as Common.UserMgr.User;
-                        if(user2.rank > 0)
+                        Common.UserMgr.User numberedUser = tv.Nodes[i].Nodes[j].Nodes[k].Tag as Common.UserMgr.User;
+                        if(numberedUser.rank > 0)
                         {
-                            Common.Gbl.users.Add(user2);
-                            user2.idxOwner = Common.Gbl.users.IndexOf(user1);
+                            Common.Gbl.users.Add(numberedUser);
+                            numberedUser.idxOwner = Common.Gbl.users.IndexOf(assistant);
                         }
                     }
                 }
                 for (int j = 0; j < tv.Nodes[i].Nodes.Count; j++)
                 {
-                    Common.UserMgr.User user2 = tv.Nodes[i].Nodes[j].Tag as Common.UserMgr.User;
-                    if (user2.rank > 0)
+                    Common.UserMgr.User numberedUser = tv.Nodes[i].Nodes[j].Tag as Common.UserMgr.User;
+                    if (numberedUser.rank > 0)
                     {
-                        Common.Gbl.users.Add(user2);
-                        user2.idxOwner = Common.Gbl.users.IndexOf(user);
+                        Common.Gbl.users.Add(numberedUser);
+                        numberedUser.idxOwner = Common.Gbl.users.IndexOf(admin);
                     }
                 }
             }
