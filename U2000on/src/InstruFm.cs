@@ -45,14 +45,14 @@ namespace U2000on
                 // Listeners are notified before curState is assigned, so during the calls CurState
                 // still returns the old state while the new one arrives as an argument.
                 insConfig.OnInstruStateChanged(curState, value);
-                String sCtrl = "";
-                foreach (Ctrl iCtrl in Ctrls) {
+                String ctrlName = "";
+                foreach (Ctrl ctrl in Ctrls) {
                     // A failing controller is reported and skipped so the rest are still notified
                     // and the state still changes.
                     try	{
-                        sCtrl = iCtrl.iCtrl.Name;
-                        iCtrl.iCtrl.NotifyInstruChanged(curState, value);
-                    } catch (Exception ex) { gbl.MsgE(sCtrl, "NotifyInstruChanged:\n" + ex.Message); }
+                        ctrlName = ctrl.iCtrl.Name;
+                        ctrl.iCtrl.NotifyInstruChanged(curState, value);
+                    } catch (Exception ex) { gbl.MsgE(ctrlName, "NotifyInstruChanged:\n" + ex.Message); }
                 }
                 foreach (ICtrl ctrl in iCtrls) {
                     try { ctrl.DisplayMethodRefresh(true); }
