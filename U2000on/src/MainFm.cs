@@ -136,16 +136,16 @@ namespace U2000on
                         }
                     if (sameName) continue;
 
-                    Common.MethodUC.Ctrl uc = null;
-                    if (ic is Common.ICtrls.ISampler) uc = new CtrlSampler(ic);
-                    else if (ic is Common.ICtrls.IChannel) uc = new CtrlChannel(ic);
-                    else if (ic is Common.ICtrls.IManage) uc = new CtrlManage(ic);
-                    else if (ic is Common.ICtrls.INotify) uc = new CtrlNotify(ic);
-                    else if (ic is Common.ICtrls.IResult) uc = new CtrlResult(ic);
-                    else uc = new CtrlOther(ic);
-                    uc.file_group_name = fgn;
-                    Ctrls.Add(uc);
-                    cp.Ctrls.Add(uc);
+                    Common.MethodUC.Ctrl ctrl = null;
+                    if (ic is Common.ICtrls.ISampler) ctrl = new CtrlSampler(ic);
+                    else if (ic is Common.ICtrls.IChannel) ctrl = new CtrlChannel(ic);
+                    else if (ic is Common.ICtrls.IManage) ctrl = new CtrlManage(ic);
+                    else if (ic is Common.ICtrls.INotify) ctrl = new CtrlNotify(ic);
+                    else if (ic is Common.ICtrls.IResult) ctrl = new CtrlResult(ic);
+                    else ctrl = new CtrlOther(ic);
+                    ctrl.file_group_name = fgn;
+                    Ctrls.Add(ctrl);
+                    cp.Ctrls.Add(ctrl);
                     ic.OnWriteLog += Common.Gbl.WriteLogInsConfig;
 
                     // Once one control of this product is found in the config, the rest are not
