@@ -27,7 +27,7 @@ namespace U2000on
         /// Static, so every new dialog appends seven more entries; only indices 0 to 6 are ever
         /// read or written here.
         /// </summary>
-        static System.Collections.Generic.List<string> address = new System.Collections.Generic.List<string>();
+        static System.Collections.Generic.List<string> addresses = new System.Collections.Generic.List<string>();
         /// <summary>
         /// Shared by all callers of GetTime, so only one time request can run at a time across the
         /// program.
@@ -243,13 +243,13 @@ namespace U2000on
 
             // Slot 0 is a placeholder so that list indices line up with the style numbers returned
             // by RetStyle.
-            address.Add(null);
-            address.Add(rb1.Text);
-            address.Add(rb2.Text);
-            address.Add(rb3.Text);
-            address.Add(rb4.Text);
-            address.Add(rb5.Text);
-            address.Add(rb6.Text);
+            addresses.Add(null);
+            addresses.Add(rb1.Text);
+            addresses.Add(rb2.Text);
+            addresses.Add(rb3.Text);
+            addresses.Add(rb4.Text);
+            addresses.Add(rb5.Text);
+            addresses.Add(rb6.Text);
             lbTest.Text = "";
         }
 
@@ -296,7 +296,7 @@ namespace U2000on
         {
             lbTest.Text = "";
             target = tbTarget.Text.Trim();
-            address[6] = "(" + target + ")";
+            addresses[6] = "(" + target + ")";
             // GetTime returns false while an earlier request is still running; the dots tell the
             // user to wait.
             if (!GetTime(RetStyle(), OnGetNetTime))
@@ -332,7 +332,7 @@ namespace U2000on
         static void bgw_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
             BgwArgu argu = (BgwArgu)e.Argument;
-            argu.address = address[argu.style];
+            argu.address = addresses[argu.style];
             try
             {
                 // The local clock for style 0; else the time the server's web answer is dated with
@@ -366,7 +366,7 @@ namespace U2000on
             // Clicking the address box selects it as the source.
             rb6.Checked = true;
             target = tbTarget.Text.Trim();
-            address[6] = "(" + target + ")";
+            addresses[6] = "(" + target + ")";
         }
     }
 }
