@@ -119,10 +119,10 @@ namespace U2000on
                 StreamReader sr = new StreamReader(file);
                 while (!sr.EndOfStream) {
                     String line = sr.ReadLine().Trim(); // User Exp/Mtd
-                    String[] its = line.Split('|');
-                    if (its.Length != 2) continue;
-                    String name = its[0].Trim();
-                    String mf = its[1].Trim();
+                    String[] fields = line.Split('|');
+                    if (fields.Length != 2) continue;
+                    String name = fields[0].Trim();
+                    String mf = fields[1].Trim();
                     if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(mf)) continue;
                     if (!File.Exists(mf)) continue;
                     if (mf.ToLower().EndsWith(".ei")) eis.Add(line);
@@ -158,9 +158,9 @@ namespace U2000on
         String GetUserFile(List<String> items)
         {
             for (int i = 0; i < items.Count; i++) {
-                String[] its = items[i].Split('|');
-                if (its.Length != 2) continue;
-                if (its[0] == login.name) return its[1];
+                String[] fields = items[i].Split('|');
+                if (fields.Length != 2) continue;
+                if (fields[0] == login.name) return fields[1];
             } return "";
         }
         /// <summary>
@@ -172,9 +172,9 @@ namespace U2000on
         {
             int i = -1;
             for (int j = 0; j < items.Count; j++) {
-                String[] its = items[j].Split('|');
-                if (its.Length != 2) { items.RemoveAt(j--); continue; }
-                if (its[0] == login.name) if (i == -1) i = j; else items.RemoveAt(j--);
+                String[] fields = items[j].Split('|');
+                if (fields.Length != 2) { items.RemoveAt(j--); continue; }
+                if (fields[0] == login.name) if (i == -1) i = j; else items.RemoveAt(j--);
             }
             String s = login.name + "|" + file;
             if (i == -1) items.Add(s); else items[i] = s;
