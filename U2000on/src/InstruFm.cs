@@ -649,8 +649,6 @@ namespace U2000on
                 foreach (U20 u20 in sampleData.Samples) u20.method = CurMethod;
                 sampleData.u20play.picbox.dis.opt = sampleData.w20play.picbox.dis.opt
                     = CurMethod.GraphOpt;
-                if (CurMethod.InsConfig.AdoptChanged) {
-                }
                 switch (this.CurState) {
                 case InstruState.Wait:
                     if (CurMethod.IccChanged) {
