@@ -271,10 +271,10 @@ namespace U2000on
                 // messages shown below may use them.
                 Common.Txts.TxtsFile(true);
                 Gbl.LoadUsers();
-                string fd = Application.StartupPath + "\\Config\\";
-                if (Directory.Exists(fd))
+                string configDir = Application.StartupPath + "\\Config\\";
+                if (Directory.Exists(configDir))
                 {
-                    string[] files = Directory.GetFiles(fd, "*.DLL");
+                    string[] files = Directory.GetFiles(configDir, "*.DLL");
                     foreach (string file in files)
                         try { Gbl.LoadCtrlGroups(file); }
                         catch (Exception e) { U2000.gbl.MsgE(Path.GetFileName(file), e.Message); }
