@@ -77,10 +77,10 @@ namespace U2000on
 
         private void initAddUser(Common.UserMgr.User user)
         {
-            TreeNode n = null;
+            TreeNode node = null;
 
             if (user.rank == -1)
-                n = tv.Nodes.Add(user.name, Common.Txts.OnMain.rkAdmin, 0, 0);
+                node = tv.Nodes.Add(user.name, Common.Txts.OnMain.rkAdmin, 0, 0);
 
             if (user.rank == -2)
             {
@@ -88,7 +88,7 @@ namespace U2000on
                 for (int i = 0; i < tv.Nodes.Count; i++)
                     if((tv.Nodes[i].Tag as Common.UserMgr.User).name == user.Owner.name)
                     {
-                        n = tv.Nodes[i].Nodes.Add(Common.Txts.OnMain.rkAssist, user.name, 1, 1);
+                        node = tv.Nodes[i].Nodes.Add(Common.Txts.OnMain.rkAssist, user.name, 1, 1);
                         break;
                     }
             }
@@ -99,30 +99,30 @@ namespace U2000on
                 for (int i = 0; i < tv.Nodes.Count; i++)
                     if ((tv.Nodes[i].Tag as Common.UserMgr.User).name == user.Owner.name)
                     {
-                        n = tv.Nodes[i].Nodes.Add(Common.Txts.OnMain.rkUser,
+                        node = tv.Nodes[i].Nodes.Add(Common.Txts.OnMain.rkUser,
                             user.rank + ": " + user.name, 2, 2);
                         break;
                     }
 
                 // A numbered user may hang directly under an admin or under an assistant; the
                 // second pass searches assistant nodes when no top-level owner matched.
-                if(n == null)
+                if(node == null)
                 for (int i = 0; i < tv.Nodes.Count; i++)
                 {
                     for (int j = 0; j < tv.Nodes[i].Nodes.Count; j++)
                         if ((tv.Nodes[i].Nodes[j].Tag as Common.UserMgr.User).name == user.Owner.name)
                         {
-                            n = tv.Nodes[i].Nodes[j].Nodes.Add(Common.Txts.OnMain.rkUser,
+                            node = tv.Nodes[i].Nodes[j].Nodes.Add(Common.Txts.OnMain.rkUser,
                                 user.rank + ": " + user.name, 2, 2);
                             break;
                         }
                 }
             }
 
-            if (n == null) return;
+            if (node == null) return;
 
-            n.Tag = user;
-            if (user.name == LogUser.name) LogNode = n;
+            node.Tag = user;
+            if (user.name == LogUser.name) LogNode = node;
         }
 
         private void UsersFm_KeyDown(object sender, KeyEventArgs e)
@@ -226,20 +226,20 @@ namespace U2000on
                     }
                 }
 
-                string rk = (string)cbRank.SelectedItem;
-                if (rk == null)
+                string rankText = (string)cbRank.SelectedItem;
+                if (rankText == null)
                     throw new Exception(Common.Txts.OnMain.PleaseSet + ": " + Common.Txts.OnMain.UsrRank);
-                if (rk == Common.Txts.OnMain.rkAssist)
+                if (rankText == Common.Txts.OnMain.rkAssist)
                     user.rank = -2;
                 else
                 {
-                    string lv = tbLevel.Text.Trim();
-                    if (string.IsNullOrEmpty(lv))
+                    string levelText = tbLevel.Text.Trim();
+                    if (string.IsNullOrEmpty(levelText))
                         throw new Exception(Common.Txts.OnMain.PleaseSet + ": " + Common.Txts.OnMain.UsrLevel);
                     // A non-numeric level makes int.Parse throw; its message is shown like the
                     // other validation errors. Zero and negatives are refused because ranks -1 and
                     // -2 mean admin and assistant.
-                    user.rank = int.Parse(lv);
+                    user.rank = int.Parse(levelText);
                     if (user.rank <= 0)
                         throw new Exception(Common.Txts.OnMain.UsrLevel + ": " + Common.Txts.OnMain.NaturalNum);
                 }
@@ -253,14 +253,14 @@ namespace U2000on
                 user.key = Common.UserMgr.User.MakeKey(user.name, txtKey);
                 user.MakeKet(txtKey);
 
-                TreeNode nd = null;
+                TreeNode node = null;
                 // New accounts are always attached under the logged-in user's node, so an
                 // assistant's new users belong to that assistant.
-                if(user.rank == -2) nd = LogNode.Nodes.Add(Common.Txts.OnMain.rkAssist, user.name, 1, 1);
-                if(user.rank > 0) nd = LogNode.Nodes.Add(Common.Txts.OnMain.rkUser, user.rank + ": " + user.name, 2, 2);
-                if (nd != null)
+                if(user.rank == -2) node = LogNode.Nodes.Add(Common.Txts.OnMain.rkAssist, user.name, 1, 1);
+                if(user.rank > 0) node = LogNode.Nodes.Add(Common.Txts.OnMain.rkUser, user.rank + ": " + user.name, 2, 2);
+                if (node != null)
                 {
-                    nd.Tag = user;
+                    node.Tag = user;
                     LogNode.Expand();
                 }
             }
