@@ -45,14 +45,14 @@ namespace U2000on
                 // Listeners are notified before curState is assigned, so during the calls CurState
                 // still returns the old state while the new one arrives as an argument.
                 insConfig.OnInstruStateChanged(curState, value);
-                String sCtrl = "";
-                foreach (Ctrl iCtrl in Ctrls) {
+                String ctrlName = "";
+                foreach (Ctrl ctrl in Ctrls) {
                     // A failing controller is reported and skipped so the rest are still notified
                     // and the state still changes.
                     try	{
-                        sCtrl = iCtrl.iCtrl.Name;
-                        iCtrl.iCtrl.NotifyInstruChanged(curState, value);
-                    } catch (Exception ex) { gbl.MsgE(sCtrl, "NotifyInstruChanged:\n" + ex.Message); }
+                        ctrlName = ctrl.iCtrl.Name;
+                        ctrl.iCtrl.NotifyInstruChanged(curState, value);
+                    } catch (Exception ex) { gbl.MsgE(ctrlName, "NotifyInstruChanged:\n" + ex.Message); }
                 }
                 foreach (ICtrl ctrl in iCtrls) {
                     try { ctrl.DisplayMethodRefresh(true); }
@@ -119,10 +119,10 @@ namespace U2000on
                 StreamReader sr = new StreamReader(file);
                 while (!sr.EndOfStream) {
                     String line = sr.ReadLine().Trim(); // User Exp/Mtd
-                    String[] its = line.Split('|');
-                    if (its.Length != 2) continue;
-                    String name = its[0].Trim();
-                    String mf = its[1].Trim();
+                    String[] fields = line.Split('|');
+                    if (fields.Length != 2) continue;
+                    String name = fields[0].Trim();
+                    String mf = fields[1].Trim();
                     if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(mf)) continue;
                     if (!File.Exists(mf)) continue;
                     if (mf.ToLower().EndsWith(".ei")) eis.Add(line);
@@ -158,9 +158,9 @@ namespace U2000on
         String GetUserFile(List<String> items)
         {
             for (int i = 0; i < items.Count; i++) {
-                String[] its = items[i].Split('|');
-                if (its.Length != 2) continue;
-                if (its[0] == login.name) return its[1];
+                String[] fields = items[i].Split('|');
+                if (fields.Length != 2) continue;
+                if (fields[0] == login.name) return fields[1];
             } return "";
         }
         /// <summary>
@@ -172,9 +172,9 @@ namespace U2000on
         {
             int i = -1;
             for (int j = 0; j < items.Count; j++) {
-                String[] its = items[j].Split('|');
-                if (its.Length != 2) { items.RemoveAt(j--); continue; }
-                if (its[0] == login.name) if (i == -1) i = j; else items.RemoveAt(j--);
+                String[] fields = items[j].Split('|');
+                if (fields.Length != 2) { items.RemoveAt(j--); continue; }
+                if (fields[0] == login.name) if (i == -1) i = j; else items.RemoveAt(j--);
             }
             String s = login.name + "|" + file;
             if (i == -1) items.Add(s); else items[i] = s;
@@ -649,8 +649,6 @@ namespace U2000on
                 foreach (U20 u20 in sampleData.Samples) u20.method = CurMethod;
                 sampleData.u20play.picbox.dis.opt = sampleData.w20play.picbox.dis.opt
                     = CurMethod.GraphOpt;
-                if (CurMethod.InsConfig.AdoptChanged) {
-                }
                 switch (this.CurState) {
                 case InstruState.Wait:
                     if (CurMethod.IccChanged) {
@@ -830,7 +828,7 @@ namespace U2000on
             TimeSpan ts = DateTime.Now.Subtract(dtStateChged);
             if (ts.TotalSeconds < insConfig.SecuritySeconds) return false;
             if (CurState != InstruState.Process0) return false;
-            return end(true);
+            return EndRun(true);
         }
         private bool SampleAbort() //用户中断
         {
@@ -838,12 +836,12 @@ namespace U2000on
             if (ts.TotalSeconds < insConfig.SecuritySeconds) return false;
             if (CurState != InstruState.Process0) return false;
             foreach (U20 u20 in sampleData.Samples) u20.state = 0;
-            return end(false);
+            return EndRun(false);
         }
         /// <summary>
         /// stop is true for a normal end and false for an abort.
         /// </summary>
-        bool end(bool stop)
+        bool EndRun(bool stop)
         {
             // Clearing state first stops OnGetData and OnGetAuxi from appending more points while
             // saving.
@@ -1008,7 +1006,6 @@ namespace U2000on
                 for (int i = 2; File.Exists(file); name = w20.name + "(" + i++ + ")", file = path + name + ".w20") ;
                 w20.name = name;
                 w20.path = path;
-                w20.name = name;
                 if (w20.Save()) sampleData.DisInvalidate();
             } catch (Exception ex) { gbl.MsgE(Txts.OnMain.WaveScan + ": " + w20.name, ex.Message); }
             // Makes the next WaveScan tick process the saved scans at once.
