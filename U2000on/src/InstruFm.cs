@@ -828,7 +828,7 @@ namespace U2000on
             TimeSpan ts = DateTime.Now.Subtract(dtStateChged);
             if (ts.TotalSeconds < insConfig.SecuritySeconds) return false;
             if (CurState != InstruState.Process0) return false;
-            return EndRun(true);
+            return end(true);
         }
         private bool SampleAbort() //用户中断
         {
@@ -836,12 +836,12 @@ namespace U2000on
             if (ts.TotalSeconds < insConfig.SecuritySeconds) return false;
             if (CurState != InstruState.Process0) return false;
             foreach (U20 u20 in sampleData.Samples) u20.state = 0;
-            return EndRun(false);
+            return end(false);
         }
         /// <summary>
         /// stop is true for a normal end and false for an abort.
         /// </summary>
-        bool EndRun(bool stop)
+        bool end(bool stop)
         {
             // Clearing state first stops OnGetData and OnGetAuxi from appending more points while
             // saving.
