@@ -79,7 +79,7 @@ namespace Solvaro
         /// </summary>
         public void SetZero()
         {
-            Product.set_zero0 = true;
+            Product.zeroRequested0 = true;
         }
     }
 

@@ -19,14 +19,14 @@ namespace Solvaro
         public virtual string Descript { get { return "版本1.0.0.2"; } }
 
         List<byte> buffer = new List<byte>();
-        byte V0 = 192;
-        byte K0 = 224;
+        byte valueHeader = 192;
+        byte keyHeader = 224;
 
         /// <summary>
-        /// zero0 is saved with the settings; set_zero0 makes the next frame the new zero.
+        /// zero0 is saved with the settings; zeroRequested0 makes the next frame the new zero.
         /// </summary>
         public static float zero0 = 0;
-        public static bool set_zero0 = false;
+        public static bool zeroRequested0 = false;
 
         public Product()
         {
@@ -155,12 +155,12 @@ namespace Solvaro
                     // change the buffer.
                     lock (buffer)
                     {
-                        // Leading bytes are dropped until a header (V0 value, K0 key) is in front;
+                        // Leading bytes are dropped until a header (value or key) is in front;
                         // scanning waits for 4 bytes.
                         while (buffer.Count >= 4)
                         {
-                            if (buffer[0] == V0
-                                || buffer[0] == K0) break;
+                            if (buffer[0] == valueHeader
+                                || buffer[0] == keyHeader) break;
 
                             buffer.RemoveAt(0);
                         }
@@ -169,7 +169,7 @@ namespace Solvaro
                         if (buffer.Count >= 4)
                         {
                             Package p = new Package();
-                            p.key0 = buffer[0] == K0;
+                            p.key0 = buffer[0] == keyHeader;
                             // For example, a raw reading of 1000 gives 2.84.
                             p.value0 = ToInt(buffer, 1) * 0.00284f;
                             buffer.RemoveRange(0, 4);
@@ -203,11 +203,11 @@ namespace Solvaro
 
                 case 1:
                     Package p = e.UserState as Package;
-                    if (set_zero0)
+                    if (zeroRequested0)
                     {
                         // The frame that sets the zero is itself submitted as 0.
                         zero0 = p.value0;
-                        set_zero0 = false;
+                        zeroRequested0 = false;
                     }
 
                     channel.Submit(p.key0, p.value0 - zero0);
