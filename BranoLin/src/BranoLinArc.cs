@@ -24,30 +24,30 @@ namespace BranoLin
         {
             // Every line goes to the base reader first, then to the keys below.
             base.Read(line);
-            string str = "COM:";
-            if (line.StartsWith(str))
+            string key = "COM:";
+            if (line.StartsWith(key))
             {
-                this.COM = line.Substring(str.Length).Trim();
+                this.COM = line.Substring(key.Length).Trim();
             }
             else
             {
-                float num;
-                str = "ZeroValue0:";
-                if (line.StartsWith(str))
+                float value;
+                key = "ZeroValue0:";
+                if (line.StartsWith(key))
                 {
                     // An unparsable value leaves the current zero unchanged. The value is parsed
                     // in the current culture, which Write also uses.
-                    if (float.TryParse(line.Substring(str.Length).Trim(), out num))
+                    if (float.TryParse(line.Substring(key.Length).Trim(), out value))
                     {
-                        Package.zero0 = num;
+                        Package.zero0 = value;
                     }
                     // Returns here so a ZeroValue0 line is never tested as ZeroValue1.
                     return;
                 }
-                str = "ZeroValue1:";
-                if (line.StartsWith(str) && float.TryParse(line.Substring(str.Length).Trim(), out num))
+                key = "ZeroValue1:";
+                if (line.StartsWith(key) && float.TryParse(line.Substring(key.Length).Trim(), out value))
                 {
-                    Package.zero1 = num;
+                    Package.zero1 = value;
                 }
             }
         }

@@ -67,8 +67,8 @@ namespace BranoLin
         /// </summary>
         public void SetZero()
         {
-            if (this.no == 0) Package.set_zero0 = true;
-            if (this.no == 1) Package.set_zero1 = true;
+            if (this.no == 0) Package.zeroRequested0 = true;
+            if (this.no == 1) Package.zeroRequested1 = true;
         }
     }
 

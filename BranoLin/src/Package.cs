@@ -11,7 +11,7 @@ namespace BranoLin
         /// </summary>
         public static float zero0 = 0f;
         public static float zero1 = 0f;
-        public static bool set_zero0 = false;
-        public static bool set_zero1 = false;
+        public static bool zeroRequested0 = false;
+        public static bool zeroRequested1 = false;
     }
 }

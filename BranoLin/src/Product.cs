@@ -228,7 +228,7 @@ namespace BranoLin
 				// Mono never raises DataReceived, so the worker also takes what the port holds.
 				if (this.comm.IsOpen && this.comm.BytesToRead > 0) this.comm_DataReceived(this.comm, null);
 
-				bool key;
+				bool header;
 				bool found = false;
 				// Checking and reading a frame hold the lock, as the port's reads and Disconnect
 				// change the buffer.
@@ -237,15 +237,15 @@ namespace BranoLin
 					// All 8 bytes must be present before buffer[4] is read.
 					while (this.buffer.Count >= 8)
 					{
-						key = (this.buffer[0] == 0xC0) || (this.buffer[0] == 0xE0);
-						if (!key)
+						header = (this.buffer[0] == 0xC0) || (this.buffer[0] == 0xE0);
+						if (!header)
 						{
 							this.buffer.RemoveAt(0);
 							continue;
 						}
 
-						key = (this.buffer[4] == 0xC1) || (this.buffer[4] == 0xE1);
-						if (key)
+						header = (this.buffer[4] == 0xC1) || (this.buffer[4] == 0xE1);
+						if (header)
 						{
 							found = true;
 							break;
@@ -295,15 +295,15 @@ namespace BranoLin
 				Package package = e.UserState as Package;
 				// Zeroing happens once. The next frame's raw value becomes the offset and the flag
 				// clears, so that frame submits 0.
-				if (Package.set_zero0)
+				if (Package.zeroRequested0)
 				{
 					Package.zero0 = package.value0;
-					Package.set_zero0 = false;
+					Package.zeroRequested0 = false;
 				}
-				if (Package.set_zero1)
+				if (Package.zeroRequested1)
 				{
 					Package.zero1 = package.value1;
-					Package.set_zero1 = false;
+					Package.zeroRequested1 = false;
 				}
 
 				this.channel1.Submit(package.key0, new float[] { package.value0 - Package.zero0 });

@@ -23,13 +23,13 @@ namespace BranoLin
             remove { onCheckInstruReady -= value; }
         }
         
-        private InjectFinishHandler onInject;
+        private InjectFinishHandler onInjectFinish;
         public event InjectFinishHandler OnInjectFinish
         {
             [MethodImpl( MethodImplOptions.Synchronized )]
-            add { onInject += value; }
+            add { onInjectFinish += value; }
             [MethodImpl( MethodImplOptions.Synchronized )]
-            remove { onInject -= value; }
+            remove { onInjectFinish -= value; }
         }
 
         /// <summary>
@@ -37,8 +37,8 @@ namespace BranoLin
         /// </summary>
         public void Pick_1_Inject()
         {
-            if ( onInject != null )
-                this.onInject( data );
+            if ( onInjectFinish != null )
+                this.onInjectFinish( data );
         }
 
         /// <summary>
