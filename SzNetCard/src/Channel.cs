@@ -73,8 +73,8 @@ namespace SzNetCard
 
             if (key)
             {
-                Manage m = RetInstruManage();
-                if (m != null) m.PressKey(); 
+                Manage manage = RetInstruManage();
+                if (manage != null) manage.PressKey(); 
             }
         }
 
@@ -83,8 +83,8 @@ namespace SzNetCard
         /// </summary>
         public void SetZero()
         {
-            if (no == 0) Package.set_zero0 = true;
-            if (no == 1) Package.set_zero1 = true;
+            if (no == 0) Package.zeroRequested0 = true;
+            if (no == 1) Package.zeroRequested1 = true;
         }
         #endregion
     }

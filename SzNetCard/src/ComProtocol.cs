@@ -255,10 +255,10 @@ namespace SzNetCard
                         // the next queued command goes out at once.
                         if (bytes[bytes.Length - 1] == 0x16) send1();
                     }
-                    TimeSpan ss = DateTime.Now.Subtract(lastReceived);
+                    TimeSpan idle = DateTime.Now.Subtract(lastReceived);
                     // Without a reply for over a second the next command is still sent, so a lost
                     // reply does not stall the queue.
-                    if (ss.TotalMilliseconds > 1000) 
+                    if (idle.TotalMilliseconds > 1000) 
                     { 
                         send1();
                         lastReceived = DateTime.Now;
@@ -391,13 +391,13 @@ namespace SzNetCard
                         {
                             // Checksum is the 16-bit sum of every byte from 0x68 through the last
                             // data byte, stored high byte first, the same as in Package.ToBytes.
-                            // BitConverter is little-endian here, so bb[1] is the high byte.
+                            // BitConverter is little-endian here, so sumBytes[1] is the high byte.
                             UInt16 verify = 0;
                             for (int j = i; j < ii - 3; j++)
                                 verify += bytes[j];
                             verify %= 65535;
-                            byte[] bb = BitConverter.GetBytes(verify);
-                            if (bb[1] != bytes[ii - 3] || bb[0] != bytes[ii - 2])
+                            byte[] sumBytes = BitConverter.GetBytes(verify);
+                            if (sumBytes[1] != bytes[ii - 3] || sumBytes[0] != bytes[ii - 2])
                             {
                                 p.error = "校验失败";
                                 string abytes = "";
@@ -495,19 +495,19 @@ namespace SzNetCard
                     {
                         if (p.key0 || p.key1)
                         {
-                            string s2 = "";
+                            string dataHex = "";
                             for (int i = 0; i < p.Data.Count; i++) 
-                                s2 += String.Format("0x{0:X2}", p.Data[i]) + ", ";
+                                dataHex += String.Format("0x{0:X2}", p.Data[i]) + ", ";
 
-                            string str = "";
-                            if (p.key0) str += ("1: " + p.value0.ToString("0.000"));
-                            if (p.key1) str += (" 2: " + p.value1.ToString("0.000"));
-                            operate.AppendLV(p.Function, str, s2);
+                            string readings = "";
+                            if (p.key0) readings += ("1: " + p.value0.ToString("0.000"));
+                            if (p.key1) readings += (" 2: " + p.value1.ToString("0.000"));
+                            operate.AppendLV(p.Function, readings, dataHex);
                         }
                         // A pending zero request takes this reading as the new offset, so this
                         // reading already submits as 0.
-                        if (Package.set_zero0) { Package.zero0 = p.value0; Package.set_zero0 = false; }
-                        if (Package.set_zero1) { Package.zero1 = p.value1; Package.set_zero1 = false; }
+                        if (Package.zeroRequested0) { Package.zero0 = p.value0; Package.zeroRequested0 = false; }
+                        if (Package.zeroRequested1) { Package.zero1 = p.value1; Package.zeroRequested1 = false; }
 
 
                         // Counted before submitting; the stall timer watches this count.
@@ -530,11 +530,11 @@ namespace SzNetCard
                             channel2.ShowFreq();
                         }
 
-                        string s2 = "";
+                        string dataHex = "";
                         for (int i = 0; i < p.Data.Count; i++)
-                            s2 += String.Format("0x{0:X2}", p.Data[i]) + ", ";
+                            dataHex += String.Format("0x{0:X2}", p.Data[i]) + ", ";
 
-                        operate.AppendLV(p.Function, p.express, s2);
+                        operate.AppendLV(p.Function, p.express, dataHex);
                     }
                     break;
             }

@@ -203,32 +203,32 @@ namespace SzNetCard
         /// Compares only the fields that Write saves for the current style, so two methods
         /// differing only in unsaved blocks count as equal.
         /// </summary>
-        public bool Identify(DescriptData data)
+        public bool SameAs(DescriptData data)
         {
             if (InsStyle != data.InsStyle) return false;
-            if (!Identify(InsItems, data.InsItems)) return false;
+            if (!SameAs(InsItems, data.InsItems)) return false;
             switch (InsStyle)
             {
                 case 0:
                     if (GcSampler != data.GcSampler) return false;
-                    if (!Identify(GcSamplerItems, data.GcSamplerItems)) return false;
+                    if (!SameAs(GcSamplerItems, data.GcSamplerItems)) return false;
                     if (GcDetector != data.GcDetector) return false;
-                    if (!Identify(GcDetectorItems, data.GcDetectorItems)) return false;
+                    if (!SameAs(GcDetectorItems, data.GcDetectorItems)) return false;
                     if (GcColumnT != data.GcColumnT) return false;
-                    if (!Identify(GcColumnTItems, data.GcColumnTItems)) return false;
+                    if (!SameAs(GcColumnTItems, data.GcColumnTItems)) return false;
                     break;
                 case 1:
                     if (LcGradient != data.LcGradient) return false;
                     if (LcGradientCmpdN != data.LcGradientCmpdN) return false;
-                    if (!Identify(LcGradientItems, data.LcGradientItems)) return false;
+                    if (!SameAs(LcGradientItems, data.LcGradientItems)) return false;
                     if (LcDetector != data.LcDetector) return false;
-                    if (!Identify(LcDetectorItems, data.LcDetectorItems)) return false;
+                    if (!SameAs(LcDetectorItems, data.LcDetectorItems)) return false;
                     break;
                 case 2:
                     break;
                 case 3:
                     if (CeDetector != data.CeDetector) return false;
-                    if (!Identify(CeDetectorItems, data.CeDetectorItems)) return false;
+                    if (!SameAs(CeDetectorItems, data.CeDetectorItems)) return false;
                     break;
             }
             if (Note != data.Note) return false;
@@ -238,7 +238,7 @@ namespace SzNetCard
         /// <summary>
         /// Order-sensitive comparison: the same items in a different order are not equal.
         /// </summary>
-        private bool Identify(List<string> items1, List<string> items2)
+        private bool SameAs(List<string> items1, List<string> items2)
         {
             if (items1.Count != items2.Count) return false;
             for (int i = 0; i < items1.Count; i++)

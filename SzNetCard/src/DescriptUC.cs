@@ -143,7 +143,7 @@ namespace SzNetCard
             if (this.reading) return;
             if (sender == this.cbInsStyle) this.ShowBlock();
             this.Refresh(false, this.edited);
-            this.btnAdopt.Enabled = !this.edited.Identify(this.descript.Method as DescriptData);
+            this.btnAdopt.Enabled = !this.edited.SameAs(this.descript.Method as DescriptData);
         }
 
         private void btnAdopt_Click(object sender, EventArgs e)

@@ -155,9 +155,9 @@ namespace SzNetCard
         public override bool DisplayMethodRefresh(bool read)
         {
             ManageUC ucManage = Display as ManageUC;
-            ManageData m = Method as ManageData;
-            if (read) ucManage.Show(m.TriggerStyle);
-            else m.TriggerStyle = ucManage.GetStyle();
+            ManageData data = Method as ManageData;
+            if (read) ucManage.Show(data.TriggerStyle);
+            else data.TriggerStyle = ucManage.GetStyle();
             return true;
         }
 

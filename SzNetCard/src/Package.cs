@@ -82,9 +82,9 @@ namespace SzNetCard
                 // 65536.
                 sum %= 65535;
 
-                byte[] dd = BitConverter.GetBytes(sum);
-                d.Add(dd[1]);
-                d.Add(dd[0]);
+                byte[] sumBytes = BitConverter.GetBytes(sum);
+                d.Add(sumBytes[1]);
+                d.Add(sumBytes[0]);
 
                 d.Add(0x16);
 
@@ -258,8 +258,8 @@ namespace SzNetCard
         /// Set from the UI via Channel.SetZero and cleared once the next ModeA reading supplies the
         /// offset.
         /// </summary>
-        public static bool set_zero0 = false;
-        public static bool set_zero1 = false; 
+        public static bool zeroRequested0 = false;
+        public static bool zeroRequested1 = false; 
 
         public string AllBytes;
         public string error;

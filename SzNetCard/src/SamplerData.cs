@@ -41,7 +41,7 @@ namespace SzNetCard
             this.Print = data.Print;
         }
 
-        public bool Identify( SamplerData data )
+        public bool SameAs( SamplerData data )
         {
             if ( this.Volumn != data.Volumn ) return false;
             // Exact float comparison; values come from the same parse, so equal text gives equal

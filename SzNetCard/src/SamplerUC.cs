@@ -81,7 +81,7 @@ namespace SzNetCard
                 // Parses the panel into the scratch copy only; if parsing fails, Adopt stays
                 // enabled so the error surfaces on click.
                 Refresh( false, edited );
-                btnAdopt.Enabled = !edited.Identify( this.sampler.Method as SamplerData );
+                btnAdopt.Enabled = !edited.SameAs( this.sampler.Method as SamplerData );
             }
             catch
             {

@@ -41,28 +41,28 @@ namespace SzNetCard
         {
             base.Read(line);
 
-            string s0 = "IP:";
+            string key = "IP:";
             // Each recognised line returns early; unknown lines are left to the base class. A zero
             // value that fails to parse keeps the previous value.
-            if (line.StartsWith(s0))
+            if (line.StartsWith(key))
             {
-                IP = line.Substring(s0.Length).Trim();
+                IP = line.Substring(key.Length).Trim();
                 return;
             }
-            s0 = "ZeroValue0:";
-            if (line.StartsWith(s0))
+            key = "ZeroValue0:";
+            if (line.StartsWith(key))
             {
                 float f;
-                if(float.TryParse(line.Substring(s0.Length).Trim(),out f))
+                if(float.TryParse(line.Substring(key.Length).Trim(),out f))
                     Package.zero0 = f;
                 return;
             }
 
-            s0 = "ZeroValue1:";
-            if (line.StartsWith(s0))
+            key = "ZeroValue1:";
+            if (line.StartsWith(key))
             {
                 float f;
-                if (float.TryParse(line.Substring(s0.Length).Trim(), out f))
+                if (float.TryParse(line.Substring(key.Length).Trim(), out f))
                     Package.zero1 = f;
                 return;
             }
