@@ -66,29 +66,29 @@ namespace SzNetCard
             {
                 if (Data.Count == 0) throw new Exception("数据域空的");
 
-                List<byte> d = new List<byte>();
-                d.Add(0x68);
-                d.Add(DestMAC);
-                d.Add(FuncID);
-                d.Add(ParamID);
+                List<byte> frame = new List<byte>();
+                frame.Add(0x68);
+                frame.Add(DestMAC);
+                frame.Add(FuncID);
+                frame.Add(ParamID);
                 // Length field is Count-1, so 1 to 256 data bytes fit; larger Data wraps the byte.
-                d.Add((byte)(Data.Count - 1));
-                d.AddRange(Data);
+                frame.Add((byte)(Data.Count - 1));
+                frame.AddRange(Data);
 
                 UInt16 sum = 0;
-                for (int i = 0; i < d.Count; i++)
-                    sum += d[i];
+                for (int i = 0; i < frame.Count; i++)
+                    sum += frame[i];
                 // Has no effect on a UInt16 except turning 65535 into 0; the sum itself wraps at
                 // 65536.
                 sum %= 65535;
 
                 byte[] sumBytes = BitConverter.GetBytes(sum);
-                d.Add(sumBytes[1]);
-                d.Add(sumBytes[0]);
+                frame.Add(sumBytes[1]);
+                frame.Add(sumBytes[0]);
 
-                d.Add(0x16);
+                frame.Add(0x16);
 
-                return d.ToArray();
+                return frame.ToArray();
             }
         }
 
