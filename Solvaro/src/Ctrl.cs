@@ -72,9 +72,9 @@ namespace Solvaro
             if ( OnRetInstruCtrls == null ) return null;
             // Takes the first control of the requested type in the host's list; any later ones are
             // ignored.
-            List<ICtrl> cs = this.OnRetInstruCtrls();
-            foreach ( ICtrl c in cs )
-                if ( c is Sampler ) return ( c as Sampler );
+            List<ICtrl> ctrls = this.OnRetInstruCtrls();
+            foreach ( ICtrl ctrl in ctrls )
+                if ( ctrl is Sampler ) return ( ctrl as Sampler );
             return null;
         }
 
@@ -85,9 +85,9 @@ namespace Solvaro
         protected Manage RetInstruManage()
         {
             if ( OnRetInstruCtrls == null ) return null;
-            List<ICtrl> cs = this.OnRetInstruCtrls();
-            foreach ( ICtrl c in cs )
-                if ( c is Manage ) return ( c as Manage );
+            List<ICtrl> ctrls = this.OnRetInstruCtrls();
+            foreach ( ICtrl ctrl in ctrls )
+                if ( ctrl is Manage ) return ( ctrl as Manage );
             return null;
 
         }
