@@ -306,8 +306,8 @@ namespace BranoLin
 					Package.zeroRequested1 = false;
 				}
 
-				this.channel1.Submit(package.key0, new float[] { package.value0 - Package.zero0 });
-				this.channel2.Submit(package.key1, new float[] { package.value1 - Package.zero1 });
+				this.channel1.Submit(package.key0, package.value0 - Package.zero0);
+				this.channel2.Submit(package.key1, package.value1 - Package.zero1);
 				break;
 			}
 		}
